@@ -29,7 +29,7 @@ public partial class CorneaDb01AuditContext : DbContext
     protected override void OnConfiguring(DbContextOptionsBuilder optionsBuilder)
     {
 
-        IConfigurationRoot configuration = new ConfigurationBuilder().SetBasePath(AppDomain.CurrentDomain.BaseDirectory).AddJsonFile(AppDomain.CurrentDomain.BaseDirectory + "\\appsettings.json").Build();
+        IConfigurationRoot configuration = new ConfigurationBuilder().SetBasePath(AppDomain.CurrentDomain.BaseDirectory).AddJsonFile(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "appsettings.json")).Build();
 
         optionsBuilder.UseSqlServer(configuration.GetConnectionString("CorneaDB01_Audit"));
     }

@@ -32,7 +32,7 @@ public partial class TissueConfigDbContext : DbContext
 
         // Reads appsettings.json from the application's base directory, not the working directory;
         // a missing file throws when the configuration is built.
-        IConfigurationRoot configuration = new ConfigurationBuilder().SetBasePath(AppDomain.CurrentDomain.BaseDirectory).AddJsonFile(AppDomain.CurrentDomain.BaseDirectory + "\\appsettings.json").Build();
+        IConfigurationRoot configuration = new ConfigurationBuilder().SetBasePath(AppDomain.CurrentDomain.BaseDirectory).AddJsonFile(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "appsettings.json")).Build();
 
         // A missing TissueConfigConnection entry gives a null connection string, and the failure
         // shows up only when the context is first used.

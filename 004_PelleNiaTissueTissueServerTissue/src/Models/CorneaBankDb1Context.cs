@@ -31,7 +31,7 @@ namespace PelleNia.Tissue.TissueServer.TissueServerDataAccess.Models
             // appsettings.json is absent from the application's base directory.
             var configuration = new ConfigurationBuilder()
                 .SetBasePath(AppDomain.CurrentDomain.BaseDirectory)
-                .AddJsonFile(AppDomain.CurrentDomain.BaseDirectory + "\\appsettings.json")
+                .AddJsonFile(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "appsettings.json"))
                 .Build();
 
             // The connection string is read from the ConnectionStrings section under the key

@@ -65,7 +65,7 @@ namespace PelleNia.TissueServer.TissueServerAuditingClassLibrary.ExternalDb_Logg
         {
             string startupPath = System.AppDomain.CurrentDomain.BaseDirectory;
             configuration = new ConfigurationBuilder().SetBasePath(startupPath).
-            AddJsonFile(startupPath + "\\appsettings.json").Build();
+            AddJsonFile(Path.Combine(startupPath, "appsettings.json")).Build();
         }
 
         public string LogSourceName

@@ -65,7 +65,7 @@ namespace PelleNia.TissueServer.TissueServerAuditingClassLibrary.ExternalDb_Logg
         {
             configuration = new ConfigurationBuilder()
                 .SetBasePath(AppDomain.CurrentDomain.BaseDirectory)
-                .AddJsonFile(AppDomain.CurrentDomain.BaseDirectory + "\\appsettings.json")
+                .AddJsonFile(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "appsettings.json"))
                 .Build();
         }
 

@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 
-namespace PelleNia.Tissue.TissueServer.TissueWebApp.Models;
+namespace PelleNia.Tissue.TissueServer.TissueServerDataAccess.Models;
 
 /// <summary>
 /// Role flagged deleted instead of removed.

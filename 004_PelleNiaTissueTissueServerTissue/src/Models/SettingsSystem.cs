@@ -1,6 +1,6 @@
 using System;
 
-namespace PelleNia.Tissue.TissueServer.TissueWebApp.Models;
+namespace PelleNia.Tissue.TissueServer.TissueServerDataAccess.Models;
 
 /// <summary>
 /// Key-value setting; ConfigType describes how ConfigValue is to be read.

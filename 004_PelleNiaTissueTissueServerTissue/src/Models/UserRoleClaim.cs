@@ -1,4 +1,4 @@
-namespace PelleNia.Tissue.TissueServer.TissueWebApp.Models;
+namespace PelleNia.Tissue.TissueServer.TissueServerDataAccess.Models;
 
 /// <summary>
 /// Claim granted to a role, grouped by Group.

@@ -1,0 +1,47 @@
+using Microsoft.EntityFrameworkCore;
+using PelleNia.Tissue.TissueServer.TissueServerDataAccess.AuditModels;
+using PelleNia.Tissue.TissueServer.TissueServerDataAccess.ConfigModels;
+using PelleNia.Tissue.TissueServer.TissueServerDataAccess.Models;
+
+namespace PelleNia.Tissue.TissueServer.TissueServerDataAccess.DBConfiguration
+{
+    /// <summary>
+    /// Creates the three databases named in appsettings.json when they are missing: their tables from
+    /// the contexts, the main database's views from Views.sql, and the rows the code looks up by
+    /// fixed id, name or key.
+    /// </summary>
+    public static class DatabaseSetup
+    {
+        public const string SystemLogonName = "SYSTEM DB1";
+
+        /// <param name="logonName">The user that signs in, with every permission in the admin role.</param>
+        public static void EnsureCreated(string logonName, IEnumerable<string> permissions)
+        {
+            using (var audit = new CorneaDb01AuditContext()) audit.Database.EnsureCreated();
+            using (var config = new TissueConfigDbContext()) config.Database.EnsureCreated();
+            using var db = new CorneaBankDb1Context();
+            if (!db.Database.EnsureCreated()) return;
+
+            using (var views = typeof(DatabaseSetup).Assembly.GetManifestResourceStream("Views.sql"))
+            using (var reader = new StreamReader(views))
+                db.Database.ExecuteSqlRaw(reader.ReadToEnd());
+
+            db.UserAccountTypes.Add(new UserAccountType { Id = 1, AccountTypeName = "User" });
+            db.UserAccounts.AddRange(
+                new UserAccount { Id = 1, AccountTypeId = 1, LogonName = SystemLogonName, LogonAllowed = false },
+                new UserAccount { Id = 2, AccountTypeId = 1, LogonName = logonName, LogonAllowed = true });
+            db.UserProfiles.AddRange(new UserProfile { Id = 1, UserAccountId = 1 }, new UserProfile { Id = 2, UserAccountId = 2 });
+
+            var admin = new UserRole { Id = 1, RoleName = "Administrator", IsActive = true };
+            foreach (var permission in permissions)
+                admin.UserRoleClaims.Add(new UserRoleClaim { ClaimType = "Permission", ClaimValue = permission, Group = permission.Split('.')[1] });
+            db.UserRoles.Add(admin);
+            db.UserUserRoleAssignments.Add(new UserUserRoleAssignment { UserId = 2, UserRoleId = 1 });
+
+            foreach (var module in new[] { "LogIn", "Record", "MatchingManagement" })
+                db.ProgramModules.Add(new ProgramModule { ModuleName = module, IsActive = true });
+            db.SettingsSystems.Add(new SettingsSystem { ConfigKey = "SECUniqueDonationNumberInternalStartingDigits", ConfigValue = "", ConfigType = "string" });
+            db.SaveChanges();
+        }
+    }
+}
