@@ -174,7 +174,7 @@ namespace PelleNia.Tissue.TissueServer.TissueServerClassLibrary.Services
             string csvfilename = getZipFileName();
             // The per-run folder sits under the export root, and the zip is written to the root.
             // The zip therefore never ends up inside the folder being zipped.
-            string completeFolder = getCSVExportFolder() + "\\" + dateStr+ "\\";
+            string completeFolder = Path.Combine(getCSVExportFolder(), dateStr) + Path.DirectorySeparatorChar;
             foreach (var item in lkvpPanelDataGrouped)
             {
                 var panelName = item[0].Key;

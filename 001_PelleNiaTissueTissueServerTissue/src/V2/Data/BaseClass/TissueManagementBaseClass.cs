@@ -85,7 +85,7 @@ namespace PelleNia.Tissue.TissueServer.TissueServerClassLibrary.V2.Data.BaseClas
             this.DbChangeTracker();
             thisdbContext.SaveChanges();
             var logObj = this.ChangeTrackerView();
-            _logger.LogDataWriteAccess(eventId, LogEventSeverity.Information, eventMessage, logObj);
+            _logger.LogDataWriteAccess(eventId, Logging.LogEventSeverity.Information, eventMessage, logObj);
 
         }
 

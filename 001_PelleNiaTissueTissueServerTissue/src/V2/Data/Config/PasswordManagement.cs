@@ -10,8 +10,6 @@ using System.Net.Mail;
 using System.Security.Claims;
 using System.Text;
 using System.Text.RegularExpressions;
-using Mapster;
-using PelleNia.Tissue.TissueServer.TissueServerClassLibrary.V2.Communication;
 using PelleNia.Tissue.TissueServer.TissueServerDataAccess.AuditModels;
 using System.Security.Cryptography;
 

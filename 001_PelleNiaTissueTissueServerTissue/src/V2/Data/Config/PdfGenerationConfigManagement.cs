@@ -1,5 +1,4 @@
 using System;
-using PelleNia.Tissue.TissueServer.TissueServerClassLibrary.V2.Communication;
 using PelleNia.Tissue.TissueServer.TissueServerClassLibrary.V2.Data.BaseClass;
 using PelleNia.Tissue.TissueServer.TissueServerDataAccess.AuditModels;
 using PelleNia.Tissue.TissueServer.TissueServerDataAccess.ConfigModels;
@@ -13,13 +12,10 @@ using Microsoft.AspNetCore.Http;
 using Microsoft.EntityFrameworkCore;
 using System.ComponentModel.DataAnnotations;
 using Newtonsoft.Json;
-using Mapster;
 using System.Security.Claims;
 using Microsoft.Extensions.Configuration;
 using System.Net.Mime;
-using PelleNia.Tissue.TissueServer.TissueServerDataAccess.Miscellaneous;
 using System.Data;
-using MapsterMapper;
 
 namespace PelleNia.Tissue.TissueServer.TissueServerClassLibrary.V2.Data.Config
 {

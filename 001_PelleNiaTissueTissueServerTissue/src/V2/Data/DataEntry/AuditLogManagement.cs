@@ -1,6 +1,5 @@
 using PelleNia.Tissue.TissueServer.TissueServerClassLibrary.Logic;
 using PelleNia.Tissue.TissueServer.TissueServerClassLibrary.V2.Data.BaseClass;
-using PelleNia.Tissue.TissueServer.TissueServerClassLibrary.V2.Models;
 using PelleNia.Tissue.TissueServer.TissueServerDataAccess;
 using PelleNia.Tissue.TissueServer.TissueServerDataAccess.Models;
 using Microsoft.AspNetCore.Http;
@@ -10,7 +9,6 @@ using System.Collections.Generic;
 using System.Linq;
 using PelleNia.Tissue.TissueServer.TissueServerDataAccess.AuditModels;
 using AuditLog = PelleNia.Tissue.TissueServer.TissueServerDataAccess.Models.AuditLog;
-using PelleNia.Tissue.TissueServer.TissueServerClassLibrary.V2.Models.AuditLog;
 using Syncfusion.Blazor.Charts;
 using PelleNia.TissueServer.TissueServerAuditingClassLibrary;
 

@@ -13,13 +13,13 @@ namespace PelleNia.Tissue.TissueServer.TissueServerClassLibrary.V2.Data.DataInpu
         }
 
         /// <summary>
-        /// Hands the work to the older validation logic for the record identified by recordGuid.
+        /// Hands the work to the V2 validation logic for the record identified by recordGuid.
         /// </summary>
         public FormValidationSummary[] GetFormValidationSummaryForRecord(Guid recordGuid)
         {
-            var validationManager = new TissueServerClassLibrary.Logic.DataInputValidation();
+            var validationManager = new V2.Data.Logic.DataInputValidation();
             //currently only the error summary is needed, so only retrieve this for now
-            return validationManager.GetFormValidationSummaryForRecord(recordGuid);
+            return validationManager.GetFormValidationSummaryForRecord(recordGuid).Select(s => new FormValidationSummary { FormVersionGuid = s.FormVersionGuid, DataPointInputEditChecks = s.DataPointInputEditChecks, FormFailedInputChecks = s.FormFailedInputChecks }).ToArray();
         }
     }
 

@@ -1,5 +1,6 @@
 using PelleNia.Tissue.TissueServer.TissueServerDataAccess.AuditModels;
 using PelleNia.Tissue.TissueServer.TissueServerDataAccess.Models;
+using AuditLog = PelleNia.Tissue.TissueServer.TissueServerDataAccess.AuditModels.AuditLog;
 using Microsoft.AspNetCore.Http;
 using Microsoft.Extensions.Configuration;
 using System;

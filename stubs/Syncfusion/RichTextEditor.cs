@@ -1,0 +1,47 @@
+// Stand-in for Syncfusion Blazor (not available here): SfRichTextEditor as a plain HTML <textarea>
+// holding its Value (markup as text).
+using Microsoft.AspNetCore.Components;
+using Microsoft.AspNetCore.Components.Rendering;
+
+namespace Syncfusion.Blazor.RichTextEditor
+{
+    public enum ToolbarCommand
+    {
+        Bold,
+        Italic,
+        Underline,
+        StrikeThrough,
+        FontColor,
+        BackgroundColor,
+        Separator,
+        Undo,
+        Redo,
+        Formats,
+        Alignments,
+        Image,
+        CreateLink,
+        CreateTable,
+        SuperScript,
+    }
+
+    /// <summary>A toolbar entry of the editor.</summary>
+    public class ToolbarItemModel
+    {
+        public ToolbarCommand Command { get; set; }
+    }
+
+    /// <summary>An editor for Value; what is typed is kept in Value.</summary>
+    public class SfRichTextEditor : ComponentBase
+    {
+        [Parameter] public string Value { get; set; }
+
+        protected override void BuildRenderTree(RenderTreeBuilder b)
+        {
+            b.OpenElement(0, "textarea");
+            b.AddAttribute(1, "class", "sf-richtexteditor");
+            b.AddAttribute(2, "value", Value);
+            b.AddAttribute(3, "oninput", EventCallback.Factory.Create<ChangeEventArgs>(this, e => { Value = e.Value?.ToString(); }));
+            b.CloseElement();
+        }
+    }
+}
