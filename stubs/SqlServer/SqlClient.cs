@@ -16,7 +16,7 @@ namespace Microsoft.Data.SqlClient
 
         public SqlConnection(string connectionString)
         {
-            Inner = new SqliteConnection(connectionString);
+            Inner = new SqliteConnection(SqlServerFunctions.BesideProgram(connectionString));
         }
 
         public void Open()

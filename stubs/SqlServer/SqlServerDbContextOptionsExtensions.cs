@@ -12,7 +12,7 @@ namespace Microsoft.EntityFrameworkCore
 
         public static DbContextOptionsBuilder UseSqlServer(this DbContextOptionsBuilder optionsBuilder, string connectionString)
         {
-            return optionsBuilder.UseSqlite(connectionString).AddInterceptors(Functions);
+            return optionsBuilder.UseSqlite(SqlServerFunctions.BesideProgram(connectionString)).AddInterceptors(Functions);
         }
     }
 
@@ -35,6 +35,18 @@ namespace Microsoft.EntityFrameworkCore
     public static class SqlServerFunctions
     {
         public const string DateTimeFormat = "yyyy-MM-dd HH:mm:ss.FFFFFFF";
+
+        /// <summary>
+        /// A database file named without a folder lies beside the program, as a server's databases
+        /// do not depend on the working directory.
+        /// </summary>
+        public static string BesideProgram(string connectionString)
+        {
+            var builder = new SqliteConnectionStringBuilder(connectionString);
+            if (builder.DataSource != ":memory:" && !Path.IsPathRooted(builder.DataSource))
+                builder.DataSource = Path.Combine(AppContext.BaseDirectory, builder.DataSource);
+            return builder.ToString();
+        }
 
         public static void Register(SqliteConnection connection)
         {

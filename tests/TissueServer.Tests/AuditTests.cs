@@ -1,5 +1,3 @@
-using System.Security.Claims;
-using Microsoft.AspNetCore.Http;
 using PelleNia.Tissue.TissueServer.TissueServerClassLibrary.V2.Data.DataEntry;
 using PelleNia.Tissue.TissueServer.TissueServerDataAccess.AuditModels;
 using PelleNia.Tissue.TissueServer.TissueServerDataAccess.Models;
@@ -13,10 +11,7 @@ public class AuditTests
     [Fact]
     public void AuditEventLandsInAuditDatabaseWithTextUserAndModule()
     {
-        var accessor = new HttpContextAccessor
-        {
-            HttpContext = new DefaultHttpContext { User = new ClaimsPrincipal(new ClaimsIdentity(new[] { new Claim(ClaimTypes.Name, DatabaseFixture.LogonName) }, "test")) }
-        };
+        var accessor = DatabaseFixture.Accessor();
         var info = new AuditLogInformation { _logSourceName = "Record", RecordNumber = "12" };
 
         var id = new CorneaDb01_AuditLogManagement(accessor).AddAuditLogEvent(7, LogEventSeverity.Information, "SpenderRecordOpen", info);

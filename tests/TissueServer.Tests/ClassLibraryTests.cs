@@ -24,10 +24,7 @@ public class ClassLibraryTests
         public CorneaBankDb1Context CreateDbContext() => new();
     }
 
-    private static IHttpContextAccessor Accessor() => new HttpContextAccessor
-    {
-        HttpContext = new DefaultHttpContext { User = new ClaimsPrincipal(new ClaimsIdentity(new[] { new Claim(ClaimTypes.Name, DatabaseFixture.LogonName) }, "test")) }
-    };
+    private static IHttpContextAccessor Accessor() => DatabaseFixture.Accessor();
 
     // Form type ids are not generated; from 100 up they stay clear of the ids the code treats specially (5, 22, ...).
     private static int NewFormTypeId(CorneaBankDb1Context db) => Math.Max(100, (db.FormTypes.Max(f => (int?)f.FormTypeId) ?? 0) + 1);

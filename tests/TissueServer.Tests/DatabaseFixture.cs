@@ -1,3 +1,5 @@
+using System.Security.Claims;
+using Microsoft.AspNetCore.Http;
 using PelleNia.Tissue.TissueServer.TissueServerDataAccess.DBConfiguration;
 
 namespace TissueServer.Tests;
@@ -7,7 +9,7 @@ namespace TissueServer.Tests;
 /// </summary>
 public class DatabaseFixture
 {
-    public const string LogonName = "tester";
+    public const string LogonName = "TEST\\tester";
 
     public DatabaseFixture()
     {
@@ -15,6 +17,14 @@ public class DatabaseFixture
             File.Delete(file);
         DatabaseSetup.EnsureCreated(LogonName, new[] { "Permissions.AuditLogs.View" });
     }
+
+    /// <summary>
+    /// A request of the given Windows user, as the sign-in stand-in presents it.
+    /// </summary>
+    public static IHttpContextAccessor Accessor(string name = LogonName) => new HttpContextAccessor
+    {
+        HttpContext = new DefaultHttpContext { User = new ClaimsPrincipal(new ClaimsIdentity(new[] { new Claim(ClaimTypes.Name, name) }, "Windows")) }
+    };
 }
 
 [CollectionDefinition("db")]

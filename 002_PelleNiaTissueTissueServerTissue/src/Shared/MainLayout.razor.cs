@@ -1,5 +1,4 @@
 using Microsoft.AspNetCore.Components;
-using Microsoft.IdentityModel.Tokens;
 
 namespace PelleNia.Tissue.TissueServer.TissueWebApp.Shared
 {

@@ -69,7 +69,7 @@ public class LoginBase : ComponentBase
             {
                 nameOutput = user.Identity.Name.Split('\\')[1];
 
-                var appUser = await LoginManagement.GetAppUserAsync(nameOutput);
+                var appUser = await LoginManagement.GetAppUserAsync(user.Identity.Name);
                 // Both a null result and an Id of zero or below count as an unknown user and go to
                 // the error branch.
                 if (appUser is not null && appUser.Id > 0)
@@ -84,7 +84,7 @@ public class LoginBase : ComponentBase
 
                     ((TissueAuthStateProvider)AuthenticationStateProvider).SetAuthenticationState(user);
                     VisibleProperty = false;
-                    DefaultLogger.LogEvent(1, LogEventSeverity.None, "User " + appUser.UserName + " authenticated");
+                    DefaultLogger.LogEvent(1, LogEventSeverity.SecurityInfo, "User " + appUser.UserName + " authenticated");
                 }
                 else
                 {
@@ -92,14 +92,14 @@ public class LoginBase : ComponentBase
                     // The message is appended with +=, never reset, so repeated failed clicks run
                     // the texts together in the error card.
                     message += "User is not authenticated";
-                    DefaultLogger.LogEvent(1, LogEventSeverity.None, "User " + nameOutput + " does not exist or is not authenticated");
+                    DefaultLogger.LogEvent(1, LogEventSeverity.SecurityWarning, "User " + nameOutput + " does not exist or is not authenticated");
                 }
             }
             else
             {
                 this.messageError = true;
                 message += "User does not exist or is not authenticated";
-                DefaultLogger.LogEvent(1, LogEventSeverity.None, "User " + nameOutput + " does not exist or is not authenticated");
+                DefaultLogger.LogEvent(1, LogEventSeverity.SecurityWarning, "User " + nameOutput + " does not exist or is not authenticated");
 
             }
             // Only the try path calls StateHasChanged; the catch relies on the render Blazor does

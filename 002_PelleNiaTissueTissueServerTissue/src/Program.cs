@@ -1,0 +1,49 @@
+using Microsoft.AspNetCore.Components.Authorization;
+using MudBlazor.Services;
+using PelleNia.Tissue.TissueServer.TissueServerClassLibrary.Permission;
+using PelleNia.Tissue.TissueServer.TissueServerDataAccess.DBConfiguration;
+using PelleNia.Tissue.TissueServer.TissueWebApp;
+using PelleNia.Tissue.TissueServer.TissueWebApp.Authentication;
+using PelleNia.Tissue.TissueServer.TissueWebApp.Middlewares;
+using PelleNia.Tissue.TissueServer.TissueWebApp.Services;
+using WindowsAuth;
+
+var builder = WebApplication.CreateBuilder(args);
+// Serves the packages' static assets (MudBlazor, the Blazor script) from the build output in every environment.
+builder.WebHost.UseStaticWebAssets();
+
+builder.Services.AddRazorComponents().AddInteractiveServerComponents();
+builder.Services.AddLocalization();
+builder.Services.Configure<RequestLocalizationOptions>(options =>
+    options.SetDefaultCulture("de-DE").AddSupportedCultures("de-DE").AddSupportedUICultures("de-DE"));
+builder.Services.AddTransient<LocalizationCookiesMiddleware>();
+builder.Services.AddHttpContextAccessor();
+builder.Services.AddMudServices();
+
+builder.Services.AddAuthentication(WindowsAuthStandInHandler.SchemeName)
+    .AddWindowsStandIn(builder.Configuration["WindowsAuth:User"]);
+builder.Services.AddAuthorization(options =>
+{
+    foreach (var permission in Permissions.GetRegisteredPermissions())
+        options.AddPolicy(permission, policy => policy.RequireClaim(ApplicationClaimTypes.Permission, permission));
+});
+builder.Services.AddCascadingAuthenticationState();
+builder.Services.AddScoped<TissueAuthStateProvider>();
+builder.Services.AddScoped<AuthenticationStateProvider>(sp => sp.GetRequiredService<TissueAuthStateProvider>());
+builder.Services.AddScoped<IIdentityService, IdentityService>();
+builder.Services.AddScoped<ISessionService, SessionService>();
+
+var app = builder.Build();
+
+DatabaseSetup.EnsureCreated(app.Configuration["WindowsAuth:User"], Permissions.GetRegisteredPermissions());
+
+app.MapStaticAssets();
+app.UseRequestLocalization();
+app.UseMiddleware<LocalizationCookiesMiddleware>();
+app.UseAuthentication();
+app.UseAuthorization();
+app.UseAntiforgery();
+
+app.MapRazorComponents<App>().AddInteractiveServerRenderMode();
+
+app.Run();
