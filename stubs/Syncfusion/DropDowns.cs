@@ -167,7 +167,7 @@ namespace Syncfusion.Blazor.DropDowns
         [Parameter] public string Value { get; set; }
 
         protected override void OnParametersSet() => _registration.Update(Host, this);
-        public void Dispose() => _registration.Dispose(this);
+        void IDisposable.Dispose() => _registration.Dispose(this);
     }
 
     /// <summary>The list's events. Its type arguments may differ from the list's; the value is then
@@ -191,6 +191,6 @@ namespace Syncfusion.Blazor.DropDowns
         Task IDropDownEvents.RaiseOpen() => Util.Raise(OnOpen, new BeforeOpenEventArgs());
 
         protected override void OnParametersSet() => _registration.Update(Host, this);
-        public void Dispose() => _registration.Dispose(this);
+        void IDisposable.Dispose() => _registration.Dispose(this);
     }
 }

@@ -130,7 +130,7 @@ namespace Syncfusion.Blazor.Grids
             _registration.Update(Grid, this);
         }
 
-        public void Dispose() => _registration.Dispose(this);
+        void IDisposable.Dispose() => _registration.Dispose(this);
     }
 
     /// <summary>A column whose value is a key into another list; the cell shows that item's ForeignKeyValue.</summary>
@@ -167,7 +167,7 @@ namespace Syncfusion.Blazor.Grids
             _registration.Update(Grid, this);
         }
 
-        public void Dispose() => _registration.Dispose(this);
+        void IDisposable.Dispose() => _registration.Dispose(this);
     }
 
     /// <summary>Editing switches and templates. Like the other settings components it registers with
@@ -190,7 +190,7 @@ namespace Syncfusion.Blazor.Grids
         [Parameter] public RenderFragment<object> Template { get; set; }
 
         protected override void OnParametersSet() => _registration.Update(Grid, this);
-        public void Dispose() => _registration.Dispose(this);
+        void IDisposable.Dispose() => _registration.Dispose(this);
     }
 
     public class GridFilterSettings : ComponentBase, IDisposable
@@ -201,7 +201,7 @@ namespace Syncfusion.Blazor.Grids
         [Parameter] public FilterType Type { get; set; }
 
         protected override void OnParametersSet() => _registration.Update(Grid, this);
-        public void Dispose() => _registration.Dispose(this);
+        void IDisposable.Dispose() => _registration.Dispose(this);
     }
 
     public class GridPageSettings : ComponentBase, IDisposable
@@ -212,7 +212,7 @@ namespace Syncfusion.Blazor.Grids
         [Parameter] public int PageSize { get; set; } = 12;
 
         protected override void OnParametersSet() => _registration.Update(Grid, this);
-        public void Dispose() => _registration.Dispose(this);
+        void IDisposable.Dispose() => _registration.Dispose(this);
     }
 
     public class GridSearchSettings : ComponentBase, IDisposable
@@ -226,7 +226,7 @@ namespace Syncfusion.Blazor.Grids
         [Parameter] public bool IgnoreCase { get; set; } = true;
 
         protected override void OnParametersSet() => _registration.Update(Grid, this);
-        public void Dispose() => _registration.Dispose(this);
+        void IDisposable.Dispose() => _registration.Dispose(this);
     }
 
     /// <summary>May appear more than once in a grid: the values each one sets are merged in order.</summary>
@@ -250,7 +250,7 @@ namespace Syncfusion.Blazor.Grids
         }
 
         protected override void OnParametersSet() => _registration.Update(Grid, this);
-        public void Dispose() => _registration.Dispose(this);
+        void IDisposable.Dispose() => _registration.Dispose(this);
     }
 
     public class GridSortSettings : ComponentBase, IDisposable
@@ -264,7 +264,7 @@ namespace Syncfusion.Blazor.Grids
 
         protected override void OnParametersSet() => _registration.Update(Grid, this);
         protected override void BuildRenderTree(RenderTreeBuilder builder) => builder.AddContent(0, ChildContent);
-        public void Dispose() => _registration.Dispose(this);
+        void IDisposable.Dispose() => _registration.Dispose(this);
     }
 
     public class GridSortColumns : ComponentBase
@@ -284,7 +284,7 @@ namespace Syncfusion.Blazor.Grids
         [Parameter] public SortDirection Direction { get; set; }
 
         protected override void OnParametersSet() => _registration.Update(Grid, this);
-        public void Dispose() => _registration.Dispose(this);
+        void IDisposable.Dispose() => _registration.Dispose(this);
     }
 
     /// <summary>Rows are grouped by Columns (field names), each group opened by a caption row.</summary>
@@ -301,7 +301,7 @@ namespace Syncfusion.Blazor.Grids
         [Parameter] public RenderFragment<object> CaptionTemplate { get; set; }
 
         protected override void OnParametersSet() => _registration.Update(Grid, this);
-        public void Dispose() => _registration.Dispose(this);
+        void IDisposable.Dispose() => _registration.Dispose(this);
     }
 
     public class GridTemplates : ComponentBase, IDisposable
@@ -316,7 +316,7 @@ namespace Syncfusion.Blazor.Grids
         [Parameter] public RenderFragment<EmptyRecordTemplateContext> EmptyRecordTemplate { get; set; }
 
         protected override void OnParametersSet() => _registration.Update(Grid, this);
-        public void Dispose() => _registration.Dispose(this);
+        void IDisposable.Dispose() => _registration.Dispose(this);
     }
 
     public class GridTextWrapSettings : ComponentBase, IDisposable
@@ -327,7 +327,7 @@ namespace Syncfusion.Blazor.Grids
         [Parameter] public WrapMode WrapMode { get; set; }
 
         protected override void OnParametersSet() => _registration.Update(Grid, this);
-        public void Dispose() => _registration.Dispose(this);
+        void IDisposable.Dispose() => _registration.Dispose(this);
     }
 
     /// <summary>The grid's event callbacks. Ignored when TValue differs from the grid's.</summary>
@@ -365,6 +365,6 @@ namespace Syncfusion.Blazor.Grids
         [Parameter] public EventCallback<DetailsCollapsedEventArgs<TValue>> DetailsCollapsed { get; set; }
 
         protected override void OnParametersSet() => _registration.Update(Grid, this);
-        public void Dispose() => _registration.Dispose(this);
+        void IDisposable.Dispose() => _registration.Dispose(this);
     }
 }

@@ -190,7 +190,6 @@ namespace Syncfusion.Blazor.Grids
                     if (ReferenceEquals(child, _events)) _events = null;
                     break;
             }
-            Render();
         }
 
         private static bool Set<T>(ref T field, T value) where T : class
@@ -203,10 +202,10 @@ namespace Syncfusion.Blazor.Grids
         private void Render()
         {
             if (!_attached || _disposed) return;
-            try { StateHasChanged(); } catch (InvalidOperationException) { }
+            try { StateHasChanged(); } catch (Exception) { }
         }
 
-        public void Dispose() => _disposed = true;
+        void IDisposable.Dispose() => _disposed = true;
 
         protected override void OnInitialized() => _attached = true;
 
@@ -1143,9 +1142,7 @@ namespace Syncfusion.Blazor.Grids
         }
 
         private IEnumerable<ColumnModel> EditableColumns() => Columns.Where(c =>
-            !string.IsNullOrEmpty(c.Field) && c.AllowEditing
-            && (IsVisible(c) || (_isAdd && c.IsPrimaryKey && !c.IsIdentity))
-            && !(_isAdd && c.IsIdentity));
+            !string.IsNullOrEmpty(c.Field) && c.AllowEditing && IsVisible(c) && !(_isAdd && c.IsIdentity));
 
         private void RenderEditForm(RenderTreeBuilder b)
         {

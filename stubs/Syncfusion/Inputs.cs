@@ -37,7 +37,7 @@ namespace Syncfusion.Blazor.Inputs
         public IReadOnlyList<IBrowserFile> Files { get; set; }
     }
 
-    internal static class Label
+    internal static class FloatLabelHelper
     {
         /// <summary>A &lt;label&gt; with the placeholder text, unless the float label is off.</summary>
         public static void Render(RenderTreeBuilder b, FloatLabelType type, string text, string forId)
@@ -98,7 +98,7 @@ namespace Syncfusion.Blazor.Inputs
             b.OpenElement(0, "span");
             b.AddAttribute(1, "class", string.IsNullOrEmpty(CssClass) ? "sf-textbox" : "sf-textbox " + CssClass);
             if (!string.IsNullOrEmpty(Width)) b.AddAttribute(2, "style", $"width:{Util.Size(Width)}");
-            b.AddContent(3, r => Label.Render(r, FloatLabelType, Placeholder, ID));
+            b.AddContent(3, r => FloatLabelHelper.Render(r, FloatLabelType, Placeholder, ID));
             b.OpenElement(4, Multiline ? "textarea" : "input");
             if (!Multiline) b.AddAttribute(5, "type", Type == InputType.Password ? "password" : "text");
             b.AddMultipleAttributes(6, Util.Attrs(AdditionalAttributes, "oninput", "onchange", "class"));
@@ -187,7 +187,7 @@ namespace Syncfusion.Blazor.Inputs
             b.CloseComponent();
             b.OpenElement(4, "span");
             b.AddAttribute(5, "class", "sf-numeric");
-            b.AddContent(6, r => Label.Render(r, FloatLabelType, Placeholder, ID));
+            b.AddContent(6, r => FloatLabelHelper.Render(r, FloatLabelType, Placeholder, ID));
             b.OpenElement(7, "input");
             b.AddAttribute(8, "type", "number");
             b.AddAttribute(9, "class", "sf-input");

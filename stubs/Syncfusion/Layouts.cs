@@ -125,7 +125,7 @@ namespace Syncfusion.Blazor.Layouts
 
         protected override void OnParametersSet() => Layout?.Add(this);
 
-        public void Dispose() => Layout?.Remove(this);
+        void IDisposable.Dispose() => Layout?.Remove(this);
 
         protected override void BuildRenderTree(RenderTreeBuilder b)
         {

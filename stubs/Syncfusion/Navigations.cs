@@ -63,7 +63,6 @@ namespace Syncfusion.Blazor.Navigations
         {
             if (child is ToolbarItem item) _items.Remove(item);
             if (ReferenceEquals(child, _events)) _events = null;
-            if (_attached) StateHasChanged();
         }
 
         private Task Click(ToolbarItem item) =>
@@ -145,7 +144,7 @@ namespace Syncfusion.Blazor.Navigations
         [Parameter] public RenderFragment Template { get; set; }
 
         protected override void OnParametersSet() => _registration.Update(Toolbar, this);
-        public void Dispose() => _registration.Dispose(this);
+        void IDisposable.Dispose() => _registration.Dispose(this);
     }
 
     public class ToolbarEvents : ComponentBase, IDisposable
@@ -156,7 +155,7 @@ namespace Syncfusion.Blazor.Navigations
         [Parameter] public EventCallback<ClickEventArgs> Clicked { get; set; }
 
         protected override void OnParametersSet() => _registration.Update(Toolbar, this);
-        public void Dispose() => _registration.Dispose(this);
+        void IDisposable.Dispose() => _registration.Dispose(this);
     }
 
     internal interface ITabHost : IChildHost
@@ -188,7 +187,6 @@ namespace Syncfusion.Blazor.Navigations
         {
             if (child is TabItem item) _items.Remove(item);
             if (ReferenceEquals(child, _events)) _events = null;
-            if (_attached) StateHasChanged();
         }
 
         private async Task Select(int index)
@@ -276,7 +274,7 @@ namespace Syncfusion.Blazor.Navigations
             b.CloseComponent();
         }
 
-        public void Dispose() => _registration.Dispose(this);
+        void IDisposable.Dispose() => _registration.Dispose(this);
     }
 
     public class TabHeader : ComponentBase
@@ -302,6 +300,6 @@ namespace Syncfusion.Blazor.Navigations
         [Parameter] public EventCallback<SelectEventArgs> Selected { get; set; }
 
         protected override void OnParametersSet() => _registration.Update(Tab, this);
-        public void Dispose() => _registration.Dispose(this);
+        void IDisposable.Dispose() => _registration.Dispose(this);
     }
 }

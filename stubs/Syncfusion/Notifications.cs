@@ -73,7 +73,7 @@ namespace Syncfusion.Blazor.Notifications
             _ = InvokeAsync(StateHasChanged);
         }
 
-        public void Dispose() => _disposed = true;
+        void IDisposable.Dispose() => _disposed = true;
 
         protected override void BuildRenderTree(RenderTreeBuilder b)
         {

@@ -182,7 +182,7 @@ namespace Syncfusion.Blazor.Popups
         [Parameter] public RenderFragment Content { get; set; }
 
         protected override void OnParametersSet() => _registration.Update(Host, this);
-        public void Dispose() => _registration.Dispose(this);
+        void IDisposable.Dispose() => _registration.Dispose(this);
     }
 
     public class DialogButtons : ComponentBase
@@ -203,7 +203,7 @@ namespace Syncfusion.Blazor.Popups
         [Parameter] public EventCallback<MouseEventArgs> OnClick { get; set; }
 
         protected override void OnParametersSet() => _registration.Update(Host, this);
-        public void Dispose() => _registration.Dispose(this);
+        void IDisposable.Dispose() => _registration.Dispose(this);
     }
 
     public class DialogEvents : ComponentBase, IDisposable
@@ -214,7 +214,7 @@ namespace Syncfusion.Blazor.Popups
         [Parameter] public EventCallback<CloseEventArgs> Closed { get; set; }
 
         protected override void OnParametersSet() => _registration.Update(Host, this);
-        public void Dispose() => _registration.Dispose(this);
+        void IDisposable.Dispose() => _registration.Dispose(this);
     }
 
     public class DialogAnimationSettings : ComponentBase

@@ -125,7 +125,7 @@ namespace Syncfusion.Blazor.SplitButtons
         [Parameter] public bool Separator { get; set; }
 
         protected override void OnParametersSet() => _registration.Update(Host, this);
-        public void Dispose() => _registration.Dispose(this);
+        void IDisposable.Dispose() => _registration.Dispose(this);
     }
 
     public class DropDownButtonEvents : ComponentBase, IDisposable
@@ -136,6 +136,6 @@ namespace Syncfusion.Blazor.SplitButtons
         [Parameter] public EventCallback<MenuEventArgs> ItemSelected { get; set; }
 
         protected override void OnParametersSet() => _registration.Update(Host, this);
-        public void Dispose() => _registration.Dispose(this);
+        void IDisposable.Dispose() => _registration.Dispose(this);
     }
 }
