@@ -1,6 +1,6 @@
 using Microsoft.AspNetCore.Components.Authorization;
 using MudBlazor.Services;
-using PelleNia.Tissue.TissueServer.TissueServerClassLibrary.Permission;
+using PelleNia.Tissue.TissueServer.TissueServerClassLibrary.V2.Data.DataEntry;
 using PelleNia.Tissue.TissueServer.TissueServerDataAccess.DBConfiguration;
 using PelleNia.Tissue.TissueServer.TissueWebApp;
 using PelleNia.Tissue.TissueServer.TissueWebApp.Authentication;
@@ -18,15 +18,12 @@ builder.Services.Configure<RequestLocalizationOptions>(options =>
     options.SetDefaultCulture("de-DE").AddSupportedCultures("de-DE").AddSupportedUICultures("de-DE"));
 builder.Services.AddTransient<LocalizationCookiesMiddleware>();
 builder.Services.AddHttpContextAccessor();
+builder.Services.AddHttpClient();
 builder.Services.AddMudServices();
 
 builder.Services.AddAuthentication(WindowsAuthStandInHandler.SchemeName)
     .AddWindowsStandIn(builder.Configuration["WindowsAuth:User"]);
-builder.Services.AddAuthorization(options =>
-{
-    foreach (var permission in Permissions.GetRegisteredPermissions())
-        options.AddPolicy(permission, policy => policy.RequireClaim(ApplicationClaimTypes.Permission, permission));
-});
+builder.Services.AddAuthorization(options => options.AddPermissionPolicies());
 builder.Services.AddCascadingAuthenticationState();
 builder.Services.AddScoped<TissueAuthStateProvider>();
 builder.Services.AddScoped<AuthenticationStateProvider>(sp => sp.GetRequiredService<TissueAuthStateProvider>());
@@ -35,7 +32,7 @@ builder.Services.AddScoped<ISessionService, SessionService>();
 
 var app = builder.Build();
 
-DatabaseSetup.EnsureCreated(app.Configuration["WindowsAuth:User"], Permissions.GetRegisteredPermissions());
+DatabaseSetup.EnsureCreated(app.Configuration["WindowsAuth:User"], RoleManagement.GetPermissionCatalogue());
 
 app.MapStaticAssets();
 app.UseRequestLocalization();

@@ -102,7 +102,7 @@ namespace Syncfusion.Blazor.Inputs
             b.OpenElement(4, Multiline ? "textarea" : "input");
             if (!Multiline) b.AddAttribute(5, "type", Type == InputType.Password ? "password" : "text");
             b.AddMultipleAttributes(6, Util.Attrs(AdditionalAttributes, "oninput", "onchange", "class"));
-            b.AddAttribute(7, "class", Util.Css(AdditionalAttributes, "sf-input"));
+            b.AddAttribute(7, "class", Util.Css(AdditionalAttributes, "sf-input e-input"));
             if (!string.IsNullOrEmpty(ID)) b.AddAttribute(8, "id", ID);
             b.AddAttribute(9, "placeholder", Placeholder);
             b.AddAttribute(10, "value", Value);

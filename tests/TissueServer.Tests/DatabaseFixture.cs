@@ -1,5 +1,6 @@
 using System.Security.Claims;
 using Microsoft.AspNetCore.Http;
+using PelleNia.Tissue.TissueServer.TissueServerClassLibrary.V2.Data.DataEntry;
 using PelleNia.Tissue.TissueServer.TissueServerDataAccess.DBConfiguration;
 
 namespace TissueServer.Tests;
@@ -15,7 +16,7 @@ public class DatabaseFixture
     {
         foreach (var file in Directory.GetFiles(AppContext.BaseDirectory, "*.db"))
             File.Delete(file);
-        DatabaseSetup.EnsureCreated(LogonName, new[] { "Permissions.AuditLogs.View" });
+        DatabaseSetup.EnsureCreated(LogonName, RoleManagement.GetPermissionCatalogue().Where(c => c.ClaimValue == "Permissions.AuditLogs.View"));
     }
 
     /// <summary>

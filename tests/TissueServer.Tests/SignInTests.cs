@@ -1,10 +1,8 @@
 using Bunit;
-using Microsoft.AspNetCore.Components.Authorization;
 using Microsoft.Extensions.DependencyInjection;
 using PelleNia.Tissue.TissueServer.TissueServerClassLibrary.Permission;
 using PelleNia.Tissue.TissueServer.TissueWebApp.Authentication;
 using PelleNia.Tissue.TissueServer.TissueWebApp.Pages.Authentication;
-using PelleNia.Tissue.TissueServer.TissueWebApp.Services;
 
 namespace TissueServer.Tests;
 
@@ -16,14 +14,7 @@ public class SignInTests
     /// </summary>
     private static (TissueAuthStateProvider state, IRenderedComponent<Login> page) SignIn(string windowsUser)
     {
-        var ctx = new BunitContext();
-        ctx.Services.AddLocalization();
-        ctx.Services.AddSingleton(DatabaseFixture.Accessor(windowsUser));
-        ctx.Services.AddScoped<TissueAuthStateProvider>();
-        ctx.Services.AddScoped<AuthenticationStateProvider>(sp => sp.GetRequiredService<TissueAuthStateProvider>());
-        ctx.Services.AddCascadingAuthenticationState();
-        ctx.Services.AddScoped<IIdentityService, IdentityService>();
-        ctx.Services.AddScoped<ISessionService, SessionService>();
+        var ctx = WebContext.New(windowsUser);
         var page = ctx.Render<Login>();
         page.Find("button").Click();
         return (ctx.Services.GetRequiredService<TissueAuthStateProvider>(), page);

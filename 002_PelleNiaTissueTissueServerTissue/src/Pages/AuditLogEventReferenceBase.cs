@@ -3,8 +3,6 @@ using Microsoft.AspNetCore.Authorization;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Authorization;
 using Microsoft.JSInterop;
-using PelleNia.Tissue.TissueServer.TissueServerClassLibrary;
-using PelleNia.Tissue.TissueServer.TissueServerDataAccess;
 using PelleNia.Tissue.TissueServer.TissueServerDataAccess.Models;
 
 namespace PelleNia.Tissue.TissueServer.TissueWebApp.Pages
@@ -25,5 +23,11 @@ namespace PelleNia.Tissue.TissueServer.TissueWebApp.Pages
         /// Starts as an empty list so the page can render before any entries are loaded.
         /// </summary>
         protected List<AuditLogEventReference>? AuditLogEventReferences { get; set; } = new();
+
+        protected override void OnInitialized()
+        {
+            using var db = new CorneaBankDb1Context();
+            AuditLogEventReferences = db.AuditLogEventReferences.ToList();
+        }
     }
 }

@@ -1,10 +1,6 @@
-using PelleNia.Tissue.TissueServer.TissueServerDataAccess.Models.DataProcessingSupportModels;
 using PelleNia.Tissue.TissueServer.TissueWebApp.Resources.Shared;
-using PelleNia.Tissue.TissueWebApp.Utilities;
-using PelleNia.Tissue.TissueWebApp.ApiHelpers.Extentions;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;
-using PelleNia.Tissue.TissueServer.TissueWebApp.ApiHelpers.Models;
 using Microsoft.Extensions.Localization;
 using Syncfusion.Blazor.Grids;
 using PelleNia.Tissue.TissueServer.TissueServerDataAccess.Models;

@@ -14,8 +14,8 @@ namespace PelleNia.Tissue.TissueServer.TissueServerDataAccess.DBConfiguration
     {
         public const string SystemLogonName = "SYSTEM DB1";
 
-        /// <param name="logonName">The user that signs in, with every permission in the admin role.</param>
-        public static void EnsureCreated(string logonName, IEnumerable<string> permissions)
+        /// <param name="logonName">The user that signs in, with the given permission claims in the admin role.</param>
+        public static void EnsureCreated(string logonName, IEnumerable<UserRoleClaim> permissionClaims)
         {
             using (var audit = new CorneaDb01AuditContext()) audit.Database.EnsureCreated();
             using (var config = new TissueConfigDbContext()) config.Database.EnsureCreated();
@@ -33,8 +33,8 @@ namespace PelleNia.Tissue.TissueServer.TissueServerDataAccess.DBConfiguration
             db.UserProfiles.AddRange(new UserProfile { Id = 1, UserAccountId = 1 }, new UserProfile { Id = 2, UserAccountId = 2 });
 
             var admin = new UserRole { Id = 1, RoleName = "Administrator", IsActive = true };
-            foreach (var permission in permissions)
-                admin.UserRoleClaims.Add(new UserRoleClaim { ClaimType = "Permission", ClaimValue = permission, Group = permission.Split('.')[1] });
+            foreach (var claim in permissionClaims)
+                admin.UserRoleClaims.Add(claim);
             db.UserRoles.Add(admin);
             db.UserUserRoleAssignments.Add(new UserUserRoleAssignment { UserId = 2, UserRoleId = 1 });
 

@@ -1,4 +1,3 @@
-using PelleNia.Tissue.TissueServer.TissueServerAuditingClassLibrary.Models;
 using PelleNia.Tissue.TissueServer.TissueServerDataAccess.Models;
 using Microsoft.AspNetCore.Authorization;
 using Microsoft.AspNetCore.Components;

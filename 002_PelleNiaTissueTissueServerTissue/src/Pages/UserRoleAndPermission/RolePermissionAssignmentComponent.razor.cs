@@ -2,8 +2,6 @@ using Syncfusion.Blazor.Buttons;
 using Syncfusion.Blazor.Cards;
 using Syncfusion.Blazor.DropDowns;
 using Syncfusion.Blazor.Inputs;
-using PelleNia.Tissue.TissueServer.TissueWebApp.Services.Interface;
-using PelleNia.Tissue.TissueServer.TissueServerClassLibrary.Services.interfaces;
 using Microsoft.Extensions.Localization;
 using Microsoft.AspNetCore.Components;
 
@@ -88,8 +86,8 @@ public class RolePermissionAssignmentComponent : RolePermissionAssignmentCompone
         __builder.OpenElement(33, "div");
         __builder.AddAttribute(34, "id", "RoleTextBox");
         // visibility:hidden keeps the box's layout space while it is hidden, so showing it does
-        // not shift the controls below it.
-        __builder.AddAttribute(35, "style", "visibility:hidden;width:650px;");
+        // not shift the controls below it. It is shown while a role is added or renamed.
+        __builder.AddAttribute(35, "style", (RoleNameBoxVisible ? "" : "visibility:hidden;") + "width:650px;");
         __builder.AddContent(36, (string)((Microsoft.Extensions.Localization.IStringLocalizer)StrRec)["RolePageRoleName"]);
         __builder.AddContent(37, ":\u00A0");
         __builder.OpenComponent<Syncfusion.Blazor.Inputs.SfTextBox>(38);
