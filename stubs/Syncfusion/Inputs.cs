@@ -55,7 +55,10 @@ namespace Syncfusion.Blazor.Inputs
     /// Captured attributes (oninput, onkeydown, title, style, ...) go onto the input.</summary>
     public class SfTextBox : ComponentBase
     {
-        [Parameter] public string Value { get; set; }
+        private string value;
+
+        /// <summary>A value set from the page's code shows in the box at once.</summary>
+        [Parameter] public string Value { get => value; set { if (this.value == value) return; this.value = value; StateHasChanged(); } }
         [Parameter] public EventCallback<string> ValueChanged { get; set; }
         [Parameter] public Expression<Func<string>> ValueExpression { get; set; }
         [Parameter] public string Placeholder { get; set; }

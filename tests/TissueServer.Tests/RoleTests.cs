@@ -73,6 +73,16 @@ public class RoleTests
         Assert.False(db.UserRoles.Single(r => r.RoleName == "Pruefer 2").IsActive);
         Assert.Equal(new[] { "Records:Permissions.Records.View" }, StoredClaims("Pruefer 2"));
         Assert.Contains("Pruefer 2", page.Find("#RoleList").TextContent);
+
+        var adminClaims = StoredClaims("Administrator");
+        Choose(page, "Administrator");
+        Click(page, "RolePageEdit");
+        Assert.Equal("Administrator", page.Find("#TBRolename").GetAttribute("value"));
+        page.Find("#save").Click();
+        Assert.Equal(1, db.UserRoles.Count(r => r.RoleName == "Pruefer 2"));
+        Assert.Equal(adminClaims, StoredClaims("Administrator"));
+        Click(page, "RolePageAdd");
+        Assert.Equal("", page.Find("#TBRolename").GetAttribute("value"));
     }
 
     [Fact]

@@ -75,10 +75,15 @@ namespace PelleNia.Tissue.TissueServer.TissueWebApp.Pages.UserRoleAndPermission
 
         protected Task isActiveChange(Syncfusion.Blazor.Buttons.ChangeEventArgs<bool> args) => Modified();
 
-        protected Task addRole() => ShowRole(new UserRole { IsActive = true }, true);
+        protected Task addRole()
+        {
+            sfTB.Value = "";
+            return ShowRole(new UserRole { IsActive = true }, true);
+        }
 
         protected Task editRole()
         {
+            sfTB.Value = RolePermissionObjectData.SelectedRole.RoleName;
             RoleNameBoxVisible = true;
             return Modified();
         }
