@@ -11,8 +11,6 @@ using System.IO;
 using PelleNia.Tissue.TissueServer.TissueServerDataAccess.Models;
 using PelleNia.Tissue.TissueServer.TissueServerClassLibrary.V2.Data.DataEntry;
 using Syncfusion.Pdf.Graphics;
-using PelleNia.Tissue.TissueServer.TissueServerClassLibrary.V2.Data.Setup;
-using PelleNia.Tissue.TissueServer.TissueServerDataAccess.DataContext;
 using System.Xml.Linq;
 using System.Data;
 using Microsoft.AspNetCore.Http;
@@ -81,7 +79,7 @@ namespace PelleNia.Tissue.TissueServer.TissueWebApp.Helper
             //Set the wwwRootFolderPath  
             var wwwRootFolderPath = Path.Combine(Directory.GetCurrentDirectory(), "wwwroot");
             //To add image logo  
-            var googleLogoPath = wwwRootFolderPath + "\\images\\";   //the last back-slah is a must
+            var googleLogoPath = Path.Combine(wwwRootFolderPath, "images") + Path.DirectorySeparatorChar;   //the last separator is a must
 
             // Also reused as the TryParse output further down, so after the sample sections it no
             // longer holds the print time.
