@@ -563,6 +563,8 @@ namespace Syncfusion.Blazor.Grids
         private bool Validate()
         {
             _editErrors.Clear();
+            // A dialog template brings its own inputs: the column rules have no field there to check.
+            if (_edit?.Template != null) return true;
             foreach (var col in EditableColumns())
             {
                 if (col.ValidationRules?.Required != true) continue;

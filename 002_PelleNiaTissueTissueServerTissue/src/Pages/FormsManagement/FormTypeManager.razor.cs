@@ -6,7 +6,6 @@ using Microsoft.AspNetCore.Components;
 using Microsoft.Extensions.Localization;
 using PelleNia.Tissue.TissueServer.TissueServerDataAccess.Models;
 using Syncfusion.Blazor.Notifications;
-using PelleNia.Tissue.TissueServer.TissueWebApp.Components;
 using Syncfusion.Blazor.Navigations;
 
 

@@ -1,9 +1,4 @@
-using PelleNia.Tissue.TissueServer.TissueServerClassLibrary.Enums;
 using PelleNia.Tissue.TissueServer.TissueServerDataAccess.Models;
-using PelleNia.Tissue.TissueServer.TissueWebApp.Services.FormsManagement.FormTypes;
-using PelleNia.Tissue.TissueWebApp.Components.Reusable;
-using PelleNia.Tissue.TissueWebApp.Enums;
-using PelleNia.Tissue.TissueWebApp.Services;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Forms;
 using Microsoft.AspNetCore.Components.Rendering;
@@ -19,8 +14,6 @@ using Syncfusion.Blazor.Grids;
 using Syncfusion.Blazor.Notifications;
 using System.Xml.Linq;
 using System.Xml.Serialization;
-using static PelleNia.Tissue.TissueWebApp.Services.TissueUtilityService;
-using static System.Runtime.InteropServices.JavaScript.JSType;
 
 namespace PelleNia.Tissue.TissueServer.TissueWebApp.Pages.FormsManagement
 {
