@@ -314,8 +314,18 @@ namespace Syncfusion.Blazor.Data
             return this;
         }
 
+        internal readonly List<(string Key, string[] Fields)> Searches = new();
+
+        /// <summary>Rows must hold the key (ignoring case) in at least one of the fields.</summary>
+        public Query Search(string searchKey, IEnumerable<string> fieldNames)
+        {
+            Searches.Add((searchKey ?? "", fieldNames?.ToArray() ?? Array.Empty<string>()));
+            return this;
+        }
+
         internal IEnumerable<T> Apply<T>(IEnumerable<T> rows) =>
-            Conditions.Count == 0 ? rows : rows.Where(r => Conditions.All(c => Matches(r, c.Field, c.Op, c.Value)));
+            rows.Where(r => Conditions.All(c => Matches(r, c.Field, c.Op, c.Value))
+                         && Searches.All(s => s.Fields.Any(f => Util.Str(Util.GetPath(r, f)).Contains(s.Key, StringComparison.OrdinalIgnoreCase))));
 
         private static bool Matches(object row, string field, string op, object expected)
         {

@@ -130,6 +130,15 @@ namespace Syncfusion.Blazor.Grids
             Render();
         }
 
+        /// <summary>Filters the column by the value (as its text filter; the operator is not used).</summary>
+        public async Task FilterByColumnAsync(string fieldName, string filterOperator, object filterValue)
+        {
+            var col = ColumnOf(fieldName);
+            if (col == null) return;
+            await SetTextFilter(col, filterValue?.ToString());
+            Render();
+        }
+
         /// <summary>Starts editing the selected row.</summary>
         public Task StartEditAsync() => _hasSelection ? BeginEdit(_selected) : Task.CompletedTask;
 

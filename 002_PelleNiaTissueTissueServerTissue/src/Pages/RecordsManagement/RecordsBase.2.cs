@@ -1,15 +1,9 @@
 #pragma warning disable CS8625
 
 using PelleNia.Tissue.TissueServer.TissueServerClassLibrary.V2.Data.DataEntry;
-using PelleNia.Tissue.TissueServer.TissueServerDataAccess.Constants.Permissions;
 using PelleNia.Tissue.TissueServer.TissueServerDataAccess.Models;
-using PelleNia.Tissue.TissueServer.TissueWebApp.Pages.UserManagementSingleton;
-using PelleNia.Tissue.TissueServer.TissueWebApp.Pages.Filters;
 using PelleNia.TissueServer.TissueServerAuditingClassLibrary.ExternalDb_Logging;
 using PelleNia.Tissue.TissueServer.TissueWebApp.Pages.Settings;
-using PelleNia.Tissue.TissueServer.TissueServerClassLibrary.V2.Models.EnumList;
-using PelleNia.Tissue.TissueServer.TissueServerClassLibrary.V2.Data.Managament;
-using PelleNia.Tissue.TissueServer.TissueWebApp.Pages.BatchInfoMgmt;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Mvc;
 using Syncfusion.Blazor.SplitButtons;
@@ -18,18 +12,12 @@ using Syncfusion.Blazor.Navigations;
 using Syncfusion.Blazor.Grids;
 using Microsoft.EntityFrameworkCore;
 using Microsoft.AspNetCore.Components.Web;
-using PelleNia.Tissue.TissueServer.TissueWebApp.Pages.InfoAndDeleteEntries;
 using Syncfusion.Blazor.Buttons;
 using Microsoft.AspNetCore.Components.Forms;
 using System.Text.Json;
 using Microsoft.JSInterop;
 using Microsoft.AspNetCore.Http;
 using Microsoft.AspNetCore.Authorization;
-using PelleNia.Tissue.TissueServer.TissueServerDataAccess.DataMigration;
-using static PelleNia.Tissue.TissueServer.TissueServerClassLibrary.V2.Data.SystemSettings.SystemSettingsManagement;
-using static PelleNia.Tissue.TissueServer.TissueServerClassLibrary.V2.Data.SortingContainer.SortingContainerManagement;
-using static PelleNia.Tissue.TissueServer.TissueServerClassLibrary.V2.Data.SortingContainer.CassetteCreationControlManagement;
-using static PelleNia.Tissue.TissueServer.TissueServerDataAccess.Models.Batch;
 
 namespace PelleNia.Tissue.TissueServer.TissueWebApp.Pages.RecordsManagement
 {
@@ -98,8 +86,8 @@ namespace PelleNia.Tissue.TissueServer.TissueWebApp.Pages.RecordsManagement
             if (SelectedRecord != null)
             {
                 // When the form was added, this returns the updated record and fills
-                // OptionalFormGuid through the ref parameter.
-                openOptionalForm = fmgmt.AddOptionalFormToRecord(SelectedRecord.RecordUniqueIdentifier, int.Parse(args.Item.Id), ref OptionalFormGuid);
+                // OptionalFormGuid through the out parameter.
+                openOptionalForm = fmgmt.AddOptionalFormToRecord(SelectedRecord.RecordUniqueIdentifier, int.Parse(args.Item.Id), out OptionalFormGuid);
             }
 
             if (openOptionalForm != null)
@@ -135,23 +123,23 @@ namespace PelleNia.Tissue.TissueServer.TissueWebApp.Pages.RecordsManagement
             if (SelectedRecord.RecordType == (int)TissueServerDataAccess.Models.RecordType.SpenderType)
             {
 
-                cdbalmgmt.AddAuditLogEvent(980, LogEventSeverity.Informational, "SpenderAddOptForm", ali, "", Guid.NewGuid(), null);
+                cdbalmgmt.AddAuditLogEvent(980, LogEventSeverity.Information, "SpenderAddOptForm", ali, "", Guid.NewGuid(), null);
             }
 
 
             if (SelectedRecord.RecordType == (int)TissueServerDataAccess.Models.RecordType.BrutschrankType)
             {
-                cdbalmgmt.AddAuditLogEvent(981, LogEventSeverity.Informational, "BrutschrankAddOptForm", ali, "", Guid.NewGuid(), null);
+                cdbalmgmt.AddAuditLogEvent(981, LogEventSeverity.Information, "BrutschrankAddOptForm", ali, "", Guid.NewGuid(), null);
             }
 
             if (SelectedRecord.RecordType == (int)TissueServerDataAccess.Models.RecordType.BrutschrankForeignType)
             {
-                cdbalmgmt.AddAuditLogEvent(20032, LogEventSeverity.Informational, "BrutschrankAddOptFormFremd", ali, "", Guid.NewGuid(), null);
+                cdbalmgmt.AddAuditLogEvent(20032, LogEventSeverity.Information, "BrutschrankAddOptFormFremd", ali, "", Guid.NewGuid(), null);
             }
 
             if (SelectedRecord.RecordType == (int)TissueServerDataAccess.Models.RecordType.LocationBasedNoContact)
             {
-                cdbalmgmt.AddAuditLogEvent(20033, LogEventSeverity.Informational, "BrutschrankAddOptFormLU", ali, "", Guid.NewGuid(), null);
+                cdbalmgmt.AddAuditLogEvent(20033, LogEventSeverity.Information, "BrutschrankAddOptFormLU", ali, "", Guid.NewGuid(), null);
             }
 
             StateHasChanged();

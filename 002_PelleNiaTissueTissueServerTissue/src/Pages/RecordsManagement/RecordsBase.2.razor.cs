@@ -6,7 +6,6 @@ using Syncfusion.Blazor.Grids;
 using Syncfusion.Blazor.Navigations;
 using System.Reflection.Metadata;
 using Microsoft.JSInterop;
-using PelleNia.Tissue.TissueServer.TissueWebApp.Services;
 using Action = System.Action;
 using PelleNia.Tissue.TissueServer.TissueWebApp.Helper;
 using Microsoft.AspNetCore.Components.Authorization;
@@ -15,18 +14,12 @@ using Microsoft.Extensions.Localization;
 using PelleNia.Tissue.TissueServer.TissueWebApp.Resources.Shared;
 using Syncfusion.Blazor.Inputs;
 using Syncfusion.Blazor.Notifications;
-using TissueServerDataAccess.Interfaces;
-using PelleNia.Tissue.TissueServer.TissueServerClassLibrary.V2.Data.AdministrationManagements;
-using PelleNia.Tissue.TissueServer.TissueServerDataAccess.Forms.Kworb.BzWithdrawalNotification;
 using PelleNia.Tissue.TissueServer.TissueServerDataAccess.Models;
-using PelleNia.Tissue.TissueServer.TissueServerClassLibrary.V2.Data.Security.Auth;
 
 using Syncfusion.Blazor.DropDowns;
 using PelleNia.TissueServer.TissueServerAuditingClassLibrary.ExternalDb_Logging;
 using Microsoft.Extensions.Logging;
 using Newtonsoft.Json;
-using TissueServerDataAccess.ExternalInterfaces.Kworb.Results;
-using PelleNia.Tissue.TissueServer.TissueServerClassLibrary.V2.Data.Kworb;
 
 namespace PelleNia.Tissue.TissueServer.TissueWebApp.Pages.RecordsManagement
 {

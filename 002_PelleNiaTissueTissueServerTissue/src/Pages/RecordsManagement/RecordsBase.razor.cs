@@ -1,10 +1,7 @@
-using PelleNia.Tissue.TissueServer.TissueServerClassLibrary.V2;
 using PelleNia.Tissue.TissueServer.TissueServerClassLibrary.V2.Data.DataEntry;
-using PelleNia.Tissue.TissueWebApp.Pages.Matching;
 using PelleNia.TissueServer.TissueServerAuditingClassLibrary.ExternalDb_Logging;
 using PelleNia.Tissue.TissueServer.TissueServerClassLibrary.Logic;
 using PelleNia.Tissue.TissueServer.TissueServerClassLibrary.V2.Data.DataInputCheck;
-using PelleNia.Tissue.TissueServer.TissueServerClassLibrary.V2.UI;
 using PelleNia.Tissue.TissueServer.TissueServerDataAccess.Models;
 using PelleNia.Tissue.TissueServer.TissueWebApp.Helper;
 using MudBlazor;
@@ -13,28 +10,18 @@ using Syncfusion.Blazor.Navigations;
 using System.Net.Http.Headers;
 using System.Xml;
 using Microsoft.JSInterop;
-using PelleNia.Tissue.TissueServer.TissueServerClassLibrary.V2.Authentication;
 using Microsoft.AspNetCore.Http;
 using System.Data;
 using Syncfusion.Blazor.Popups;
 using Newtonsoft.Json;
-using PelleNia.Tissue.TissueServer.TissueServerClassLibrary.V2.Data.Misc;
 using Syncfusion.Blazor.SplitButtons;
-using PelleNia.Tissue.TissueServer.TissueServerClassLibrary.V2.Geographic_Management;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Authorization;
 using Microsoft.AspNetCore.Authentication;
 using System.Security.Claims;
-using PelleNia.Tissue.TissueServer.TissueServerClassLibrary.V2.Organization.Locations;
 using Syncfusion.Blazor.BarcodeGenerator;
 using System;
 using Syncfusion.Blazor.GridExport;
-using Syncfusion.Pdf;
-using Syncfusion.Pdf.Graphics;
-using Syncfusion.Pdf.Grid;
-using Syncfusion.Pdf.BarcodeGenerator;
-using static MudBlazor.CategoryTypes;
-using PelleNia.Tissue.TissueServer.TissueWebApp.Services;
 using Microsoft.AspNetCore.Authorization;
 
 namespace PelleNia.Tissue.TissueServer.TissueWebApp.Pages.RecordsManagement
@@ -140,16 +127,16 @@ namespace PelleNia.Tissue.TissueServer.TissueWebApp.Pages.RecordsManagement
             switch (SelectedRecord.RecordType)
             {
                 case 1://Spender
-                    cdbalmgmt.AddAuditLogEvent((int)ServerOrchestrationMessageType.SpenderRecordOpen, LogEventSeverity.CurrentUser, "SpenderRecordOpen", ali, "", Guid.NewGuid());
+                    cdbalmgmt.AddAuditLogEvent((int)ServerOrchestrationMessageType.SpenderRecordOpen, LogEventSeverity.Information, "SpenderRecordOpen", ali, "", Guid.NewGuid());
                     break;
                 case 2://Brutschrank - Eigen
-                    cdbalmgmt.AddAuditLogEvent((int)ServerOrchestrationMessageType.BrutschrankRecordOpen, LogEventSeverity.CurrentUser, "BrutschrankRecordOpen", ali, "", Guid.NewGuid());
+                    cdbalmgmt.AddAuditLogEvent((int)ServerOrchestrationMessageType.BrutschrankRecordOpen, LogEventSeverity.Information, "BrutschrankRecordOpen", ali, "", Guid.NewGuid());
                     break;
                 case 5://Brutschrank - Fremd
-                    cdbalmgmt.AddAuditLogEvent((int)ServerOrchestrationMessageType.BrutschrankRecordOpenFremd, LogEventSeverity.CurrentUser, "BrutschrankRecordOpenFremd", ali, "", Guid.NewGuid());
+                    cdbalmgmt.AddAuditLogEvent((int)ServerOrchestrationMessageType.BrutschrankRecordOpenFremd, LogEventSeverity.Information, "BrutschrankRecordOpenFremd", ali, "", Guid.NewGuid());
                     break;
                 case 6://Brutschrank - LU
-                    cdbalmgmt.AddAuditLogEvent((int)ServerOrchestrationMessageType.BrutschrankRecordOpenLU, LogEventSeverity.CurrentUser, "BrutschrankRecordOpenLU", ali, "", Guid.NewGuid());
+                    cdbalmgmt.AddAuditLogEvent((int)ServerOrchestrationMessageType.BrutschrankRecordOpenLU, LogEventSeverity.Information, "BrutschrankRecordOpenLU", ali, "", Guid.NewGuid());
                     break;
                 default:
                     break;
@@ -177,7 +164,7 @@ namespace PelleNia.Tissue.TissueServer.TissueWebApp.Pages.RecordsManagement
                 isSideNavMenuClicked = false;
                 // The first call fills RecordHtmlTemplate2 through its side effect, and the second
                 // overwrites it with template type 2, so only the type 2 template stays set.
-                await GetRecordHtmlTemplate();
+                await GetRecordHtmlTemplate(1);
                 RecordHtmlTemplate2 = await GetRecordHtmlTemplate(2);
                 LoadRecordData();
 
@@ -192,16 +179,16 @@ namespace PelleNia.Tissue.TissueServer.TissueWebApp.Pages.RecordsManagement
                 switch (SelectedRecord.RecordType)
                 {
                     case 1://Spender
-                        cdbalmgmt.AddAuditLogEvent((int)ServerOrchestrationMessageType.SpenderRecordSelected, LogEventSeverity.CurrentUser, "SpenderRecordSelected", ali, "", Guid.NewGuid());
+                        cdbalmgmt.AddAuditLogEvent((int)ServerOrchestrationMessageType.SpenderRecordSelected, LogEventSeverity.Information, "SpenderRecordSelected", ali, "", Guid.NewGuid());
                         break;
                     case 2://Brutschrank - Eigen
-                        cdbalmgmt.AddAuditLogEvent((int)ServerOrchestrationMessageType.BrutschrankRecordSelected, LogEventSeverity.CurrentUser, "BrutschrankRecordSelected", ali, "", Guid.NewGuid());
+                        cdbalmgmt.AddAuditLogEvent((int)ServerOrchestrationMessageType.BrutschrankRecordSelected, LogEventSeverity.Information, "BrutschrankRecordSelected", ali, "", Guid.NewGuid());
                         break;
                     case 5://Brutschrank - Fremd
-                        cdbalmgmt.AddAuditLogEvent((int)ServerOrchestrationMessageType.BrutschrankRecordSelectedFremd, LogEventSeverity.CurrentUser, "BrutschrankRecordSelectedFremd", ali, "", Guid.NewGuid());
+                        cdbalmgmt.AddAuditLogEvent((int)ServerOrchestrationMessageType.BrutschrankRecordSelectedFremd, LogEventSeverity.Information, "BrutschrankRecordSelectedFremd", ali, "", Guid.NewGuid());
                         break;
                     case 6://Brutschrank - LU
-                        cdbalmgmt.AddAuditLogEvent((int)ServerOrchestrationMessageType.BrutschrankRecordSelectedLU, LogEventSeverity.CurrentUser, "BrutschrankRecordSelectedLU", ali, "", Guid.NewGuid());
+                        cdbalmgmt.AddAuditLogEvent((int)ServerOrchestrationMessageType.BrutschrankRecordSelectedLU, LogEventSeverity.Information, "BrutschrankRecordSelectedLU", ali, "", Guid.NewGuid());
                         break;
                     default:
                         break;
@@ -329,16 +316,16 @@ namespace PelleNia.Tissue.TissueServer.TissueWebApp.Pages.RecordsManagement
                 switch (SelectedRecord.RecordType)
                 {
                     case 1://Spender
-                        cdbalmgmt.AddAuditLogEvent((int)ServerOrchestrationMessageType.SpeichernNeuSpenderAkte, LogEventSeverity.CurrentUser, "SpeichernNeuSpenderAkte", ali, "", Guid.NewGuid());
+                        cdbalmgmt.AddAuditLogEvent((int)ServerOrchestrationMessageType.SpeichernNeuSpenderAkte, LogEventSeverity.Information, "SpeichernNeuSpenderAkte", ali, "", Guid.NewGuid());
                         break;
                     case 2://Brutschrank - Eigen
-                        cdbalmgmt.AddAuditLogEvent((int)ServerOrchestrationMessageType.SpeichernNeueBrutschrankAkte, LogEventSeverity.CurrentUser, "SpeichernNeueBrutschrankAkte", ali, "", Guid.NewGuid());
+                        cdbalmgmt.AddAuditLogEvent((int)ServerOrchestrationMessageType.SpeichernNeueBrutschrankAkte, LogEventSeverity.Information, "SpeichernNeueBrutschrankAkte", ali, "", Guid.NewGuid());
                         break;
                     case 5://Brutschrank - Fremd
-                        cdbalmgmt.AddAuditLogEvent((int)ServerOrchestrationMessageType.SpeichernNeueBrutschrankAkteFremd, LogEventSeverity.CurrentUser, "SpeichernNeueBrutschrankAkteFremd", ali, "", Guid.NewGuid());
+                        cdbalmgmt.AddAuditLogEvent((int)ServerOrchestrationMessageType.SpeichernNeueBrutschrankAkteFremd, LogEventSeverity.Information, "SpeichernNeueBrutschrankAkteFremd", ali, "", Guid.NewGuid());
                         break;
                     case 6://Brutschrank - LU
-                        cdbalmgmt.AddAuditLogEvent((int)ServerOrchestrationMessageType.SpeichernNeueBrutschrankAkteLU, LogEventSeverity.CurrentUser, "SpeichernNeueBrutschrankAkteLU", ali, "", Guid.NewGuid());
+                        cdbalmgmt.AddAuditLogEvent((int)ServerOrchestrationMessageType.SpeichernNeueBrutschrankAkteLU, LogEventSeverity.Information, "SpeichernNeueBrutschrankAkteLU", ali, "", Guid.NewGuid());
                         break;
                     default:
                         break;

@@ -7,23 +7,9 @@ using System.Xml;
 
 using PelleNia.Tissue.TissueServer.TissueWebApp.Resources.Shared;
 using PelleNia.Tissue.TissueServer.TissueServerAuditingClassLibrary;
-using PelleNia.Tissue.TissueServer.TissueServerClassLibrary.Configuration.DocumentWriter;
-using PelleNia.Tissue.TissueServer.TissueServerClassLibrary.Enums;
-using PelleNia.Tissue.TissueServer.TissueServerClassLibrary.Functions;
 using PelleNia.Tissue.TissueServer.TissueServerClassLibrary.Logic;
-using PelleNia.Tissue.TissueServer.TissueServerClassLibrary.Social.Email;
-using PelleNia.Tissue.TissueServer.TissueServerClassLibrary.V2.Data;
 using PelleNia.Tissue.TissueServer.TissueServerClassLibrary.V2.Data.DataEntry;
-using PelleNia.Tissue.TissueServer.TissueServerClassLibrary.V2.Data.Distribution;
-using PelleNia.Tissue.TissueServer.TissueServerClassLibrary.V2.Data.Documents.Pdf;
-using PelleNia.Tissue.TissueServer.TissueServerClassLibrary.V2.Data.Stats;
-using PelleNia.Tissue.TissueServer.TissueServerClassLibrary.V2.Functions;
-using PelleNia.Tissue.TissueServer.TissueServerClassLibrary.V2.Security;
-using PelleNia.Tissue.TissueServer.TissueServerClassLibrary.V2.Security.AuditLogs;
-using PelleNia.Tissue.TissueServer.TissueServerClassLibrary.V2.Security.UserAndGroupManagement;
-using PelleNia.Tissue.TissueServer.TissueServerDataAccess;
 using PelleNia.Tissue.TissueServer.TissueServerDataAccess.Models;
-using PelleNia.Tissue.TissueServer.TissueWebApp.Extensions;
 
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;
@@ -577,7 +563,7 @@ namespace PelleNia.Tissue.TissueServer.TissueWebApp.Pages.RecordsManagement
                                     items.AddAttribute(235, "Template", (RenderFragment)(itemTemplate =>
                                     {
                                         itemTemplate.OpenComponent<SfTextBox>(236);
-                                        itemTemplate.AddComponentParameter(237, "ValueChange", EventCallback.Factory.Create<ChangedEventArgs>(this, OnValueChanged));
+                                        itemTemplate.AddComponentParameter(237, "ValueChange", EventCallback.Factory.Create<ChangedEventArgs>(this, SearchBoxValueChanged));
                                         itemTemplate.AddComponentParameter(238, "FloatLabelType", FloatLabelType.Never);
                                         itemTemplate.AddComponentParameter(239, "Placeholder", "Suche");
                                         itemTemplate.AddComponentParameter(240, "ShowClearButton", true);
@@ -791,7 +777,7 @@ namespace PelleNia.Tissue.TissueServer.TissueWebApp.Pages.RecordsManagement
                                             dropDown.CloseElement();
                                             dropDown.AddMarkupContent(366, "\r\n                                        ");
                                             dropDown.OpenComponent<DropDownButtonEvents>(367);
-                                            dropDown.AddComponentParameter(368, "ItemSelected", EventCallback.Factory.Create<MenuEventArgs>(this, OptionalFormsItemSelected));
+                                            dropDown.AddComponentParameter(368, "ItemSelected", EventCallback.Factory.Create<MenuEventArgs>(this, OptionalFormSelect));
                                             dropDown.CloseComponent();
                                             dropDown.AddMarkupContent(369, "\r\n\r\n                                        ");
                                             dropDown.OpenComponent<DropDownMenuItems>(370);

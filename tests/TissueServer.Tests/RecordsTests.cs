@@ -1,0 +1,78 @@
+using Bunit;
+using Microsoft.AspNetCore.Components;
+using Microsoft.Extensions.DependencyInjection;
+using Microsoft.EntityFrameworkCore;
+using PelleNia.Tissue.TissueServer.TissueServerDataAccess.Models;
+using PelleNia.Tissue.TissueServer.TissueWebApp.Pages.RecordsManagement;
+using Record = PelleNia.Tissue.TissueServer.TissueServerDataAccess.Models.Record;
+
+namespace TissueServer.Tests;
+
+[Collection("db")]
+public class RecordsTests
+{
+    /// <summary>A record type with list columns, two stored filters, a preview template and three records.</summary>
+    private static Guid SeedType()
+    {
+        using var db = new CorneaBankDb1Context();
+        var guid = Guid.NewGuid();
+        int id = db.RecordTypes.Max(t => t.RecordTypeId) + 1;
+        db.RecordTypes.Add(new RecordType { RecordTypeId = id, RecordTypeGuid = guid, RecordTypeVariationGuid = Guid.NewGuid(), RecordTypeShortName = "T" + id, RecordTypeLongName = "Typ " + id, IsActive = true, IsCreatableByUser = true,
+            CustomGridLayout = "<CustomColumns><Column><HeaderText>Name</HeaderText><ValueColumn>RecordLabelText1</ValueColumn></Column><Column><HeaderText>Status</HeaderText><ValueColumn>RecordStatus</ValueColumn></Column></CustomColumns>" });
+        db.RecordStatusValues.Add(new RecordStatusValue { RecordStatusValueId = id * 10, RecordType = id, RecordStatusText = "Offen" + id, RecordStatusTextShort = "O" });
+        db.RecordStatusValues.Add(new RecordStatusValue { RecordStatusValueId = id * 10 + 1, RecordType = id, RecordStatusText = "Zu" + id, RecordStatusTextShort = "Z" });
+        string all = id * 10 + "," + (id * 10 + 1), closed = (id * 10 + 1).ToString();
+        db.Database.ExecuteSql($"insert into RecordFilters (RecordFilterId, RecordFilterDisplayName, RecordType, RecordStatus, IsDefaultForRecordType) values ({id * 10}, 'Alle', {id}, {all}, 1), ({id * 10 + 1}, 'Zu', {id}, {closed}, 0)");
+        db.RecordHtmlTemplates.Add(new RecordHtmlTemplate { RecordTypeId = id, TemplateType = 1, Template = "<p class='pv'>{{RecordLabel}}: {{RecordLabelText1}}</p>" });
+        foreach (var (label, name, status) in new[] { ("A1", "Anna", 0), ("B2", "Bert", 1), ("C3", "Carl", 0) })
+            db.Records.Add(new Record { RecordUniqueIdentifier = Guid.NewGuid(), DateCreated = DateTime.Now, DateLastModified = DateTime.Now, RecordType = id, CreatedBy = 1, LastModifiedBy = 1,
+                RecordLabel = label, RecordStatus = id * 10 + status, RecordLabelText1 = name, RecordLabelText2 = "", RecordLabelText3 = "", RecordLabelText4 = "", RecordLabelText5 = "", RecordLabelText6 = "",
+                RecordLabelText7 = "", RecordLabelText8 = "", CalculatedColumn1 = "", CalculatedColumn2 = "", CalculatedColumn3 = "", CalculatedColumn4 = "", CalculatedColumn5 = "", TypeRecordId = label });
+        db.SaveChanges();
+        return guid;
+    }
+
+    private static IRenderedComponent<RecordsPage> Open(Guid type)
+    {
+        var ctx = WebContext.New();
+        ctx.Services.GetRequiredService<NavigationManager>().NavigateTo("/records?id=" + type);
+        return ctx.Render<RecordsPage>();
+    }
+
+    private static string[] Rows(IRenderedComponent<RecordsPage> page) => page.FindAll("tr.sf-row").Select(r => r.TextContent).ToArray();
+
+    [Fact]
+    public void ListShowsTheRecordsOfTheTypeInItsColumns()
+    {
+        var page = Open(SeedType());
+        page.WaitForAssertion(() => Assert.Equal(3, Rows(page).Length));
+        Assert.Contains(Rows(page), r => r.Contains("Bert") && r.Contains("Zu"));
+        Assert.Contains(">Name<", page.Markup);
+    }
+
+    [Fact]
+    public void SingleClickShowsThePreviewFilledFromTheRecord()
+    {
+        var page = Open(SeedType());
+        page.WaitForAssertion(() => Assert.Equal(3, Rows(page).Length));
+        page.FindAll("tr.sf-row").First(r => r.TextContent.Contains("Anna")).Click();
+        page.WaitForAssertion(() => Assert.Equal("A1: Anna", page.Find(".recordPreview .pv").TextContent));
+    }
+
+    [Fact]
+    public void ColumnEditorWritesTheXmlAndRefusesAFieldAssignedTwice()
+    {
+        var editor = new ColumnEditor();
+        editor.Set(("Name", "RecordLabelText1"));
+        Assert.Equal("<CustomColumns><Column><HeaderText>Name</HeaderText><ValueColumn>RecordLabelText1</ValueColumn></Column></CustomColumns>", editor.GetCustomGridLayout());
+        Assert.False(editor.HasDuplicateValueColumns());
+        editor.Set(("Name", "RecordLabelText1"), ("Vorname", "RecordLabelText1"));
+        Assert.True(editor.HasDuplicateValueColumns());
+    }
+
+    private class ColumnEditor : CustomGridEditorComponentBase
+    {
+        public void Set(params (string Header, string Field)[] columns) =>
+            customgriddatasource = columns.Select(c => new CustomGridData { headerText = c.Header, valueColumn = c.Field }).ToList();
+    }
+}
