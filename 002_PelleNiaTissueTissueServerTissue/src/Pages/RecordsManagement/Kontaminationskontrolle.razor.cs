@@ -23,6 +23,9 @@ using PelleNia.Tissue.TissueServer.TissueServerDataAccess.Forms.Kworb.BzWithdraw
 
 namespace PelleNia.Tissue.TissueServer.TissueWebApp.Pages.RecordsManagement
 {
+    // Pages/FormsManagement is a namespace beside this one.
+    using FormsManagement = PelleNia.Tissue.TissueServer.TissueServerClassLibrary.V2.Data.DataEntry.FormsManagement;
+
     [Authorize(Policy = "Permissions.Records.View")]
     public class KontaminationskontrollePage : ComponentBase
     {

@@ -20,6 +20,11 @@ namespace PelleNia.Tissue.TissueServer.TissueServerClassLibrary.V2.Data.DataEntr
             formType.FormTypeId = (thisdbContext.FormTypes.Max(f => (int?)f.FormTypeId) ?? 0) + 1;
             Add(formType);
         }
+
+        public FormType GetFormType(int formTypeId)
+        {
+            return thisdbContext.FormTypes.Where(ft => ft.FormTypeId == formTypeId).FirstOrDefault();
+        }
     }
 
     /// <summary>
