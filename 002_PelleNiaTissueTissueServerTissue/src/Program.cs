@@ -6,6 +6,7 @@ using PelleNia.Tissue.TissueServer.TissueWebApp;
 using PelleNia.Tissue.TissueServer.TissueWebApp.Authentication;
 using PelleNia.Tissue.TissueServer.TissueWebApp.Middlewares;
 using PelleNia.Tissue.TissueServer.TissueWebApp.Services;
+using TissueServer.DataBase;
 using WindowsAuth;
 
 var builder = WebApplication.CreateBuilder(args);
@@ -29,6 +30,7 @@ builder.Services.AddScoped<TissueAuthStateProvider>();
 builder.Services.AddScoped<AuthenticationStateProvider>(sp => sp.GetRequiredService<TissueAuthStateProvider>());
 builder.Services.AddScoped<IIdentityService, IdentityService>();
 builder.Services.AddScoped<ISessionService, SessionService>();
+builder.Services.AddHostedService<ExportJobService>();
 
 var app = builder.Build();
 
@@ -41,6 +43,7 @@ app.UseAuthentication();
 app.UseAuthorization();
 app.UseAntiforgery();
 
+app.MapGet("api/system/downloadfile/{filename}", ExportJobService.DownloadFile).RequireAuthorization();
 app.MapRazorComponents<App>().AddInteractiveServerRenderMode();
 
 app.Run();

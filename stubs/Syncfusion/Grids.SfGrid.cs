@@ -89,11 +89,12 @@ namespace Syncfusion.Blazor.Grids
         private int _boundSignature;
         private bool _dataBoundPending;
         private readonly Dictionary<object, List<string>> _rowClasses = new(ReferenceEqualityComparer.Instance);
+        private readonly List<TValue> _ticked = new(); // rows ticked in the checkbox column (CheckboxOnly)
 
         // ---- instance members used by the project ----
 
         /// <summary>The selected rows (at most one).</summary>
-        public List<TValue> SelectedRecords => _hasSelection ? new List<TValue> { _selected } : new List<TValue>();
+        public List<TValue> SelectedRecords => CheckboxOnly ? _ticked.ToList() : _hasSelection ? new List<TValue> { _selected } : new List<TValue>();
 
         /// <summary>Searches the visible columns (or GridSearchSettings.Fields) for the text.</summary>
         public async Task SearchAsync(string text)
@@ -240,6 +241,9 @@ namespace Syncfusion.Blazor.Grids
         }
 
         private bool EnableToggle => SelectionValue(nameof(GridSelectionSettings.EnableToggle)) is true;
+
+        /// <summary>Rows are selected only by ticking the checkbox column, any number of them.</summary>
+        private bool CheckboxOnly => _selectionSettings.Any(s => s.CheckboxOnly);
 
         private List<(string Field, SortDirection Direction)> Sorts =>
             _sorts ?? _sortColumns.Where(s => !string.IsNullOrEmpty(s.Field) && s.Direction != SortDirection.None)
@@ -439,7 +443,7 @@ namespace Syncfusion.Blazor.Grids
 
         private async Task ClickRow(TValue row, int index)
         {
-            if (AllowSelection)
+            if (AllowSelection && !CheckboxOnly)
             {
                 if (_hasSelection && ReferenceEquals(_selected, row))
                 {
@@ -945,8 +949,9 @@ namespace Syncfusion.Blazor.Grids
                     bool isSelectColumn = col.Type == ColumnType.CheckBox && string.IsNullOrEmpty(col.Field);
                     b.OpenElement(24, "input");
                     b.AddAttribute(25, "type", "checkbox");
-                    b.AddAttribute(26, "checked", isSelectColumn ? selected : col.Raw(row) is true);
+                    b.AddAttribute(26, "checked", isSelectColumn ? (CheckboxOnly ? _ticked.Contains(row) : selected) : col.Raw(row) is true);
                     if (!isSelectColumn) b.AddAttribute(27, "disabled", true);
+                    else if (CheckboxOnly) b.AddAttribute(27, "onchange", CbChange(e => { if (!_ticked.Remove(row)) _ticked.Add(row); }));
                     b.CloseElement();
                 }
                 else

@@ -31,7 +31,8 @@ namespace PelleNia.Tissue.TissueServer.TissueServerClassLibrary.Services
         {
             string exportfolder = System.IO.Path.Combine(Directory.GetCurrentDirectory(), "wwwroot") + "\\exports\\csv\\";
             string exportfolder2 = @"C:\Setup\HHBExport\";
-            return exportfolder2;
+            // A folder given to the constructor is used instead of the fixed one.
+            return _csvFolderLocation != string.Empty ? _csvFolderLocation : exportfolder2;
         }
         private void createFolder(string dir)
         {
@@ -205,7 +206,7 @@ namespace PelleNia.Tissue.TissueServer.TissueServerClassLibrary.Services
             result.ExportTitle = csvfilename;
             result.ExportData =bytes;
             result.DateCreated = DateTime.UtcNow;
-            result.CreatedBy = 1;
+            result.CreatedBy = requestinguserId;
             result.DownloadType = 1;
             return result;
 

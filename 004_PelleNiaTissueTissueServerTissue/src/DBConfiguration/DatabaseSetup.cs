@@ -40,6 +40,9 @@ namespace PelleNia.Tissue.TissueServer.TissueServerDataAccess.DBConfiguration
 
             foreach (var module in new[] { "LogIn", "Record", "MatchingManagement" })
                 db.ProgramModules.Add(new ProgramModule { ModuleName = module, IsActive = true });
+            db.ProgramModules.Add(new ProgramModule { ModuleName = "Statistics", IsActive = true });
+            foreach (var (id, name) in new[] { (1, "CSV"), (2, "Datenbank"), (3, "Bilder") })
+                db.ExportDownloadTypes.Add(new ExportDownloadType { DownloadTypeId = id, DownloadTypeGuid = Guid.NewGuid(), DownloadTypeDisplayName = name });
             // Record types, statuses and form types that the code names by id or GUID.
             foreach (var (id, name) in new[] { (1, "Spender"), (2, "Brutschrank"), (4, "Transplantat"), (5, "Brutschrank Fremd"), (6, "LU") })
                 db.RecordTypes.Add(new RecordType { RecordTypeId = id, RecordTypeShortName = name, RecordTypeLongName = name, IsActive = true, IsVisible = true, IsCreatableByUser = true, RecordTypeGuid = id == 4 ? new Guid("3671B3AE-46F7-49E8-80F1-48ECB2FBBBD8") : Guid.NewGuid() });

@@ -21,4 +21,16 @@ public partial class ExportDownload
     public int DownloadType { get; set; }
 
     public int? RequestedInModule { get; set; }
+
+    /// <summary>
+    /// The download job: claimed (DateStarted, ProcessIDExportJob) when the user asks for the file,
+    /// finished (DateFinished) once the file is at FileLocationServer.
+    /// </summary>
+    public DateTime? DateStarted { get; set; }
+
+    public DateTime? DateFinished { get; set; }
+
+    public int? ProcessIDExportJob { get; set; }
+
+    public string? FileLocationServer { get; set; }
 }

@@ -112,6 +112,12 @@ namespace PelleNia.Tissue.TissueServer.TissueWebApp.Pages.Statistics
                 // The export message appears only when the grid is shown.
                 builder.AddContent(45, ExportResponseMessage);
                 builder.CloseElement();
+                // Exports the ticked forms; ExportResponseMessage above tells the outcome.
+                builder.OpenElement(47, "button");
+                builder.AddAttribute(48, "id", "ExportForms");
+                builder.AddAttribute(49, "onclick", EventCallback.Factory.Create(this, ExportForms));
+                builder.AddContent(50, "Formulare exportieren");
+                builder.CloseElement();
             }
             else if (FormData != null)
             {

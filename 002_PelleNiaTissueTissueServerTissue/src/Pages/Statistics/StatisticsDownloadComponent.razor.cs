@@ -128,7 +128,7 @@ namespace PelleNia.Tissue.TissueServer.TissueWebApp.Pages.Statistics
                 content.OpenComponent<GridFilterSettings>(4);
                 // Menu filtering shows one filter menu per column, and the FilterItemTemplate is
                 // used for its entries.
-                content.AddAttribute(5, "Type", FilterType.Menu);
+                content.AddAttribute(5, "Type", Syncfusion.Blazor.Grids.FilterType.Menu);
                 content.CloseComponent();
 
                 content.OpenComponent<GridPageSettings>(6);
@@ -372,14 +372,13 @@ namespace PelleNia.Tissue.TissueServer.TissueWebApp.Pages.Statistics
 
                         _da.SubmitChanges();
                     }
-
-                    // Waits 10 seconds between checks. The wait only happens while a process id is
-                    // set.
-                    await Task.Delay(10000);
                 }
 
-                // DateFinished is read from this same in-memory record. The loop ends only once
-                // that field on this instance becomes non-null.
+                // Waits 10 seconds between checks, then reads the record again: the export job
+                // sets DateFinished in the database. The loop ends once it is set.
+                await Task.Delay(10000);
+                _da.DataWithChangeRequest.Refresh(_downloadrecord);
+
                 if (_downloadrecord.DateFinished != null)
                 {
                     _trydownload = false;

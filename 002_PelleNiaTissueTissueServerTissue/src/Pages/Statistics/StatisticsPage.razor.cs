@@ -2,13 +2,10 @@ using Microsoft.AspNetCore.Authorization;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;
 using Microsoft.AspNetCore.Components.Web;
-using PelleNia.Tissue.TissueServer.Common.Helper;
-using PelleNia.Tissue.TissueServer.TissueServerDataAccess.Helper;
 using PelleNia.Tissue.TissueServer.TissueServerDataAccess.Models;
 using Syncfusion.Blazor;
 using Syncfusion.Blazor.Layouts;
 using System.Collections.Generic;
-using System.IdentityModel.Tokens.Jwt;
 
 namespace PelleNia.Tissue.TissueServer.TissueWebApp.Pages.Statistics
 {
