@@ -1,5 +1,4 @@
 using System.Net.Http.Json;
-using PelleNia.Tissue.TissueServer.TissueServerClassLibrary.Enums;
 using PelleNia.Tissue.TissueServer.TissueServerClassLibrary.Services;
 using PelleNia.Tissue.TissueServer.TissueServerDataAccess.Dtos;
 using Microsoft.AspNetCore.Authorization;

@@ -1,11 +1,9 @@
 using Microsoft.Extensions.Localization;
 using Syncfusion.Blazor.Grids;
-using PelleNia.Tissue.TissueServer.TissueServerDataAccess.Entities;
 using PelleNia.Tissue.TissueServer.TissueWebApp.Resources.Shared;
 using PelleNia.Tissue.TissueServer.TissueServerClassLibrary;
 using PelleNia.Tissue.TissueServer.TissueServerDataAccess.Models;
 using System.Text.Json;
-using PelleNia.Tissue.TissueServer.TissueServerClassLibrary.Classes;
 using Microsoft.AspNetCore.Mvc;
 using Syncfusion.Blazor.DropDowns;
 using PelleNia.Tissue.TissueServer.TissueServerAuditingClassLibrary;

@@ -1,10 +1,6 @@
 using System.Security.Claims;
 using System.Linq.Expressions;
 using PelleNia.Tissue.TissueServer.TissueServerDataAccess.Models;
-using PelleNia.Tissue.TissueServer.TissueWebApp.Models;
-using PelleNia.Tissue.TissueServer.TissueWebApp.Pages.Modals;
-using PelleNia.Tissue.TissueServer.TissueWebApp.Types;
-using PelleNia.Tissue.TissueServer.TissueWebApp.Utility;
 using PelleNia.Tissue.TissueServer.TissueWebApp.Pages;
 
 using Microsoft.AspNetCore.Authorization;
