@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Threading.Tasks;
-using PelleNia.Tissue.TissueServer.TissueServerClassLibrary.Models;
 using PelleNia.Tissue.TissueServer.TissueServerDataAccess.Models;
 using Syncfusion.Blazor.Buttons;
 using Syncfusion.Blazor.DropDowns;
@@ -16,11 +15,7 @@ using Microsoft.AspNetCore.Components.Rendering;
 using Microsoft.AspNetCore.Components.Routing;
 using Microsoft.AspNetCore.Components.Web;
 using Microsoft.Extensions.Localization;
-using PelleNia.Tissue.TissueServer.TissueServerClassLibrary.Data;
-using PelleNia.Tissue.TissueServer.TissueServerClassLibrary.ServiceClasses;
-using PelleNia.Tissue.TissueServer.TissueServerClassLibrary.Resources.Shared;
 using System.Linq;
-using PelleNia.Tissue.TissueServer.TissueWebApp.Components.Pages.Admin;
 namespace PelleNia.Tissue.TissueServer.TissueWebApp.Pages.ImpEx;
 [Microsoft.AspNetCore.Components.Route("/ImportExport")]
 public class ImpExComponent : ImpExComponentBase
