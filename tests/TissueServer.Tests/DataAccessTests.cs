@@ -49,6 +49,7 @@ public class DataAccessTests
         using var db = new CorneaBankDb1Context();
         var recipient = NewRecord(db);
         recipient.RecordLabel = "Recipient";
+        recipient.RecordType = RecordType.BrutschrankType; // a donor's records are grafts, not surgeries
         var surgery = NewRecord(db, recipient.RecordUniqueIdentifier);
         db.SaveChanges();
 

@@ -103,7 +103,7 @@ LEFT JOIN Records empf ON empf.RecordUniqueIdentifier = op.AssociatedRecordGuid
 LEFT JOIN Records tr ON tr.RecordNumber = m.TransplantatRecordId;
 
 -- Surgery records that no graft is allocated to yet, with their recipient; WaitingTime counts the
--- days since the recipient was entered.
+-- days since the recipient was entered. A record of a donor (type 1) is a graft, not a surgery.
 CREATE VIEW WarteListeKomplett AS
 SELECT CAST(julianday('now', 'localtime') - julianday(empf.DateCreated) AS INTEGER) AS WaitingTime,
     op.RecordNumber AS OP_RecordNumber,
@@ -160,7 +160,7 @@ SELECT CAST(julianday('now', 'localtime') - julianday(empf.DateCreated) AS INTEG
     empf.AssociatedRecordGuid AS empf_AssociatedRecordGuid
 FROM Records op
 JOIN Records empf ON empf.RecordUniqueIdentifier = op.AssociatedRecordGuid
-WHERE NOT EXISTS (SELECT 1 FROM Matching m WHERE m.OPRecordId = op.RecordNumber);
+WHERE empf.RecordType <> 1 AND NOT EXISTS (SELECT 1 FROM Matching m WHERE m.OPRecordId = op.RecordNumber);
 
 -- Patients are records that belong to no other record; their surgeries are the records that belong
 -- to them, open while no graft is allocated.

@@ -1,18 +1,11 @@
-using PelleNia.Tissue.DataAccess.Repositories;
-using PelleNia.Tissue.TissueServer.TissueWebApp.BlazorMessagesComponents;
 using Microsoft.AspNetCore.Components;
 using Microsoft.Extensions.Localization;
 using MudBlazor;
-using static PelleNia.Tissue.TissueServer.TissueWebApp.WebComponents.WebComponentsGeneric;
-using static PelleNia.Tissue.EntityMapper.Enums.Enums;
 using PelleNia.Tissue.TissueServer.TissueWebApp.Resources.Shared;
-using TissueEntities = PelleNia.Tissue.DataAccess.Entities;
-using TissueServerClassLibrary;
 
 namespace PelleNia.Tissue.TissueServer.TissueWebApp.Pages.Matching;
 
 
-[Route("/allokation")]
 public partial class MathingMainPage2 : ComponentBase
 {
     #region [ Injected Dependencies & NavigationManager ]

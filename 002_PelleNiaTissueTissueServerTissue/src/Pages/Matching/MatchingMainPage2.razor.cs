@@ -14,6 +14,7 @@ using Syncfusion.Blazor.Layouts;
 using Grids = Syncfusion.Blazor.Grids;
 using Navigations = Syncfusion.Blazor.Navigations;
 using Popups = Syncfusion.Blazor.Popups;
+using Action = System.Action;
 
 namespace PelleNia.Tissue.TissueServer.TissueWebApp.Pages.Matching
 {

@@ -24,6 +24,8 @@ using Syncfusion.Blazor.Calendars;
 
 namespace PelleNia.Tissue.TissueServer.TissueWebApp.Pages.Matching
 {
+    using FormsManagement = PelleNia.Tissue.TissueServer.TissueServerClassLibrary.V2.Data.DataEntry.FormsManagement;
+
     [Route("/allokation")]
     public partial class MathingMainPage2 : ComponentBase
     {
@@ -112,7 +114,7 @@ namespace PelleNia.Tissue.TissueServer.TissueWebApp.Pages.Matching
         /// </summary>
         protected async Task AllocSearch()
         {
-            await sfgridMatchedRecords.SearchAsync(MatchingSearchBox.Value);
+            await sfgridMatchedRecords.SearchAsync(MatchedSearchTerm);
             // The flag stops a search that the button has already logged from being logged a
             // second time here. It is cleared again after the check, so one click suppresses at
             // most one log entry from this method.
@@ -124,7 +126,7 @@ namespace PelleNia.Tissue.TissueServer.TissueWebApp.Pages.Matching
                 // "AllocZugewiesenSuche" name, so this marker and the event id (1008 here, 1021
                 // for the click) are what tell them apart.
                 ali.InformationDetails = new string[2];
-                ali.InformationDetails[0] = MatchingSearchBox.Value;
+                ali.InformationDetails[0] = MatchedSearchTerm;
                 ali.InformationDetails[1] = " (onkeydown)";
                 ali._logSourceName = "MatchingManagement";
                 cdbalmgmt.AddAuditLogEvent(1008,
@@ -141,10 +143,9 @@ namespace PelleNia.Tissue.TissueServer.TissueWebApp.Pages.Matching
         }
 
         /// <summary>
-        /// Sets the flag before anything is awaited. That way an AllocSearch call triggered during
-        /// this search sees it and skips its own log entry. This path searches with
-        /// MatchedSearchTerm rather than MatchingSearchBox.Value and always writes an entry with
-        /// event id 1021.
+        /// Sets the flag before anything is awaited and clears it at the end. That way an
+        /// AllocSearch call triggered during this search sees it and skips its own log entry. This
+        /// path always writes an entry with event id 1021.
         /// </summary>
         public async Task OnClickMatchingSearch(MouseEventArgs args)
         {
@@ -160,6 +161,7 @@ namespace PelleNia.Tissue.TissueServer.TissueWebApp.Pages.Matching
                                         "",
                                         Guid.NewGuid(),
                                         null);
+            isSearchMatchedClickEvent = false;
         }
 
         /// <summary>

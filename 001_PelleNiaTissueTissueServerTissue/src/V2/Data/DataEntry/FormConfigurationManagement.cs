@@ -65,4 +65,12 @@ namespace PelleNia.Tissue.TissueServer.TissueServerClassLibrary.V2.Data.DataEntr
             SaveDbChanges("FormSelectionListItem " + state, 0);
         }
     }
+
+    public class FormSelectionListItemManagement : EntityManagement<FormSelectionListItem>
+    {
+        public FormSelectionListItemManagement(IHttpContextAccessor accessor) : base(accessor)
+        {
+
+        }
+    }
 }

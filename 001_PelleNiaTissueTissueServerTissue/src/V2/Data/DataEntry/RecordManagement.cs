@@ -54,6 +54,13 @@ namespace PelleNia.Tissue.TissueServer.TissueServerClassLibrary.V2.Data.DataEntr
             return GetRecord(recordGuid);
         }
 
+        /// <summary>Sets the record's status for an allocation (RecordManagementRepository).</summary>
+        public Record CloseAndAdvancedMatching(Guid recordGuid, RecordCloseAndAdvanceOptions options)
+        {
+            Repository().CloseAndAdvancedMatching(recordGuid, options);
+            return GetRecord(recordGuid);
+        }
+
         private RecordManagementRepository Repository() => new RecordManagementRepository(new ContextFactory(), null);
 
         private sealed class ContextFactory : IDbContextFactory<CorneaBankDb1Context>
@@ -89,6 +96,17 @@ namespace PelleNia.Tissue.TissueServer.TissueServerClassLibrary.V2.Data.DataEntr
         {
             return thisdbContext.RecordTypes.Where(rt => rt.RecordTypeGuid == recordTypeGuid && rt.IsCreatableByUser && (rt.IsActive || !onlyActive))
                 .OrderBy(rt => rt.RecordTypeVariationId).ToList();
+        }
+    }
+
+    /// <summary>
+    /// The status values of the record types.
+    /// </summary>
+    public class RecordStatusManagement : EntityManagement<RecordStatusValue>
+    {
+        public RecordStatusManagement(IHttpContextAccessor accessor) : base(accessor)
+        {
+
         }
     }
 }
