@@ -238,6 +238,8 @@ namespace Syncfusion.Blazor.Navigations
             if (_selected >= 0 && _selected < _items.Count)
             {
                 b.OpenElement(9, "div");
+                // Each tab's content is its own, as with separate tab panels.
+                b.SetKey(_items[_selected]);
                 b.AddAttribute(10, "class", "sf-tab-content");
                 b.AddAttribute(11, "role", "tabpanel");
                 b.AddContent(12, _items[_selected].ContentTemplate);

@@ -141,14 +141,14 @@ namespace PelleNia.Tissue.TissueServer.TissueWebApp.Pages.Matching
         {
             await sfgridOPRecords.SearchAsync(OPSearchTerm);
             if (!isSearchOPClickEvent)
-                AllocLog(AllocAuditEvent.OpSuche, "AllocOpOffenSuche", OPSearchTerm + " (onkeydown)");
+                AllocLog(AllocAuditEvent.OpSuche, "AllocOpOffenSuche", " " + OPSearchTerm + " (onkeydown)");
         }
 
         protected async Task OnClickOpSearch(MouseEventArgs args)
         {
             isSearchOPClickEvent = true;
             await sfgridOPRecords.SearchAsync(OPSearchTerm);
-            AllocLog(AllocAuditEvent.OpSucheClick, "AllocOpOffenSuche", OPSearchTerm);
+            AllocLog(AllocAuditEvent.OpSucheClick, "AllocOpOffenSuche", " " + OPSearchTerm);
             isSearchOPClickEvent = false;
         }
 
@@ -156,14 +156,14 @@ namespace PelleNia.Tissue.TissueServer.TissueWebApp.Pages.Matching
         {
             await sfgridTransplantatRecords.SearchAsync(TransplantatSearchTerm);
             if (!isSearchTPClickEvent)
-                AllocLog(AllocAuditEvent.TPSuche, "AllocTPOffenSuche", TransplantatSearchTerm + " (onkeydown)");
+                AllocLog(AllocAuditEvent.TPSuche, "AllocTPOffenSuche", " " + TransplantatSearchTerm + " (onkeydown)");
         }
 
         protected async Task OnClickTransplantatSearch(MouseEventArgs args)
         {
             isSearchTPClickEvent = true;
             await sfgridTransplantatRecords.SearchAsync(TransplantatSearchTerm);
-            AllocLog(AllocAuditEvent.TPSucheClick, "AllocTPOffenSuche", TransplantatSearchTerm);
+            AllocLog(AllocAuditEvent.TPSucheClick, "AllocTPOffenSuche", " " + TransplantatSearchTerm);
             isSearchTPClickEvent = false;
         }
 
