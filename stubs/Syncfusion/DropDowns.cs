@@ -29,7 +29,8 @@ namespace Syncfusion.Blazor.DropDowns
 
     /// <summary>
     /// A &lt;select&gt; listing DataSource: the option text is the item's Text field and the value its
-    /// Value field (DropDownListFieldSettings); plain items (strings, numbers) are their own text and value.
+    /// Value field (DropDownListFieldSettings); plain items (strings, numbers) are their own text and value,
+    /// whatever the field settings name.
     /// </summary>
     public class SfDropDownList<TValue, TItem> : ComponentBase, IDropDownHost
     {
@@ -65,11 +66,13 @@ namespace Syncfusion.Blazor.DropDowns
             if (child is IDropDownEvents e) _events.Remove(e);
         }
 
+        private static bool Plain(TItem item) => item is string || item is ValueType;
+
         private object ItemValue(TItem item) =>
-            string.IsNullOrEmpty(_fields?.Value) ? item : Util.GetPath(item, _fields.Value);
+            string.IsNullOrEmpty(_fields?.Value) || Plain(item) ? item : Util.GetPath(item, _fields.Value);
 
         private string ItemText(TItem item) =>
-            Util.Str(string.IsNullOrEmpty(_fields?.Text) ? ItemValue(item) : Util.GetPath(item, _fields.Text));
+            Util.Str(string.IsNullOrEmpty(_fields?.Text) || Plain(item) ? ItemValue(item) : Util.GetPath(item, _fields.Text));
 
         private bool IsCurrent(TItem item)
         {

@@ -51,6 +51,29 @@ public class RecordsTests
     }
 
     [Fact]
+    public void ColumnFilterSearchAndStoredFilterNarrowTheList()
+    {
+        var page = Open(SeedType());
+        page.WaitForAssertion(() => Assert.Equal(3, Rows(page).Length));
+        page.Find("input[aria-label='Filter Name']").Change("nn");
+        page.WaitForAssertion(() => Assert.Contains("Anna", Assert.Single(Rows(page))));
+        page.Find("#RemoveAllExcelStyleFilters").Click();
+        page.WaitForAssertion(() => Assert.Equal(3, Rows(page).Length));
+
+        page.Find(".sf-grid-toolbar .sf-textbox input").Input("Carl");
+        page.WaitForAssertion(() => Assert.Contains("Carl", Assert.Single(Rows(page))));
+        page.Find(".sf-grid-toolbar .sf-textbox input").Input("Bert");
+        page.Find("#Search").Click();
+        page.WaitForAssertion(() => Assert.Contains("Bert", Assert.Single(Rows(page))));
+        page.Find(".sf-grid-toolbar .sf-textbox input").Input("");
+        page.WaitForAssertion(() => Assert.Equal(3, Rows(page).Length));
+
+        page.FindAll(".sf-dropdownbutton > button").Last().Click();
+        page.WaitForElements("[role=menuitem]").Last().Click();
+        page.WaitForAssertion(() => Assert.Contains("Bert", Assert.Single(Rows(page))));
+    }
+
+    [Fact]
     public void SingleClickShowsThePreviewFilledFromTheRecord()
     {
         var page = Open(SeedType());
@@ -58,21 +81,50 @@ public class RecordsTests
         page.FindAll("tr.sf-row").First(r => r.TextContent.Contains("Anna")).Click();
         page.WaitForAssertion(() => Assert.Equal("A1: Anna", page.Find(".recordPreview .pv").TextContent));
     }
+}
 
-    [Fact]
-    public void ColumnEditorWritesTheXmlAndRefusesAFieldAssignedTwice()
+[Collection("db")]
+public class RecordTypePageTests
+{
+    /// <summary>Opens the add dialog with the names and adds one list column per (header, field index).</summary>
+    private static IRenderedComponent<RecordTypePage> AddType(string name, params (string Header, int Field)[] columns)
     {
-        var editor = new ColumnEditor();
-        editor.Set(("Name", "RecordLabelText1"));
-        Assert.Equal("<CustomColumns><Column><HeaderText>Name</HeaderText><ValueColumn>RecordLabelText1</ValueColumn></Column></CustomColumns>", editor.GetCustomGridLayout());
-        Assert.False(editor.HasDuplicateValueColumns());
-        editor.Set(("Name", "RecordLabelText1"), ("Vorname", "RecordLabelText1"));
-        Assert.True(editor.HasDuplicateValueColumns());
+        var page = WebContext.New().Render<RecordTypePage>();
+        page.Find("#true_add").Click();
+        page.FindAll(".sf-grid-dialog input")[0].Input(name);
+        page.FindAll(".sf-grid-dialog input")[1].Input(name + " lang");
+        foreach (var (header, field) in columns)
+        {
+            page.Find(".sf-grid-dialog .sf-grid #Grid_add").Click();
+            page.Find(".sf-grid-dialog .sf-grid .sf-edit-field input").Change(header);
+            page.Find(".sf-grid-dialog .sf-grid select").Change(field.ToString());
+            page.Find(".sf-grid-dialog .sf-grid .sf-edit-save").Click();
+        }
+        return page;
     }
 
-    private class ColumnEditor : CustomGridEditorComponentBase
+    [Fact]
+    public void DialogSavesATypeWithItsColumnXmlAndTheListShowsIt()
     {
-        public void Set(params (string Header, string Field)[] columns) =>
-            customgriddatasource = columns.Select(c => new CustomGridData { headerText = c.Header, valueColumn = c.Field }).ToList();
+        var page = AddType("Neu", ("Name", 3));
+        page.FindAll(".sf-grid-dialog .sf-edit-save").Last().Click();
+        const string xml = "<CustomColumns><Column><HeaderText>Name</HeaderText><ValueColumn>RecordLabelText1</ValueColumn></Column></CustomColumns>";
+        using (var db = new CorneaBankDb1Context())
+            Assert.Equal(xml, db.RecordTypes.Single(t => t.RecordTypeShortName == "Neu").CustomGridLayout);
+
+        page.FindAll("tr.sf-row").First(r => r.TextContent.Contains("Neu")).Click();
+        page.Find("#true_edit").Click();
+        Assert.Contains("Name", page.Find(".sf-grid-dialog .sf-grid tr.sf-row").TextContent);
+    }
+
+    [Fact]
+    public void AFieldAssignedTwiceIsRefused()
+    {
+        var page = AddType("Doppelt", ("Name", 3), ("Vorname", 3));
+        Assert.Contains("RecordTypePageLayoutDuplicateValueColumnAssignmentErrMessage", page.Find(".sf-grid-dialog .UI_Response").TextContent);
+        page.FindAll(".sf-grid-dialog .sf-edit-save").Last().Click();
+        Assert.Contains("RecordTypePageLayoutDuplicateValueColumnAssignmentErrMessageAfterSaveTry", page.Markup);
+        using var db = new CorneaBankDb1Context();
+        Assert.DoesNotContain(db.RecordTypes, t => t.RecordTypeShortName == "Doppelt");
     }
 }

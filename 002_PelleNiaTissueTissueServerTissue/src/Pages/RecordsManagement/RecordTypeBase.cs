@@ -100,7 +100,7 @@ namespace PelleNia.Tissue.TissueServer.TissueWebApp.Pages.RecordsManagement
                 ToastContent = args.RequestType == GridAction.Save ? args.Data?.RecordTypeShortName : "";
                 ToastCssClass = "e-toast-success";
                 if (ToastObj != null)
-                    await ToastObj.ShowAsync();
+                    await ToastObj.ShowAsync(new ToastModel { Title = ToastTitle, Content = ToastContent, CssClass = ToastCssClass });
             }
         }
     }
