@@ -34,8 +34,13 @@ public class FormConfigurationTests
         page.Find(".sf-edit-save").Click();
     }
 
-    private static void Row<T>(IRenderedComponent<T> page, string text) where T : IComponent =>
+    private static void Row<T>(IRenderedComponent<T> page, string text) where T : IComponent
+    {
+        // Other tests' form types can push the row onto a later page.
+        while (!page.FindAll("tr.sf-row").Any(r => r.TextContent.Contains(text)))
+            page.Find(".sf-pager button[aria-label='Next page']").Click();
         page.FindAll("tr.sf-row").First(r => r.TextContent.Contains(text)).Click();
+    }
 
     [Fact]
     public void FormTypeSavedInlineReadsBackAsFormDescription()

@@ -149,6 +149,7 @@ namespace PelleNia.Tissue.TissueServer.TissueServerClassLibrary.Logic
                     fd.CreatedBy = 1;
                     fd.DateCreated = DateTime.Now;
                     fd.Record = newRecord.RecordNumber;
+                    fd.FormOrder = PF.FormOrder;
                     _dbContext.FormData.Add(fd);
                     if (PF.IsRecordRegistrationForm)
                     {
@@ -188,6 +189,9 @@ namespace PelleNia.Tissue.TissueServer.TissueServerClassLibrary.Logic
             newForm.CreatedBy = 1;
             newForm.DateCreated = DateTime.Now;
             newForm.Record = activeForm.Record;
+            newForm.FormOrder = activeForm.FormOrder;
+            newForm.FormOrderSubIndex = activeForm.FormOrderSubIndex;
+            newForm.FormLabel = activeForm.FormLabel;
             newForm.FormDataJson = formData;
             _dbContext.FormData.Add(newForm);
             _dbContext.SaveChanges();

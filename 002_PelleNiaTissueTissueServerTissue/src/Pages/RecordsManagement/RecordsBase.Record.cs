@@ -61,7 +61,8 @@ namespace PelleNia.Tissue.TissueServer.TissueWebApp.Pages.RecordsManagement
         protected void AdvanceRecord()
         {
             var forms = new FormsManagement(HttpContextAccessor).GetFormsForRecordByRecordGuid(SelectedRecord.RecordUniqueIdentifier, false);
-            if (forms.Any(f => FailedEditChecks(f.FormType, f.FormDataJson).Count > 0))
+            BlockingErrorMessages = forms.SelectMany(f => FailedEditChecks(f.FormType, f.FormDataJson)).Where(e => e.Blocking).Select(e => e.Message).ToList();
+            if (BlockingErrorMessages.Count > 0)
                 VisibilityBlockingErrorsMessage = true;
             else if (SelectedRecordFormValidationSummary?.Any(s => s.FormFailedInputChecks > 0) == true)
                 VisibilityRecordErrorsMessage = true;
@@ -141,43 +142,55 @@ namespace PelleNia.Tissue.TissueServer.TissueWebApp.Pages.RecordsManagement
         protected void DeselectForm(RowDeselectEventArgs<FormDatum> args) => StateHasChanged();
 
         /// <summary>
-        /// Saves the open form as a new version, unless a blocking edit check fails.
+        /// Saves the open form as a new version, unless a blocking edit check fails; the number of
+        /// failed checks is kept with the version (FormInputCheckResultsSummary).
         /// </summary>
         protected async Task SaveForm()
         {
             if (SelectedForm == null || formToEdit == null)
                 return;
             string json = await formToEdit.GetFormData();
-            BlockingErrorMessages = FailedEditChecks(SelectedForm.FormType, json);
+            var failed = FailedEditChecks(SelectedForm.FormType, json);
+            BlockingErrorMessages = failed.Where(e => e.Blocking).Select(e => e.Message).ToList();
             if (BlockingErrorMessages.Count > 0)
             {
                 VisibilityBlockingErrorsMessage = true;
                 return;
             }
             var saved = new FormsManagement(HttpContextAccessor).UpdateForm(SelectedForm.FormInstanceGuid, 1, json, true);
+            new EntityManagement<FormInputCheckResultsSummary>(HttpContextAccessor).Add(new FormInputCheckResultsSummary
+            {
+                FormVersionId = saved.FormVersionId, FormVersionGuid = saved.FormVersionGuid, DataPointInputEditChecks = failed.Count, FormFailedInputChecks = failed.Count
+            });
             ReloadForms();
             OpenForm(AllFormsOfRecord.FirstOrDefault(f => f.FormVersionGuid == saved.FormVersionGuid) ?? saved);
         }
 
-        /// <summary>The messages of the edit checks (DataInputValidation) that the form's fields fail.</summary>
+        /// <summary>The messages of the blocking edit checks that refused the save or the advance.</summary>
         protected List<string> BlockingErrorMessages = new List<string>();
 
-        private static List<string> FailedEditChecks(int formTypeId, string json)
+        /// <summary>
+        /// The messages of the edit checks (DataInputValidation) that the form's fields fail; a
+        /// failure blocks when the field has a check that blocks saving (EditCheckIsBlocking).
+        /// </summary>
+        private List<(string Message, bool Blocking)> FailedEditChecks(int formTypeId, string json)
         {
-            var messages = new List<string>();
+            var failed = new List<(string Message, bool Blocking)>();
             if (string.IsNullOrEmpty(json))
-                return messages;
+                return failed;
             var fields = Newtonsoft.Json.Linq.JObject.Parse(json)["panels"]?.Children<Newtonsoft.Json.Linq.JObject>().SelectMany(p => p.Properties()).ToList()
                 ?? new List<Newtonsoft.Json.Linq.JProperty>();
-            string[] pageData = fields.Select(f => f.Name + "|" + f.Value).ToArray();
+            string[] pageData = fields.Select(f => "x|" + f.Name + "|" + f.Value).ToArray();
+            var blockingChecks = new EntityManagement<EditCheck>(HttpContextAccessor).RetrieveAll().Where(c => c.EditCheckIsBlocking == true).Select(c => c.EditCheckAssignmentId).ToHashSet();
+            var blockingFields = new EntityManagement<EditCheckAssignment>(HttpContextAccessor).RetrieveAll()
+                .Where(a => a.FormTypeId == formTypeId && blockingChecks.Contains(a.EditCheckAssignmentId)).Select(a => a.FieldName).ToHashSet();
             var validation = new V2Validation();
             foreach (var field in fields)
             {
                 var result = validation.ValidateDataPoint(formTypeId, field.Name, field.Value.ToString(), pageData);
-                if (!result.Result)
-                    messages.AddRange(result.ErrorMessages);
+                failed.AddRange(result.ErrorMessages.Select(m => (m, !result.Result && blockingFields.Contains(field.Name))));
             }
-            return messages;
+            return failed;
         }
 
         private void ReloadForms()

@@ -153,7 +153,9 @@ namespace PelleNia.Tissue.TissueServer.TissueWebApp.Pages.RecordsManagement
             SelectedRecordFormValidationSummary = dataInputChecks.GetFormValidationSummaryForRecord(SelectedRecord.RecordUniqueIdentifier);
 
             var formManager = new FormsManagement(HttpContextAccessor);
-            AllFormsOfRecord = formManager.GetFormsForRecordByRecordGuid(SelectedRecord.RecordUniqueIdentifier, true).ToList();
+            // The newest version of each form, as after creating a record or adding a form (the
+            // stack listed every version before).
+            AllFormsOfRecord = formManager.GetFormsForRecordByRecordGuid(SelectedRecord.RecordUniqueIdentifier, false).ToList();
 
             StateHasChanged();
         }
@@ -281,6 +283,7 @@ namespace PelleNia.Tissue.TissueServer.TissueWebApp.Pages.RecordsManagement
             if (record != null)
             {
                 pageStatus = 3;
+                OperationName = "Akte bearbeiten";
                 SelectedRecord = record;
 
                 var formManager = new FormsManagement(HttpContextAccessor);

@@ -1374,7 +1374,19 @@ namespace PelleNia.Tissue.TissueServer.TissueWebApp.Pages.RecordsManagement
                 {
                     dialog.OpenComponent<DialogTemplates>(705);
                     dialog.AddAttribute(706, "Header", (RenderFragment)(header => header.AddContent(707, " Fehler in der Akte")));
-                    dialog.AddAttribute(708, "Content", (RenderFragment)(content => content.AddMarkupContent(709, " In der Akte befinden sich noch Fehler, die das Fortführen der Akte verhindern. Korrigieren Sie die Fehler und versuchen Sie den Vorgang erneut.  ")));
+                    dialog.AddAttribute(708, "Content", (RenderFragment)(content =>
+                    {
+                        content.AddMarkupContent(709, " In der Akte befinden sich noch Fehler, die das Fortführen der Akte verhindern. Korrigieren Sie die Fehler und versuchen Sie den Vorgang erneut.  ");
+                        // The messages of the failed blocking edit checks.
+                        content.OpenElement(1700, "ul");
+                        foreach (string message in BlockingErrorMessages)
+                        {
+                            content.OpenElement(1701, "li");
+                            content.AddContent(1702, message);
+                            content.CloseElement();
+                        }
+                        content.CloseElement();
+                    }));
                     dialog.CloseComponent();
                     dialog.AddMarkupContent(710, "\r\n        ");
                     dialog.OpenComponent<DialogButtons>(711);
