@@ -75,7 +75,7 @@ public class EditCheckTests
             checks.FindAll(".sf-edit-field input")[i].Change(inputs[i]);
         checks.Find(".sf-edit-save").Click();
         Assert.Equal(set.Id, db.EditChecks.Single(c => c.EditCheckName == "Hb").EditCheckSetId);
-        Assert.Contains(checks.FindAll("tr.sf-row"), r => r.TextContent.Contains("Hb") && r.TextContent.Contains("Blood values"));
+        Assert.Contains("Blood values", WebContext.Row(checks, "Hb").TextContent);
 
         sets.FindAll("tr.sf-row").First(r => r.TextContent.Contains("Blood values")).Click();
         sets.Find("#Grid_delete").Click();

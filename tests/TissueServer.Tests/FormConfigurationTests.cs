@@ -34,13 +34,7 @@ public class FormConfigurationTests
         page.Find(".sf-edit-save").Click();
     }
 
-    /// <summary>Clicks the row holding the text, paging on until it shows.</summary>
-    private static void Row<T>(IRenderedComponent<T> page, string text) where T : IComponent
-    {
-        while (!page.FindAll("tr.sf-row").Any(r => r.TextContent.Contains(text)))
-            page.Find(".sf-pager button[aria-label='Next page']").Click();
-        page.FindAll("tr.sf-row").First(r => r.TextContent.Contains(text)).Click();
-    }
+    private static void Row<T>(IRenderedComponent<T> page, string text) where T : IComponent => WebContext.Row(page, text).Click();
 
     [Fact]
     public void FormTypeSavedInlineReadsBackAsFormDescription()

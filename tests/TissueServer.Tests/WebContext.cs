@@ -1,4 +1,6 @@
+using AngleSharp.Dom;
 using Bunit;
+using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Authorization;
 using Microsoft.AspNetCore.Components.Authorization;
 using Microsoft.Extensions.DependencyInjection;
@@ -28,5 +30,13 @@ public static class WebContext
         ctx.Services.AddScoped<IIdentityService, IdentityService>();
         ctx.Services.AddScoped<ISessionService, SessionService>();
         return ctx;
+    }
+
+    /// <summary>The grid row holding the text, paging on until it shows.</summary>
+    public static IElement Row<T>(IRenderedComponent<T> grid, string text) where T : IComponent
+    {
+        while (!grid.FindAll("tr.sf-row").Any(r => r.TextContent.Contains(text)))
+            grid.Find(".sf-pager button[aria-label='Next page']").Click();
+        return grid.FindAll("tr.sf-row").First(r => r.TextContent.Contains(text));
     }
 }
