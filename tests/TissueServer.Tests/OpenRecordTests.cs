@@ -16,7 +16,7 @@ public class OpenRecordTests
     private static FormType Form(CorneaBankDb1Context db, string name, params string[] numberFields)
     {
         var prompts = string.Concat(numberFields.Select(f => $"<Prompt><Id>{f}</Id><Question>{f}?</Question><Type>number</Type></Prompt>"));
-        var form = db.FormTypes.Add(new FormType { FormTypeId = NewFormTypeId(db), FormTypeDisplayname = name, FormTypeDescription = $"<Form><Page><Panel>{prompts}</Panel></Page></Form>" }).Entity;
+        var form = db.FormTypes.Add(new FormType { FormTypeId = NewFormTypeId(db), FormTypeDisplayname = name, FormTypeDescription = $"<Form><Page><Panel><PanelId>P1</PanelId>{prompts}</Panel></Page></Form>" }).Entity;
         db.SaveChanges();
         return form;
     }
@@ -106,7 +106,7 @@ public class OpenRecordTests
         var page = NewRecord(type, "N-1");
 
         var record = Stored("N-1");
-        Assert.Contains(Forms(record), f => f.FormDataJson == "{\"panels\":[{\"Nr\":\"N-1\",\"Age\":\"40\"}]}");
+        Assert.Contains(Forms(record), f => f.FormDataJson == "{\"panels\":[{\"PanelName\":\"P1\",\"Nr\":\"N-1\",\"Age\":\"40\"}]}");
         Assert.Contains("N-1", page.Find("h3").TextContent);
         page.Find("#CloseRecord").Click();
         page.WaitForAssertion(() => Assert.Contains(page.FindAll("tr.sf-row"), r => r.TextContent.Contains("N-1")));
@@ -136,7 +136,7 @@ public class OpenRecordTests
 
         var versions = Forms(Stored("N-3")).Where(f => f.FormType == optional.FormTypeId).ToList();
         Assert.Equal(new[] { 1, 2 }, versions.Select(f => f.Version));
-        Assert.Equal("{\"panels\":[{\"Value\":\"5\",\"Count\":\"\"}]}", versions[1].FormDataJson);
+        Assert.Equal("{\"panels\":[{\"PanelName\":\"P1\",\"Value\":\"5\",\"Count\":\"\"}]}", versions[1].FormDataJson);
         page.WaitForAssertion(() => Assert.Contains(page.FindAll("tr.sf-row"), r => r.TextContent.Contains("Befund") && r.TextContent.Contains("RecordsInputErros: 1")));
     }
 

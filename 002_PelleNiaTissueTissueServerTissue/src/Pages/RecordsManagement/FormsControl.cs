@@ -9,7 +9,7 @@ namespace PelleNia.Tissue.TissueServer.TissueWebApp.Pages.RecordsManagement
     /// <summary>
     /// Renders a form from its FormTypeDescription XML (Form/Page/Panel/Prompt with Id, Type,
     /// SelectionListId and the question text) filled from SelectedForm's JSON. GetFormData returns
-    /// the entries as {"panels":[{field: value, …} per panel]}. Q and S beside a field raise
+    /// the entries as {"panels":[{"PanelName": its PanelId, field: value, …} per panel]}. Q and S beside a field raise
     /// QButtonPressed / SButtonPressed with the field's Id.
     /// </summary>
     public class FormsControl : ComponentBase
@@ -26,6 +26,7 @@ namespace PelleNia.Tissue.TissueServer.TissueWebApp.Pages.RecordsManagement
 
         private List<List<(string Id, string Type, string Question, string ListId)>> panels = new();
         private List<Dictionary<string, string>> values = new();
+        private List<string> panelNames = new();
         private object loadedDescription, loadedForm;
 
         protected override void OnParametersSet()
@@ -35,8 +36,10 @@ namespace PelleNia.Tissue.TissueServer.TissueWebApp.Pages.RecordsManagement
             loadedDescription = FormDescription;
             loadedForm = SelectedForm;
             panels = new();
+            panelNames = new();
             foreach (XmlNode panel in FormDescription?.SelectNodes("Form/Page/Panel")?.Cast<XmlNode>() ?? Enumerable.Empty<XmlNode>())
             {
+                panelNames.Add(Text(panel, "PanelId"));
                 panels.Add(panel.SelectNodes("Prompt").Cast<XmlNode>().Select(p => (Text(p, "Id"), Text(p, "Type")?.ToLower(),
                     Text(p, "Question") ?? Text(p, "Text") ?? Text(p, "Id"), Text(p, "SelectionListId"))).ToList());
             }
@@ -48,7 +51,8 @@ namespace PelleNia.Tissue.TissueServer.TissueWebApp.Pages.RecordsManagement
 
         public Task<string> GetFormData()
         {
-            var json = new JObject { ["panels"] = new JArray(values.Select(v => new JObject(v.Select(kv => new JProperty(kv.Key, kv.Value))))) };
+            var json = new JObject { ["panels"] = new JArray(values.Select((v, i) => new JObject(
+                (panelNames[i] == null ? v : v.Prepend(new("PanelName", panelNames[i]))).Select(kv => new JProperty(kv.Key, kv.Value))))) };
             return Task.FromResult(json.ToString(Newtonsoft.Json.Formatting.None));
         }
 
