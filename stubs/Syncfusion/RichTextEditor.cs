@@ -30,10 +30,13 @@ namespace Syncfusion.Blazor.RichTextEditor
         public ToolbarCommand Command { get; set; }
     }
 
-    /// <summary>An editor for Value; what is typed is kept in Value.</summary>
-    public class SfRichTextEditor : ComponentBase
+    /// <summary>An editor for Value; what is typed is kept in Value (without a render, so a slow
+    /// answer never writes an older text over what is being typed).</summary>
+    public class SfRichTextEditor : ComponentBase, IHandleEvent
     {
         [Parameter] public string Value { get; set; }
+
+        Task IHandleEvent.HandleEventAsync(EventCallbackWorkItem item, object arg) => item.InvokeAsync(arg);
 
         protected override void BuildRenderTree(RenderTreeBuilder b)
         {

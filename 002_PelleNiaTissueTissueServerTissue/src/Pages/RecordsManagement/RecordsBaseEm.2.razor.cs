@@ -8,18 +8,13 @@ using Syncfusion.Blazor.RichTextEditor;
 using Syncfusion.Blazor.Grids;
 using PelleNia.Tissue.TissueServer.TissueServerClassLibrary.V2.Misc;
 using PelleNia.Tissue.TissueServer.TissueServerDataAccess.Models;
-using PelleNia.Tissue.TissueServer.TissueServerClassLibrary.V2.Data.Reports;
 using PelleNia.Tissue.TissueServer.TissueServerClassLibrary.V2.Data.DataEntry;
 using Microsoft.AspNetCore.Authorization;
-using PelleNia.Tissue.TissueServer.TissueServerClassLibrary.V2.Data.InterfaceData;
 using Microsoft.JSInterop;
-using TissueWebApp.Controller;
 using Microsoft.AspNetCore.Components.Forms;
 using System.Xml.Linq;
 using Syncfusion.Pdf.Graphics;
 using Syncfusion.Blazor.Data;
-using PelleNia.Tissue.TissueServer.TissueServerDataAccess.Services;
-using PelleNia.Tissue.TissueServer.TissueWebApp.Controller;
 
 namespace PelleNia.Tissue.TissueServer.TissueWebApp.Pages.RecordsManagement
 {
@@ -353,7 +348,7 @@ namespace PelleNia.Tissue.TissueServer.TissueWebApp.Pages.RecordsManagement
         
         protected Query GridQuery = new Query();
 
-        protected async override Task OnAfterRenderAsync(bool firstRender)
+        private async Task LoadGridLayoutAfterRender(bool firstRender)
         {
             // load custom (Syncfusion specific) grid content
             if (firstRender)
@@ -395,7 +390,7 @@ namespace PelleNia.Tissue.TissueServer.TissueWebApp.Pages.RecordsManagement
 
                 // User settings are looked up by the value of the EmployeeID claim on the current
                 // HTTP user.
-                List<Dictionary<string, Dictionary<string, string>>>? userSettings = SyncHelper.loadSyncSettings(this.HttpContextAccessor.HttpContext.User.Claims.FirstOrDefault(c => c.Type == "EmployeeID").Value);
+                List<Dictionary<string, Dictionary<string, string>>>? userSettings = SyncHelper.loadSyncSettings(this.HttpContextAccessor.HttpContext.User.Claims.FirstOrDefault(c => c.Type == "EmployeeID")?.Value);
 
                 if (userSettings != null)
                 {

@@ -20,6 +20,8 @@ namespace PelleNia.Tissue.TissueServer.TissueWebApp.Pages.RecordsManagement
             // Cleared on every render, including later ones, before the first-render guard
             // returns.
             RecFilterForSearchOverWrite = null;
+            // The grid layout and the stored column settings come first (merged from part 2).
+            await LoadGridLayoutAfterRender(firstRender);
             // The setup below runs once per component instance: hasRenderd is set only after the
             // initial search, so later renders skip it.
             if (!firstRender || hasRenderd)
@@ -125,7 +127,7 @@ namespace PelleNia.Tissue.TissueServer.TissueWebApp.Pages.RecordsManagement
         /// Fires on value change; skipped while the search button is handling the same term, so one
         /// input does not run two searches.
         /// </summary>
-        private async void Search(ChangedEventArgs arg)
+        protected async void Search(ChangedEventArgs arg)
         {
             if (arg.Value != null && arg.Value != "" && !searchButtonClicked)
             {
@@ -137,7 +139,7 @@ namespace PelleNia.Tissue.TissueServer.TissueWebApp.Pages.RecordsManagement
         /// <summary>
         /// Only the button-driven search writes an audit event, with the search term as its detail.
         /// </summary>
-        private async Task Search()
+        protected async Task Search()
         {
             if (this.RecordSearchTerm != null && this.RecordSearchTerm != "")
             {
@@ -146,11 +148,11 @@ namespace PelleNia.Tissue.TissueServer.TissueWebApp.Pages.RecordsManagement
                 ali = new AuditLogInformation();
                 ali.InformationDetail = RecordSearchTerm;
                 ali._logSourceName = "Record";
-                cdbalmgmt.AddAuditLogEvent(920, LogEventSeverity.Info, "RecordsEmSuche", ali, "", Guid.NewGuid());
+                cdbalmgmt.AddAuditLogEvent(920, LogEventSeverity.Information, "RecordsEmSuche", ali, "", Guid.NewGuid());
             }
         }
 
-        private async Task PreviewComments()
+        protected async Task PreviewComments()
         {
             if (this.SelectedRecord != null)
             {

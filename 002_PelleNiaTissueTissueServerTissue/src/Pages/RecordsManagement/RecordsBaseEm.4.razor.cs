@@ -15,11 +15,7 @@ using Microsoft.Extensions.Localization;
 using PelleNia.Tissue.TissueServer.TissueWebApp.Resources.Shared;
 using Syncfusion.Blazor.Inputs;
 using Syncfusion.Blazor.Notifications;
-using TissueServerDataAccess.Interfaces;
-using PelleNia.Tissue.TissueServer.TissueServerClassLibrary.V2.Data.AdministrationManagements;
-using PelleNia.Tissue.TissueServer.TissueServerDataAccess.Forms.Kworb.BzWithdrawalNotification;
 using PelleNia.Tissue.TissueServer.TissueServerDataAccess.Models;
-using PelleNia.Tissue.TissueServer.TissueServerClassLibrary.V2.Data.Security.Auth;
 
 using Syncfusion.Blazor.DropDowns;
 using PelleNia.TissueServer.TissueServerAuditingClassLibrary.ExternalDb_Logging;
@@ -39,7 +35,7 @@ namespace PelleNia.Tissue.TissueServer.TissueWebApp.Pages.RecordsManagement
         /// <summary>
         /// wird aufgerufen, wenn Benutzer im Freitext-Kommentarfeld einen Buchstaben tippt.
         /// </summary>
-        private async void OnCommentChanged(string comments)
+        protected async void OnCommentChanged(string comments)
         {
             isManualSave = false;
 
@@ -113,7 +109,7 @@ namespace PelleNia.Tissue.TissueServer.TissueWebApp.Pages.RecordsManagement
         /// Speicherung des Kommentars per Button.
         /// </summary>
         /// <param name="args">args für den ButtonClick</param>
-        private async void FreitextKommentiertButtonClick(Microsoft.AspNetCore.Components.Web.MouseEventArgs args)
+        protected async void FreitextKommentiertButtonClick(Microsoft.AspNetCore.Components.Web.MouseEventArgs args)
         {
             isManualSave = true;
             string comparisonString = patientComment;

@@ -18,7 +18,6 @@ using PelleNia.Tissue.TissueServer.TissueServerClassLibrary.V2.Data.DataEntry;
 using Microsoft.Extensions.Localization;
 using PelleNia.Tissue.TissueServer.TissueWebApp.Resources.Shared;
 using Microsoft.AspNetCore.Components.Web;
-using PelleNia.Tissue.TissueWebApp.Helper;
 using Syncfusion.Blazor.RichTextEditor;
 using PelleNia.Tissue.TissueServer.TissueServerClassLibrary.V2.Data.Logic;
 
@@ -31,12 +30,9 @@ using Microsoft.AspNetCore.Mvc;
 using Syncfusion.Blazor;
 using Microsoft.AspNetCore.Http.Extensions;
 using Syncfusion.Blazor.Inputs;
-using PelleNia.Tissue.TissueServer.TissueServerClassLibrary.Logic.V2;
 using PelleNia.TissueServer.TissueServerAuditingClassLibrary.ExternalDb_Logging;
-using PelleNia.Tissue.TissueServer.TissueWebApp.Helper.Kommentare;
 using System.Text;
 using System.Security.Claims;
-using PelleNia.Tissue.TissueServer.TissueServerClassLibrary.ServerAdmin;
 using Syncfusion.Base;
 using Syncfusion.Blazor.Navigations;
 using Microsoft.AspNetCore.Routing.Matching;
@@ -148,7 +144,7 @@ namespace PelleNia.Tissue.TissueServer.TissueWebApp.Pages.RecordsManagement
 
 
         public string RecordSearchTerm { get; set; }
-        protected SfButton Search { get; set; }
+        protected SfButton SearchButton { get; set; }
         protected SfTextBox SearchBox { get; set; }
 
         protected PelleNia.Tissue.TissueServer.TissueServerClassLibrary.V2.Data.DataEntry.FormsManagement fmgmt { get; set; }
@@ -428,7 +424,7 @@ namespace PelleNia.Tissue.TissueServer.TissueWebApp.Pages.RecordsManagement
 
             // A fresh Guid is passed for each event, so deleting the same comment twice produces
             // two separate audit entries.
-            cdbalmgmt.AddAuditLogEvent((int)AuditEvent.RECORD_COMMENT_EMPFAENGER_DELETED, LogEventSeverity.INFORMATION, "DeleteCommentEmpfaenger", ali, "", Guid.NewGuid(), null);
+            cdbalmgmt.AddAuditLogEvent((int)AuditEvent.RECORD_COMMENT_EMPFAENGER_DELETED, LogEventSeverity.Information, "DeleteCommentEmpfaenger", ali, "", Guid.NewGuid(), null);
         }
 
     }
