@@ -44,8 +44,8 @@ namespace PelleNia.Tissue.TissueServer.TissueServerDataAccess.DBConfiguration
             foreach (var (id, name) in new[] { (1, "CSV"), (2, "Datenbank"), (3, "Bilder") })
                 db.ExportDownloadTypes.Add(new ExportDownloadType { DownloadTypeId = id, DownloadTypeGuid = Guid.NewGuid(), DownloadTypeDisplayName = name });
             // Record types, statuses and form types that the code names by id or GUID.
-            foreach (var (id, name) in new[] { (1, "Spender"), (2, "Brutschrank"), (4, "Transplantat"), (5, "Brutschrank Fremd"), (6, "LU") })
-                db.RecordTypes.Add(new RecordType { RecordTypeId = id, RecordTypeShortName = name, RecordTypeLongName = name, IsActive = true, IsVisible = true, IsCreatableByUser = true, RecordTypeGuid = id == 4 ? new Guid("3671B3AE-46F7-49E8-80F1-48ECB2FBBBD8") : Guid.NewGuid() });
+            foreach (var (id, name) in new[] { (1, "Spender"), (2, "Brutschrank"), (3, "Empfänger"), (4, "Transplantat"), (5, "Brutschrank Fremd"), (6, "LU") })
+                db.RecordTypes.Add(new RecordType { RecordTypeId = id, RecordTypeShortName = name, RecordTypeLongName = name, IsActive = true, IsVisible = true, IsCreatableByUser = true, RecordTypeGuid = id switch { 3 => new Guid("B5531E4E-5E71-4D94-8AF4-E71CFB1C998A"), 4 => new Guid("3671B3AE-46F7-49E8-80F1-48ECB2FBBBD8"), _ => Guid.NewGuid() } });
             foreach (var (id, type, text) in new[] { (1, 1, "Neu"), (2, 1, "Abgebrochen"), (3, 1, "Abgeschlossen"), (12, 2, "Kontaminationskontrolle"), (16, 1, "Keine Einwilligung") })
                 db.RecordStatusValues.Add(new RecordStatusValue { RecordStatusValueId = id, RecordType = type, RecordStatusText = text, RecordStatusTextShort = text });
             foreach (var (id, name) in new[] { (5, "Einverständnis"), (10, "SL1"), (11, "Endo1"), (12, "SL2"), (13, "Endo2"), (20, "Virologie"), (21, "Medienwechsel"), (22, "Spende und Entnahme"), (34, "Kommentare") })
