@@ -1036,7 +1036,8 @@ namespace Syncfusion.Blazor.Grids
                 b.AddAttribute(1, "class", "sf-grid-toolbar");
                 b.AddContent(2, _templates.ToolbarTemplate(this));
                 b.CloseElement();
-                return;
+                // Toolbar items given beside the template (the built-in Add, Edit, ...) follow it.
+                if (ToolbarEntries().Count == 0) return;
             }
             var entries = ToolbarEntries();
             if (entries.Count == 0) return;

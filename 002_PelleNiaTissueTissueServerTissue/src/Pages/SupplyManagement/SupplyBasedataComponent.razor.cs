@@ -174,7 +174,7 @@ namespace PelleNia.Tissue.TissueServer.TissueWebApp.Pages.SupplyManagement
 
             builder.OpenComponent<GridSearchSettings>(11);
             builder.AddAttribute(12, "Fields", searchableFileds);
-            builder.AddAttribute(13, "Operator", Syncfusion.Blazor.Operator.NotEqual);
+            builder.AddAttribute(13, "Operator", Syncfusion.Blazor.Operator.Contains);
             builder.CloseComponent();
 
             builder.OpenComponent<GridEvents<SuppliesCompany>>(14);
@@ -402,7 +402,7 @@ namespace PelleNia.Tissue.TissueServer.TissueWebApp.Pages.SupplyManagement
             {
                 SuppliesCatalog catalog = context as SuppliesCatalog;
                 cell.OpenElement(6, "div");
-                cell.AddContent(7, GetManufacturerDisplayText(catalog.Manufacturer));
+                cell.AddContent(7, GetManufacturerDisplayText(field == "Supplier" ? catalog.Supplier ?? 0 : catalog.Manufacturer));
                 cell.CloseElement();
             }));
             builder.AddAttribute(8, "FilterItemTemplate", (RenderFragment<object>)(context => item =>

@@ -27,12 +27,8 @@ namespace PelleNia.Tissue.TissueServer.TissueWebApp.Pages.SupplyManagement
     using Syncfusion.Blazor.Lists;
     using Syncfusion.Blazor.Cards;
     using Syncfusion.Blazor.DropDowns;
-    using PelleNia.Tissue.TissueServer.TissueClassLibrary.POCO;
     using Syncfusion.Charts;
-    using PelleNia.Tissue.TissueServer.TissueClassLibrary.Filter;
-    using PelleNia.Tissue.TissueServer.TissueServerDataAccess.Data;
     using PelleNia.Tissue.TissueServer.TissueServerDataAccess.Models;
-    using PelleNia.Tissue.TissueClassLibrary.Filter;
     public class SupplyCatalogEditorComponent : SupplyCatalogEditorComponentBase
     {
         [Inject]
@@ -114,7 +110,7 @@ namespace PelleNia.Tissue.TissueServer.TissueWebApp.Pages.SupplyManagement
 
             // The third panel exists only once an inventory grid list has been loaded. Before a
             // product is chosen, only the catalog and inventory panels are laid out.
-            if (Supplydata != null && Supplydata.suppliesInventorygrid != null)
+            if (Supplydata != null && Supplydata.suppliesInventoriesgrid != null)
             {
                 builder.OpenComponent<DashboardLayoutPanel>(16);
                 builder.AddComponentParameter(17, "Id", "three");
@@ -519,7 +515,7 @@ namespace PelleNia.Tissue.TissueServer.TissueWebApp.Pages.SupplyManagement
             AddFormRow(builder, 2, TextField("ProductNameTB", Localized("SuppliesPageProductName"), false,
                 Supplydata.sProductName, value => Supplydata.sProductName = value, () => Supplydata.sProductName));
             AddFormRow(builder, 3, ProductTypeDropDown(false));
-            AddFormRow(builder, 4, UnitsField(Localized("SuppliesNumberOfUnits"),
+            AddFormRow(builder, 4, UnitsField(Localized("SuppliesPageNumberOfUnits"),
                 Supplydata.iNumberOfUnits, value => Supplydata.iNumberOfUnits = value, () => Supplydata.iNumberOfUnits));
             AddFormRow(builder, 5, UnitsField(Localized("SuppliesPageAvailableUnits"),
                 Supplydata.iAvailableUnits, value => Supplydata.iAvailableUnits = value, () => Supplydata.iAvailableUnits));
@@ -564,10 +560,10 @@ namespace PelleNia.Tissue.TissueServer.TissueWebApp.Pages.SupplyManagement
             builder.CloseElement();
             builder.CloseElement();
 
-            // The caption ends in a colon. Available units come from iQuantityAvailable, while the
-            // inventory form edits iAvailableUnits.
+            // The caption ends in a colon. Available units come from iAvailableUnits, which the
+            // inventory form edits.
             AddDetailsRow(builder, 11, Localized("SuppliesPageNumberOfUnits") + ":", Supplydata.iNumberOfUnits);
-            AddDetailsRow(builder, 12, Localized("SuppliesPageAvailableUnits") + ":", Supplydata.iQuantityAvailable);
+            AddDetailsRow(builder, 12, Localized("SuppliesPageAvailableUnits") + ":", Supplydata.iAvailableUnits);
             AddDetailsRow(builder, 13, Localized("SuppliesPageDateOfDelivery") + ":", Supplydata.dDateOfDelivery.ToString());
             // The best-before caption is a fixed literal, not a localized string.
             AddDetailsRow(builder, 14, "BBE:", Supplydata.dExpirationDate);

@@ -1,4 +1,3 @@
-using PelleNia.Tissue.TissueServer.TissueWebApp.Pages.Global;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Authorization;
 using Microsoft.AspNetCore.Components.Forms;

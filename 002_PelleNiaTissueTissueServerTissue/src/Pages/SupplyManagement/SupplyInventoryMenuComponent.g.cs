@@ -16,29 +16,12 @@ namespace PelleNia.Tissue.TissueServer.TissueWebApp.Pages.SupplyManagement
     using Syncfusion.Blazor.Navigations;
     using Syncfusion.Blazor.Notifications;
     using Microsoft.Extensions.Localization;
-    using PelleNia.Tissue.TissueWebApp.Services;
     using PelleNia.Tissue.TissueServer.TissueServerDataAccess.Models;
     using PelleNia.Tissue.TissueServer.TissueServerClassLibrary;
-    using PelleNia.Tissue.TissueWebApp.Components;
-    using PelleNia.Tissue.TissueWebApp.Service;
-    using PelleNia.Infrastructure.Time;
     using Syncfusion.Blazor.SplitButtons;
     using System.Text.Json;
-    using PelleNia.Tissue.TissueServer.TissueServerClassLibrary.Helpers;
-    using PelleNia.Utilities.Json;
-    using PelleNia.Utilities.Mapping;
-    using PelleNia.Tissue.TissueWebApp.Service.Auditing;
-    using PelleNia.Utilities.Text;
-    using PelleNia.Utilities;
-    using PelleNia.Utilities.Security;
-    using PelleNia.Tissue.TissueWebApp.Services.Shared.Models;
-    using PelleNia.Tissue.TissueWebApp.Services.SupplyArea;
     using Syncfusion.Blazor.RichTextEditor;
-    using PelleNia.Tissue.TissueWebApp.Pages.QA;
-    using PelleNia.Tissue.TissueWebApp.Models;
     using MudBlazor;
-    using Components;
-    using Components.TissueDataManagement;
     public class SupplyInventoryMenuComponent : SupplyInventoryMenuComponentBase, IDisposable
     {
         #pragma warning disable 1998
