@@ -59,7 +59,9 @@ namespace Syncfusion.Blazor.Grids
         private GridSearchSettings _searchSettings;
         private GridSortSettings _sortSettings;
         private GridGroupSettings _groupSettings;
-        private GridTemplates _templates;
+        // Several GridTemplates children may each give some of the templates.
+        private readonly List<GridTemplates> _templateSets = new();
+        private GridTemplates TemplatesWith(Func<GridTemplates, object> template) => _templateSets.FirstOrDefault(t => template(t) != null);
         private GridTextWrapSettings _textWrap;
         private GridEvents<TValue> _events;
 
@@ -164,7 +166,9 @@ namespace Syncfusion.Blazor.Grids
                 case GridSearchSettings s: added = Set(ref _searchSettings, s); break;
                 case GridSortSettings s: added = Set(ref _sortSettings, s); break;
                 case GridGroupSettings s: added = Set(ref _groupSettings, s); break;
-                case GridTemplates s: added = Set(ref _templates, s); break;
+                case GridTemplates s:
+                    if (!_templateSets.Contains(s)) { _templateSets.Add(s); added = true; }
+                    break;
                 case GridTextWrapSettings s: added = Set(ref _textWrap, s); break;
                 case GridEvents<TValue> s: added = Set(ref _events, s); break;
             }
@@ -185,7 +189,7 @@ namespace Syncfusion.Blazor.Grids
                     if (ReferenceEquals(child, _searchSettings)) _searchSettings = null;
                     if (ReferenceEquals(child, _sortSettings)) _sortSettings = null;
                     if (ReferenceEquals(child, _groupSettings)) _groupSettings = null;
-                    if (ReferenceEquals(child, _templates)) _templates = null;
+                    if (child is GridTemplates t) _templateSets.Remove(t);
                     if (ReferenceEquals(child, _textWrap)) _textWrap = null;
                     if (ReferenceEquals(child, _events)) _events = null;
                     break;
@@ -781,7 +785,7 @@ namespace Syncfusion.Blazor.Grids
             }
             BindIfChanged(view);
             var columns = VisibleColumns;
-            var detail = _templates?.DetailTemplate;
+            var detail = TemplatesWith(t => t.DetailTemplate)?.DetailTemplate;
             int span = columns.Count + (detail != null ? 1 : 0);
 
             RenderToolbar(b);
@@ -840,8 +844,8 @@ namespace Syncfusion.Blazor.Grids
                 b.AddAttribute(42, "class", "sf-empty-row");
                 b.OpenElement(43, "td");
                 b.AddAttribute(44, "colspan", Math.Max(1, span));
-                if (_templates?.EmptyRecordTemplate != null)
-                    b.AddContent(45, _templates.EmptyRecordTemplate(new EmptyRecordTemplateContext()));
+                if (TemplatesWith(t => t.EmptyRecordTemplate) is { } empty)
+                    b.AddContent(45, empty.EmptyRecordTemplate(new EmptyRecordTemplateContext()));
                 else
                     b.AddContent(46, "No records to display");
                 b.CloseElement();
@@ -1030,11 +1034,11 @@ namespace Syncfusion.Blazor.Grids
 
         private void RenderToolbar(RenderTreeBuilder b)
         {
-            if (_templates?.ToolbarTemplate != null)
+            if (TemplatesWith(t => t.ToolbarTemplate) is { } toolbar)
             {
                 b.OpenElement(0, "div");
                 b.AddAttribute(1, "class", "sf-grid-toolbar");
-                b.AddContent(2, _templates.ToolbarTemplate(this));
+                b.AddContent(2, toolbar.ToolbarTemplate(this));
                 b.CloseElement();
                 // Toolbar items given beside the template (the built-in Add, Edit, ...) follow it.
                 if (ToolbarEntries().Count == 0) return;
