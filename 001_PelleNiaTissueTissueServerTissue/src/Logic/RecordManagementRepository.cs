@@ -199,7 +199,7 @@ namespace PelleNia.Tissue.TissueServer.TissueServerClassLibrary.Logic
         /// Fills Records columns from XPath mappings in config; a null config or an empty form
         /// payload leaves the label unchanged.
         /// </summary>
-        void UpdateRecordLabel(string config, string formDataJson, long RecordId, int formtype)
+        public void UpdateRecordLabel(string config, string formDataJson, long RecordId, int formtype)
         {
             if (config == null)
                 return;

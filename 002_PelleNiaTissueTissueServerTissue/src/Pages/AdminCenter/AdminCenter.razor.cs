@@ -11,6 +11,9 @@ using PelleNia.Tissue.TissueServer.TissueServerClassLibrary.V2.Data.Logic;
 
 namespace PelleNia.Tissue.TissueServer.TissueWebApp.Pages.AdminCenter;
 
+// Pages/FormsManagement is a namespace beside this one.
+using FormsManagement = PelleNia.Tissue.TissueServer.TissueServerClassLibrary.V2.Data.DataEntry.FormsManagement;
+
 [Route("/ac")]
 public partial class AdminCenter : ComponentBase
 {

@@ -63,7 +63,7 @@ namespace PelleNia.Tissue.TissueServer.TissueServerClassLibrary.V2.Data.DataEntr
 
         private RecordManagementRepository Repository() => new RecordManagementRepository(new ContextFactory(), null);
 
-        private sealed class ContextFactory : IDbContextFactory<CorneaBankDb1Context>
+        internal sealed class ContextFactory : IDbContextFactory<CorneaBankDb1Context>
         {
             public CorneaBankDb1Context CreateDbContext() => new CorneaBankDb1Context();
         }
