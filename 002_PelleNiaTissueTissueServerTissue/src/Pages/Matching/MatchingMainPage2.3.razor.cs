@@ -239,10 +239,10 @@ namespace PelleNia.Tissue.TissueServer.TissueWebApp.Pages.Matching
         protected MarkupString GetTransplantPreviewAlloc() => Preview(selectedTransplantAlloc);
 
         /// <summary>
-        /// The removal buttons open their confirmation dialogs; the print items come with their own
-        /// issue.
+        /// The removal buttons open their confirmation dialogs; the graft form is printed
+        /// (MatchingMainPage2.Print.cs).
         /// </summary>
-        protected void MatchingToolbarClicked(Navigations.ClickEventArgs args)
+        protected async Task MatchingToolbarClicked(Navigations.ClickEventArgs args)
         {
             if (selectedMatching == null)
                 return;
@@ -255,6 +255,9 @@ namespace PelleNia.Tissue.TissueServer.TissueWebApp.Pages.Matching
                 case "RemoveMatchingHHDefect":
                     AllocLog(AllocAuditEvent.HHVerwerfen, "AllocHHVerwerfen", "");
                     VisibilityDeAllocHHDefect = true;
+                    break;
+                case "PrintTransplantatForm":
+                    await PrintTransplantatForm();
                     break;
             }
         }

@@ -352,6 +352,10 @@ namespace PelleNia.Tissue.TissueServer.TissueWebApp.Pages.RecordsManagement
         {
             switch (args.Item.Id)
             {
+                case "PrintRecord":
+                case "VirologyPDF":
+                    await PrintItem(args.Item.Id);
+                    break;
                 case "NewRecord":
                     SelectedRecordType = new RecordTypeManagement(HttpContextAccessor).GetUserCreatableRecordTypeVariants(RecordTypeId.Value, true).First();
                     pageStatus = 2;

@@ -278,8 +278,6 @@ namespace PelleNia.Tissue.TissueServer.TissueWebApp.Pages.RecordsManagement
 
         #region not yet brought in: printing, attachments, signatures (see README "Left out")
 
-        protected Task PdfItemSelected(MenuEventArgs args) => Task.CompletedTask;
-
         protected void OpenAttachment(RecordDoubleClickEventArgs<FormAttachment> args) { }
 
         protected void OpenAttachment(RecordClickEventArgs<FormAttachment> args) { }
