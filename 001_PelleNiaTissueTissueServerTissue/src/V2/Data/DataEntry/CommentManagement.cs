@@ -125,6 +125,23 @@ namespace PelleNia.Tissue.TissueServer.TissueServerClassLibrary.V2.Data.DataEntr
             doUpdateOnEmptyKommentarIdentifier = false;
         }
 
+        /// <summary>
+        /// Version 1 comments have no KommtarIdentifier (nor record GUID); version 2 gives each one,
+        /// as Preview does for the page, and stores the form again.
+        /// </summary>
+        public void ConvertFormV1ToV2(FormDatum commentsForm, Guid recordUniqueIdentifier)
+        {
+            var all = Read(commentsForm.Record);
+            var withoutIdentifier = all.Where(c => string.IsNullOrEmpty(c.KommtarIdentifier)).ToList();
+            foreach (var c in withoutIdentifier)
+            {
+                c.KommtarIdentifier = Guid.NewGuid().ToString();
+                c.SelectedRecordGuid ??= recordUniqueIdentifier.ToString();
+            }
+            if (withoutIdentifier.Count > 0)
+                Write(commentsForm.Record, all, true);
+        }
+
         private Kommentare Draft(List<Kommentare> all) => all.FirstOrDefault(c => c.IsAutoSaved && c.Anwender == UserName());
 
         private string UserName() => accessor?.HttpContext?.User?.Identity?.Name;
