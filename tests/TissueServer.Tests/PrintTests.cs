@@ -25,6 +25,7 @@ public class PrintTests
             db.RecordFormMemberships.Add(new RecordFormMembership { RecordTypeId = id, FormTypeId = 200 + id, FormOrder = 1 });
             db.RecordHtmlTemplates.Add(new RecordHtmlTemplate { RecordTypeId = id, TemplateType = 2, Template = "<h1>Akte {{RecordLabel}}</h1><table><tr><td>Name</td><td>{{RecordLabelText1}}</td></tr><tr><td>Befund</td><td>{{Befund}}</td></tr></table>" });
             var record = db.Records.Add(new Record { RecordType = id, RecordStatus = 1, RecordLabel = "P-17", RecordLabelText1 = "Erika Muster", CreatedBy = 2, LastModifiedBy = 2, DateLastModified = DateTime.Now }).Entity;
+            db.SettingsSystems.Add(new SettingsSystem { ConfigKey = "siteName", ConfigValue = "HOM" });
             db.SaveChanges();
             var forms = new FormsManagement(DatabaseFixture.Accessor());
             forms.AddOptionalFormToRecord(record.RecordNumber, 200 + id, out Guid instance);
@@ -36,6 +37,7 @@ public class PrintTests
         page.WaitForElement("tr.sf-row").DoubleClick();
 
         page.WaitForElement("#PrintRecord").Click();
+        Assert.NotNull(page.Find("#VirologyPDF")); // the site "HOM" offers the virology order
 
         page.WaitForAssertion(() => Assert.Single(ctx.JSInterop.Invocations["pdfDownload"]));
         var download = ctx.JSInterop.Invocations["pdfDownload"].Single();

@@ -136,6 +136,10 @@ namespace PelleNia.Tissue.TissueServer.TissueWebApp.Pages.RecordsManagement
             cdbalmgmt = new CorneaDb01_AuditLogManagement(HttpContextAccessor);
             smgmt = new SearchManagement(HttpContextAccessor);
             ifmgmt = new InternalFilterManagement(HttpContextAccessor);
+            // The site's customization: the system settings of these names.
+            var customization = new Helper.CustomizationHelper();
+            siteName = customization.GetStringSetting(nameof(siteName));
+            sitesetting = customization.GetStringSetting(nameof(sitesetting));
             var recordTypeManagement = new RecordTypeManagement(HttpContextAccessor);
             AllRecordTypes = recordTypeManagement.RetrieveAll();
             SelectedRecordType = ListedRecordType();
