@@ -399,6 +399,50 @@ namespace Syncfusion.Blazor.Grids
             return list;
         }
 
+        // ---- column resizing ----
+
+        private readonly Dictionary<ColumnModel, string> _widths = new();
+        private ColumnModel _resizing;
+        private double _resizeStartX;
+
+        /// <summary>A resized or set width, else the column's own; resizable grids give each column one.</summary>
+        private string WidthOf(ColumnModel col) => _widths.TryGetValue(col, out var w) ? w : col.Width ?? (AllowResizing ? "150px" : null);
+
+        /// <summary>The grid's columns, each with its current width.</summary>
+        public Task<List<GridColumn>> GetColumnsAsync()
+        {
+            var list = _columns.OfType<GridColumn>().ToList();
+            foreach (var c in list) c.Width = WidthOf(((IGridColumn)c).Model);
+            return Task.FromResult(list);
+        }
+
+        /// <summary>Shows the columns with the widths set on them.</summary>
+        public Task RefreshColumnsAsync()
+        {
+            foreach (var c in _columns.OfType<GridColumn>()) _widths[((IGridColumn)c).Model] = c.Width;
+            Render();
+            return Task.CompletedTask;
+        }
+
+        /// <summary>Dragging a header's right edge: pressed here, released anywhere over the grid.</summary>
+        private Task StartResize(ColumnModel col, MouseEventArgs e)
+        {
+            _resizing = col;
+            _resizeStartX = e.ClientX;
+            return Fire(ev => ev.OnResizeStart, new ResizeArgs());
+        }
+
+        private async Task StopResize(MouseEventArgs e)
+        {
+            if (_resizing == null) return;
+            var col = _resizing;
+            _resizing = null;
+            double start = double.TryParse(WidthOf(col)?.Replace("px", ""), System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out var w) ? w : 150;
+            _widths[col] = Math.Max(30, Math.Round(start + e.ClientX - _resizeStartX)) + "px";
+            Render();
+            await Fire(ev => ev.ResizeStopped, new ResizeArgs());
+        }
+
         // ---- events ----
 
         private Task Fire<T>(Func<GridEvents<TValue>, EventCallback<T>> select, T args) =>
@@ -773,6 +817,7 @@ namespace Syncfusion.Blazor.Grids
                 EnableStickyHeader ? "sf-grid-sticky" : null));
             if (!string.IsNullOrEmpty(ID)) b.AddAttribute(3, "id", ID);
             if (!string.IsNullOrEmpty(Width)) b.AddAttribute(4, "style", $"width:{Util.Size(Width)}");
+            if (AllowResizing) b.AddAttribute(9, "onmouseup", EventCallback.Factory.Create<MouseEventArgs>(this, StopResize));
             b.OpenComponent<CascadingValue<IGridHost>>(5);
             b.AddComponentParameter(6, "Value", (IGridHost)this);
             b.AddComponentParameter(7, "IsFixed", true);
@@ -813,6 +858,7 @@ namespace Syncfusion.Blazor.Grids
             if (!string.IsNullOrEmpty(Height)) b.AddAttribute(12, "style", $"height:{Util.Size(Height)};overflow:auto");
             b.OpenElement(13, "table");
             b.AddAttribute(14, "class", "sf-grid-table");
+            if (AllowResizing) b.AddAttribute(15, "style", "table-layout:fixed");
 
             // header
             b.OpenElement(20, "thead");
@@ -828,7 +874,8 @@ namespace Syncfusion.Blazor.Grids
                 b.OpenElement(24, "th");
                 b.AddMultipleAttributes(25, Util.Attrs(col.CustomAttributes?.AsReadOnly(), "class"));
                 b.AddAttribute(26, "class", Util.Css(col.CustomAttributes?.AsReadOnly(), "sf-header", col.AlignClass));
-                if (!string.IsNullOrEmpty(col.Width)) b.AddAttribute(27, "style", $"width:{Util.Size(col.Width)}");
+                var width = WidthOf(col);
+                if (!string.IsNullOrEmpty(width)) b.AddAttribute(27, "style", $"width:{Util.Size(width)}" + (AllowResizing ? ";position:relative" : ""));
                 if (AllowSorting && !string.IsNullOrEmpty(col.Field))
                 {
                     var sortCol = col;
@@ -844,6 +891,16 @@ namespace Syncfusion.Blazor.Grids
                 var sort = Sorts.FirstOrDefault(s => s.Field == col.Field);
                 if (sort.Field != null && col.Field != null)
                     b.AddContent(32, sort.Direction == SortDirection.Descending ? " ▼" : " ▲");
+                if (AllowResizing)
+                {
+                    var resized = col;
+                    b.OpenElement(33, "span");
+                    b.AddAttribute(34, "class", "sf-resize-handle");
+                    b.AddAttribute(35, "style", "position:absolute;top:0;right:0;bottom:0;width:6px;cursor:col-resize");
+                    b.AddAttribute(36, "onmousedown", EventCallback.Factory.Create<MouseEventArgs>(this, e => StartResize(resized, e)));
+                    b.AddEventStopPropagationAttribute(37, "onclick", true);
+                    b.CloseElement();
+                }
                 b.CloseElement();
             }
             b.CloseElement();

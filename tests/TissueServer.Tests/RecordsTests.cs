@@ -74,6 +74,20 @@ public class RecordsTests
     }
 
     [Fact]
+    public void ResizedColumnWidthIsKeptForTheUser()
+    {
+        var type = SeedType();
+        var page = Open(type);
+        page.WaitForAssertion(() => Assert.Equal(3, Rows(page).Length));
+        var name = page.FindAll("th.sf-header").First(h => h.TextContent.StartsWith("Name"));
+        name.QuerySelector(".sf-resize-handle")!.MouseDown(new Microsoft.AspNetCore.Components.Web.MouseEventArgs { ClientX = 100 });
+        page.Find(".sf-grid").MouseUp(new Microsoft.AspNetCore.Components.Web.MouseEventArgs { ClientX = 160 });
+
+        var again = Open(type);
+        again.WaitForAssertion(() => Assert.Contains("width:210px", again.FindAll("th.sf-header").First(h => h.TextContent.StartsWith("Name")).GetAttribute("style")));
+    }
+
+    [Fact]
     public void SingleClickShowsThePreviewFilledFromTheRecord()
     {
         var page = Open(SeedType());

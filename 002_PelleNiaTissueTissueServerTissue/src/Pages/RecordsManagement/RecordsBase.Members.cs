@@ -5,6 +5,7 @@ using Microsoft.AspNetCore.Http;
 using PelleNia.Tissue.TissueServer.TissueServerClassLibrary.Logic;
 using PelleNia.Tissue.TissueServer.TissueServerClassLibrary.V2.Data.Config;
 using PelleNia.Tissue.TissueServer.TissueServerClassLibrary.V2.Data.DataEntry;
+using PelleNia.Tissue.TissueServer.TissueServerClassLibrary.V2.Misc;
 using PelleNia.Tissue.TissueServer.TissueServerDataAccess.Models;
 using PelleNia.Tissue.TissueServer.TissueWebApp.Pages.Matching;
 using PelleNia.TissueServer.TissueServerAuditingClassLibrary.ExternalDb_Logging;
@@ -171,6 +172,14 @@ namespace PelleNia.Tissue.TissueServer.TissueWebApp.Pages.RecordsManagement
 
         protected override async Task OnAfterRenderAsync(bool firstRender)
         {
+            if (pendingWidths != null && sfgridRecords != null)
+            {
+                var widths = pendingWidths;
+                pendingWidths = null;
+                foreach (var column in (await sfgridRecords.GetColumnsAsync()).Where(c => widths.ContainsKey(c.HeaderText ?? "")))
+                    column.Width = widths[column.HeaderText];
+                await sfgridRecords.RefreshColumnsAsync();
+            }
             if (pendingFilters != null && sfgridRecords != null)
             {
                 var filters = pendingFilters;
@@ -195,6 +204,8 @@ namespace PelleNia.Tissue.TissueServer.TissueWebApp.Pages.RecordsManagement
                 if (selectedFilter != null)
                     selectedRecordFilterValues = new List<RecordFilter> { selectedFilter };
                 pendingFilters = ReadFilters().SelectMany(p => p).ToList();
+                var profile = UserProfile();
+                pendingWidths = SyncHelper.loadSyncSettings(profile?.UserAccountId.ToString())?.FirstOrDefault(d => d.ContainsKey(settingModuleName))?[settingModuleName];
             }
             else if (selectedFilter != null)
             {
@@ -303,7 +314,22 @@ namespace PelleNia.Tissue.TissueServer.TissueWebApp.Pages.RecordsManagement
 
         protected void OnResizeStart(ResizeArgs args) { }
 
-        protected void OnResizeStop(ResizeArgs args) { }
+        /// <summary>
+        /// Stores the column widths (by header) in the user's profile, under this list's module name,
+        /// in the GeneralLayoutSettings that SyncHelper reads; the list restores them when loaded.
+        /// </summary>
+        protected async Task OnResizeStop(ResizeArgs args)
+        {
+            var profile = UserProfile();
+            if (profile == null || sfgridRecords == null)
+                return;
+            var widths = (await sfgridRecords.GetColumnsAsync()).Where(c => c.HeaderText != null).DistinctBy(c => c.HeaderText).ToDictionary(c => c.HeaderText, c => c.Width);
+            var all = SyncHelper.loadSyncSettings(profile.UserAccountId.ToString()) ?? new List<Dictionary<string, Dictionary<string, string>>>();
+            all.RemoveAll(d => d.ContainsKey(settingModuleName));
+            all.Add(new Dictionary<string, Dictionary<string, string>> { { settingModuleName, widths } });
+            profile.GeneralLayoutSettings = System.Text.Json.JsonSerializer.Serialize(all);
+            new UserProfileManagement(HttpContextAccessor).Update(profile.Id, profile);
+        }
 
         /// <summary>
         /// After each binding the rows in the grid's order give the positions for stepping through
@@ -318,6 +344,8 @@ namespace PelleNia.Tissue.TissueServer.TissueWebApp.Pages.RecordsManagement
         }
 
         private List<PredicateModel<object>> pendingFilters;
+
+        private Dictionary<string, string> pendingWidths;
 
         private List<List<PredicateModel<object>>> ReadFilters()
         {
