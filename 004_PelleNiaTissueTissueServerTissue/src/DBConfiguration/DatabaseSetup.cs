@@ -50,6 +50,13 @@ namespace PelleNia.Tissue.TissueServer.TissueServerDataAccess.DBConfiguration
                 db.RecordStatusValues.Add(new RecordStatusValue { RecordStatusValueId = id, RecordType = type, RecordStatusText = text, RecordStatusTextShort = text });
             foreach (var (id, name) in new[] { (5, "Einverständnis"), (10, "SL1"), (11, "Endo1"), (12, "SL2"), (13, "Endo2"), (20, "Virologie"), (21, "Medienwechsel"), (22, "Spende und Entnahme"), (34, "Kommentare") })
                 db.FormTypes.Add(new FormType { FormTypeId = id, FormTypeDisplayname = name });
+            // The contamination control of incubator records (type 2) adds form 46 (without) or 47 (with back-up medium).
+            string prompt(string id) => $"<Prompt><Id>{id}</Id><Question>{id}</Question></Prompt>";
+            foreach (var (id, name, fields) in new[] { (46, "Kontaminationskontrolle", prompt("Datum") + prompt("Eigenkontrolle")), (47, "Kontaminationskontrolle mit RSM", prompt("Datum") + prompt("Eigenkontrolle") + prompt("Rückstellmediumkontrolle")) })
+            {
+                db.FormTypes.Add(new FormType { FormTypeId = id, FormTypeDisplayname = name, FormTypeDescription = $"<Form><Page><Panel><PanelId> InterneKontaminationskontrolle</PanelId>{fields}</Panel></Page></Form>" });
+                db.RecordFormMemberships.Add(new RecordFormMembership { RecordTypeId = 2, FormTypeId = id, FormOrder = 10, FormMinOccurance = 0, FormMaxOccurance = -1, VisibleInStack = true });
+            }
             db.SettingsSystems.Add(new SettingsSystem { ConfigKey = "SECUniqueDonationNumberInternalStartingDigits", ConfigValue = "", ConfigType = "string" });
             db.SaveChanges();
         }

@@ -8,18 +8,12 @@ using Syncfusion.Blazor.Navigations;
 using Microsoft.JSInterop;
 using PelleNia.Tissue.TissueServer.TissueWebApp.Resources.Shared;
 using PelleNia.Tissue.TissueServer.TissueWebApp.Services;
-using static PelleNia.Tissue.TissueServer.TissueServerClassLibrary.V2.Data.DataEntry.TermManagement;
 using Syncfusion.Blazor.Notifications;
 using PelleNia.Tissue.TissueServer.TissueServerDataAccess.Models;
 using PelleNia.Tissue.TissueServer.TissueServerClassLibrary.V2.Data.DataEntry;
 using PelleNia.Tissue.TissueServer.TissueServerClassLibrary.V2.Data.Logic;
-using PelleNia.Tissue.TissueServer.TissueServerDataAccess.Migrations;
-using TissueServerDataAccess.Migrations;
-using PelleNia.Tissue.TissueServer.TissueServerClassLibrary.V2.Data.ClassificationManagements;
-using static PelleNia.Tissue.TissueServer.TissueServerDataAccess.LogicExecutions;
 using Syncfusion.Blazor.Charts.Chart.Internal;
 using Syncfusion.Blazor.Charts;
-using PelleNia.Tissue.TissueServer.TissueServerDataAccess.Forms.Kworb.BzWithdrawalNotification.Contaminants;
 
 namespace PelleNia.Tissue.TissueServer.TissueWebApp.Pages.RecordsManagement
 {

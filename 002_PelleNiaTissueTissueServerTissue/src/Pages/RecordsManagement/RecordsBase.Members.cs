@@ -382,6 +382,17 @@ namespace PelleNia.Tissue.TissueServer.TissueWebApp.Pages.RecordsManagement
                     SelectedRecordType = ListedRecordType();
                     await LoadRecordList();
                     break;
+                case "AttachToNewRecord":
+                    await SaveNewRecordForm();
+                    if (pageStatus == 3)
+                        OpenFileUpload();
+                    break;
+                case "FileUpload":
+                    OpenFileUpload();
+                    break;
+                case "SignForm":
+                    OpenSignatureDialog();
+                    break;
                 case "OpenForm":
                     OpenForm();
                     break;

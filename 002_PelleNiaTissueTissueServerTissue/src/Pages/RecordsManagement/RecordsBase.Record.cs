@@ -224,9 +224,15 @@ namespace PelleNia.Tissue.TissueServer.TissueWebApp.Pages.RecordsManagement
         {
             attachmentsToSelectedForm = new EntityManagement<FormAttachment>(HttpContextAccessor).RetrieveAll()
                 .Where(a => a.FormInstanceGuid == SelectedForm.FormInstanceGuid && a.DateRemoved == null).ToList();
+            SelectedFormRequiredAttachments = DeclaredInForm("Form/UploadTypes/UploadType", (id, text) => new UploadType { ID = id, Text = text });
+            uploadTypes = SelectedFormRequiredAttachments ?? new List<UploadType>();
         }
 
-        protected void LoadRequiredSignatureList() { }
+        protected void LoadRequiredSignatureList()
+        {
+            SelectedFormRequiredSignature = DeclaredInForm("Form/SignatureReasons/SignatureReason", (id, text) => new SignatureReason { ID = id, Text = text });
+            signatureReasons = SelectedFormRequiredSignature ?? new List<SignatureReason>();
+        }
 
         protected void LoadSignaturesForForm(FormDatum fd)
         {
@@ -292,32 +298,6 @@ namespace PelleNia.Tissue.TissueServer.TissueWebApp.Pages.RecordsManagement
         #region not yet brought in: printing, attachments, signatures (see README "Left out")
 
         protected Task PdfItemSelected(MenuEventArgs args) => Task.CompletedTask;
-
-        protected void OpenAttachment(RecordDoubleClickEventArgs<FormAttachment> args) { }
-
-        protected void OpenAttachment(RecordClickEventArgs<FormAttachment> args) { }
-
-        protected void DeleteAttachButtonClick(FormAttachment attachment)
-        {
-            formAttchmentToDeleteFileName = attachment.OriginalFileName;
-            VisibilityDeleteAttachmentDialog = true;
-        }
-
-        protected void DeleteAttachConfirmButtonClick(MouseEventArgs args) => VisibilityDeleteAttachmentDialog = false;
-
-        protected void DeleteAttachCancelClick(MouseEventArgs args) => VisibilityDeleteAttachmentDialog = false;
-
-        protected void RemoveSignaturesAsync(MouseEventArgs args) { }
-
-        protected void SignatureSignButtonClick(MouseEventArgs args) => VisibilitySignatureMessage = false;
-
-        protected void SignatureCancelButtonClick(MouseEventArgs args) => VisibilitySignatureMessage = false;
-
-        protected void OnFileUploadChange(UploadChangeEventArgs args) { }
-
-        protected void FileUploadUploadButtonClick(MouseEventArgs args) => VisibilityFileUpload = false;
-
-        protected void FileUploadCancelButtonClick(MouseEventArgs args) => VisibilityFileUpload = false;
 
         #endregion
     }

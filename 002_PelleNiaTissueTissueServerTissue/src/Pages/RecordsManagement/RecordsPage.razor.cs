@@ -1247,7 +1247,7 @@ namespace PelleNia.Tissue.TissueServer.TissueWebApp.Pages.RecordsManagement
                                 {
                                     panel.AddContent(636, attachment.OriginalFileName);
                                     panel.OpenComponent<SfButton>(637);
-                                    panel.AddComponentParameter(638, "OnClick", EventCallback.Factory.Create<MouseEventArgs>(this, DeleteAttachConfirmButtonClick));
+                                    panel.AddComponentParameter(638, "OnClick", EventCallback.Factory.Create<MouseEventArgs>(this, () => DeleteAttachButtonClick(attachment)));
                                     panel.AddAttribute(639, "ChildContent", (RenderFragment)(button => button.AddMarkupContent(640, "Löschen")));
                                     panel.CloseComponent();
                                 }
@@ -1483,6 +1483,11 @@ namespace PelleNia.Tissue.TissueServer.TissueWebApp.Pages.RecordsManagement
                         content.AddComponentParameter(778, "FloatLabelType", FloatLabelType.Auto);
                         content.AddComponentReferenceCapture(779, value => sftbSignaturePassword = (SfTextBox)value);
                         content.CloseComponent();
+                        content.CloseElement();
+                        // A wrong signature password is refused with this message.
+                        content.OpenElement(1710, "div");
+                        content.AddAttribute(1711, "class", "UI_ErrorResponse");
+                        content.AddContent(1712, signatureErrorMessage);
                         content.CloseElement();
                     }));
                     dialog.CloseComponent();
