@@ -131,7 +131,7 @@ public class AttachmentSignatureTests
         page.Find("#IkkSignerName").Input("Dr. Muster");
         page.Find("#IkkSign").Click();
 
-        Assert.Contains("Signiert: K-1, K-2", page.Find(".sf-dialog").TextContent.Replace("\n", " "));
+        Assert.Matches(@"Signiert: (K-1, K-2|K-2, K-1)\s+Fehlgeschlagen:\s+OK", page.Find(".sf-dialog").TextContent);
         using (var db = new CorneaBankDb1Context())
         {
             var forms = db.FormData.Where(f => records.Select(r => r.RecordNumber).Contains(f.Record)).ToList();
