@@ -59,4 +59,21 @@ public class AdminCenterTests
         Assert.Equal(status, Reload(record).RecordStatus);
         Assert.Equal("Fertig. 0", page.Find(".sf-textbox input").GetAttribute("value"));
     }
+
+    [Fact]
+    public void CommentsOfVersionOneGetTheirIdentifiers()
+    {
+        using var db = new CorneaBankDb1Context();
+        var record = db.Records.Add(new Record { RecordType = 3, RecordStatus = 1, RecordLabel = "E-1", CreatedBy = 2, LastModifiedBy = 2, DateLastModified = DateTime.Now }).Entity;
+        db.SaveChanges();
+        db.FormData.Add(new FormDatum { Record = record.RecordNumber, FormType = 34, FormInstanceGuid = Guid.NewGuid(), FormVersionGuid = Guid.NewGuid(), Version = 1, FormStatus = 1,
+            FormDataJson = "{\"panels\":[{\"Kommentare\":[{\"Kommentar\":\"alt\"}]}]}", CreatedBy = 2, ModifiedBy = 2, DateCreated = DateTime.Now, DateLastModified = DateTime.Now });
+        db.SaveChanges();
+
+        ClickButton("Kommentare nach Version Konvertieren");
+
+        var json = new CorneaBankDb1Context().FormData.Where(f => f.Record == record.RecordNumber && f.FormType == 34).OrderBy(f => f.Version).ToList().Last().FormDataJson;
+        Assert.Contains("\"KommtarIdentifier\":\"", json);
+        Assert.Contains(record.RecordUniqueIdentifier.ToString(), json);
+    }
 }
