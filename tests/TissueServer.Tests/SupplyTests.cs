@@ -1,4 +1,6 @@
 using Bunit;
+using Microsoft.AspNetCore.Components;
+using Microsoft.EntityFrameworkCore;
 using PelleNia.Tissue.TissueServer.TissueServerClassLibrary.V2.Data.DataEntry;
 using PelleNia.Tissue.TissueServer.TissueServerDataAccess.Models;
 using PelleNia.Tissue.TissueServer.TissueWebApp.Pages.SupplyManagement;
@@ -9,6 +11,9 @@ namespace TissueServer.Tests;
 public class SupplyTests
 {
     private static SuppliesManagement Supplies() => new(DatabaseFixture.Accessor());
+
+    private static void Choose<T>(IRenderedComponent<T> page, string select, string text, int index = 0) where T : IComponent =>
+        page.FindAll(select)[index].Change(page.FindAll(select)[index].QuerySelectorAll("option").First(o => o.TextContent == text).GetAttribute("value"));
 
     [Fact]
     public void CompanyIsAddedInTheDialogAndItsProductsShowWhenSelected()
@@ -28,38 +33,104 @@ public class SupplyTests
     }
 
     [Fact]
-    public void ProductAndLotAreSavedAndReadBackWithTheirDisplayTexts()
+    public void ProductIsSavedInTheCatalogueDialogAndReadBackWithItsNames()
     {
-        var (lot, _) = NewLot("Kanüle", 5);
-        var read = Supplies().RetrieveInventories().Single(i => i.Id == lot.Id);
-        Assert.Equal(("Kanüle", "Nadeln", 5), (read.ProductNameDisplayText, read.FilterCatalogToProductTypeReferenceDisplayText, read.QuantityAvailable));
+        CompanyAndType("Katalog AG", "Schalen");
+        var page = WebContext.New().Render<SupplyCatalogEditorComponent>();
+        page.Find("#Grid_add").Click();
+        Choose(page, "#CompanyListAdd", "Katalog AG");
+        page.FindAll("#ProductNameTB")[0].Input("Petrischale");
+        Choose(page, "#TypeList", "Schalen");
+        page.FindAll("#ProductNameTB")[1].Input("SKU-7");
+        page.Find(".sf-edit-save").Click();
+
+        var read = Supplies().RetrieveCatalogs().Single(c => c.ProductName == "Petrischale");
+        Assert.Equal(("Katalog AG", "Schalen", "SKU-7"), (read.FilterCatalogManufacturerDisplayText, read.FilterCatalogProductTypeDisplayText, read.SupplierSku));
+    }
+
+    [Fact]
+    public void LotIsSavedInTheInventoryDialogAndReadBack()
+    {
+        var catalog = NewProduct("Pinzette");
+        var page = WebContext.New().Render<SupplyInventoryMenuComponent>();
+        page.Find("#InventarGrid_add").Click();
+        Choose(page, "#CompanyEditList", "Firma Pinzette");
+        Choose(page, "#CatalogEditList", "Pinzette");
+        for (int i = 0; i < 2; i++) page.FindAll(".sf-grid-dialog input[type=number]")[i].Change("6");
+        page.Find("#LotNrTB").Input("L-77");
+        page.Find(".sf-edit-save").Click();
+
+        var read = Supplies().RetrieveInventories().Single(l => l.CatalogId == catalog.CatalogId);
+        Assert.Equal(("Pinzette", "Instrumente", 6, "L-77"), (read.ProductNameDisplayText, read.FilterCatalogToProductTypeReferenceDisplayText, read.QuantityAvailable, read.LotNumber));
     }
 
     [Fact]
     public void MovementLowersTheLotAndDeletingItRestoresIt_AboveStockIsRefused()
     {
-        var (lot, s) = NewLot("Spritze", 4);
-        Assert.False(s.AddTransaction(new SuppliesTransaction { InventoryId = lot.Id, Quantity = 5, Reason = 1 }));
-        var movement = new SuppliesTransaction { InventoryId = lot.Id, Quantity = 3, Reason = 1 };
-        Assert.True(s.AddTransaction(movement));
-        Assert.Equal(1, Available(lot.Id));
-        s.DeleteTransaction(movement);
+        var lot = NewLot("Spritze", 4);
+        var page = WebContext.New().Render<SupplyTransactionsComponent>();
+        void Move(int amount)
+        {
+            page.Find("#Grid_add").Click();
+            Choose(page, ".sf-grid-dialog select", "Spritze L1 (4)");
+            Choose(page, ".sf-grid-dialog select", "SuppliesPageTXreasonConsumed", 1);
+            page.Find("#AmountUsedField").Change(amount.ToString());
+            page.Find(".sf-edit-save").Click();
+        }
+
+        Move(5);
+        Assert.Contains("SuppliesPageTXAmountTooHigh", page.Find(".sf-grid-dialog").TextContent);
         Assert.Equal(4, Available(lot.Id));
+        page.Find(".sf-edit-cancel").Click();
+        Move(3);
+        Assert.Equal(1, Available(lot.Id));
+        WebContext.Row(page, "Spritze").Click();
+        page.Find("#Loeschen").Click();
+        page.FindAll("button").First(b => b.TextContent == "Ok").Click();
+        Assert.Equal(4, Available(lot.Id));
+    }
+
+    [Theory]
+    [InlineData(false, "SuppliesPageTXDeleteNoSelectionText")]
+    [InlineData(true, "SuppliesPageTXDeleteDateErrorText")]
+    public void DeleteIsRefusedWithoutASelectionOrForAMovementNotOfToday(bool selectOld, string message)
+    {
+        var lot = NewLot("Tupfer", 4);
+        var movement = new SuppliesTransaction { InventoryId = lot.Id, Quantity = 1, Reason = 1 };
+        Supplies().AddTransaction(movement);
+        using (var db = new CorneaBankDb1Context())
+            db.SuppliesTransactions.Where(t => t.TransactionId == movement.TransactionId).ExecuteUpdate(s => s.SetProperty(t => t.Timestamp, DateTime.Today.AddDays(-1)));
+        var page = WebContext.New().Render<SupplyTransactionsComponent>();
+        if (selectOld) WebContext.Row(page, "Tupfer").Click();
+        page.Find("#Loeschen").Click();
+
+        Assert.Contains(message, page.Markup);
+        Assert.Equal(3, Available(lot.Id));
     }
 
     private static int Available(int lotId) => Supplies().RetrieveInventories().Single(i => i.Id == lotId).QuantityAvailable;
 
-    private static (SuppliesInventory, SuppliesManagement) NewLot(string product, int units)
+    private static (SuppliesCompany, SuppliesType) CompanyAndType(string company, string type)
     {
-        var s = Supplies();
-        var company = new SuppliesCompany { SuppliesCompanyName = "Lot " + product, SuppliesCompanyType = 3 };
-        var type = new SuppliesType { SuppliesTypeDisplayName = "Nadeln" };
-        s.Add(company);
-        s.Add(type);
+        var c = new SuppliesCompany { SuppliesCompanyName = company, SuppliesCompanyType = 3 };
+        var t = new SuppliesType { SuppliesTypeDisplayName = type };
+        Supplies().Add(c);
+        Supplies().Add(t);
+        return (c, t);
+    }
+
+    private static SuppliesCatalog NewProduct(string product)
+    {
+        var (company, type) = CompanyAndType("Firma " + product, product == "Pinzette" ? "Instrumente" : "Nadeln");
         var catalog = new SuppliesCatalog { Manufacturer = company.SuppliesCompanyId, ProductType = type.SuppliesTypeId, ProductName = product };
-        s.Add(catalog);
-        var lot = new SuppliesInventory { CatalogId = catalog.CatalogId, NumberOfUnits = units, QuantityAvailable = units, LotNumber = "L1", DateOfDelivery = DateOnly.FromDateTime(DateTime.Today) };
-        s.Add(lot);
-        return (lot, s);
+        Supplies().Add(catalog);
+        return catalog;
+    }
+
+    private static SuppliesInventory NewLot(string product, int units)
+    {
+        var lot = new SuppliesInventory { CatalogId = NewProduct(product).CatalogId, NumberOfUnits = units, QuantityAvailable = units, LotNumber = "L1", DateOfDelivery = DateOnly.FromDateTime(DateTime.Today) };
+        Supplies().Add(lot);
+        return lot;
     }
 }

@@ -125,6 +125,10 @@ namespace PelleNia.Tissue.TissueServer.TissueWebApp.Pages.SupplyManagement
         protected void OnCatalogSelectionChanged(RecordClickEventArgs<SuppliesCatalog> args)
         {
             Supplydata.suppliesInventoriesgrid = Management.RetrieveInventories().Where(i => i.CatalogId == args.RowData.CatalogId).ToList();
+            // the details show the chosen product until one of its lots is clicked
+            Supplydata.sProductName = args.RowData.ProductName;
+            Supplydata.iNumberOfUnits = Supplydata.iAvailableUnits = null;
+            Supplydata.dDateOfDelivery = Supplydata.dExpirationDate = null;
             detailsPaneVisible = true;
             Audit("VMCatalogSelected", args.RowData.ProductName);
         }
