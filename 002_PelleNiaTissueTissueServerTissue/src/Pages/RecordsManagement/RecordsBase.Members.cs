@@ -347,26 +347,16 @@ namespace PelleNia.Tissue.TissueServer.TissueWebApp.Pages.RecordsManagement
 
         private Dictionary<string, string> pendingWidths;
 
-        private List<List<PredicateModel<object>>> ReadFilters()
-        {
-            var profile = UserProfile();
-            if (string.IsNullOrEmpty(profile?.FilterSettings))
-                return new List<List<PredicateModel<object>>>();
-            return System.Text.Json.JsonSerializer.Deserialize<List<Dictionary<string, List<PredicateModel<object>>>>>(profile.FilterSettings)
-                .Where(d => d.ContainsKey(settingModuleName)).Select(d => d[settingModuleName]).ToList();
-        }
+        private List<List<PredicateModel<object>>> ReadFilters() =>
+            new FilterManagement(HttpContextAccessor).ReadFilters(UserProfile(), settingModuleName).Select(d => d[settingModuleName]).ToList();
 
         private void StoreFilters(List<PredicateModel<object>> predicates)
         {
             var profile = UserProfile();
             if (profile == null)
                 return;
-            var all = string.IsNullOrEmpty(profile.FilterSettings) ? new List<Dictionary<string, List<PredicateModel<object>>>>()
-                : System.Text.Json.JsonSerializer.Deserialize<List<Dictionary<string, List<PredicateModel<object>>>>>(profile.FilterSettings);
-            all.RemoveAll(d => d.ContainsKey(settingModuleName));
-            all.Add(new Dictionary<string, List<PredicateModel<object>>> { { settingModuleName, predicates.Select(p => new PredicateModel<object> { Field = p.Field, Operator = p.Operator, Value = p.Value?.ToString() }).ToList() } });
-            profile.FilterSettings = System.Text.Json.JsonSerializer.Serialize(all);
-            new UserProfileManagement(HttpContextAccessor).Update(profile.Id, profile);
+            var entry = new Dictionary<string, List<PredicateModel<object>>> { { settingModuleName, predicates.Select(p => new PredicateModel<object> { Field = p.Field, Operator = p.Operator, Value = p.Value?.ToString() }).ToList() } };
+            new FilterManagement(HttpContextAccessor).StoreFilters(profile.UserAccountId ?? 0, System.Text.Json.JsonSerializer.Serialize(new[] { entry }));
         }
 
         private UserProfile UserProfile()
