@@ -67,6 +67,23 @@ public class FormConfigurationTests
     }
 
     [Fact]
+    public void DeclarationOutsideThePagesSurvivesASaveInTheStructureEditor()
+    {
+        const string uploads = "<UploadTypes><UploadType><ID>1</ID><Text>Befundbericht</Text></UploadType></UploadTypes>";
+        using var db = new CorneaBankDb1Context();
+        var form = db.FormTypes.Add(new FormType { FormTypeId = db.FormTypes.Max(f => f.FormTypeId) + 1, FormTypeDisplayname = "Declaring form", FormTypeNamespace = "x",
+            FormTypeDescription = "<Form><Page><Panel><Prompt><Id>Age</Id><Type>number</Type></Prompt></Panel></Page>" + uploads + "</Form>" }).Entity;
+        db.SaveChanges();
+        var page = WebContext.New().Render<FormTypeManager>();
+        Row(page, "Declaring form");
+        page.Find("#true_edit").Click();
+        page.WaitForAssertion(() => Assert.Equal("Age", page.Find(".prompt-id input").GetAttribute("value")));
+        page.Find(".sf-edit-save").Click();
+
+        Assert.Contains(uploads, new CorneaBankDb1Context().FormTypes.Single(f => f.FormTypeId == form.FormTypeId).FormTypeDescription);
+    }
+
+    [Fact]
     public void ListAndItemsAreSavedAndDeletingTheListRemovesItsItems()
     {
         var page = WebContext.New().Render<FormSelectionListPage>();
