@@ -83,4 +83,21 @@ public class EditCheckTests
         Assert.True(db.EditCheckSets.Any(s => s.Id == set.Id));
         Assert.Contains(sets.FindAll("tr.sf-row"), r => r.TextContent.Contains("Blood values"));
     }
+
+    [Fact]
+    public void CheckEditedInlineIsStored()
+    {
+        using var db = new CorneaBankDb1Context();
+        var set = db.EditCheckSets.Add(new EditCheckSet { EditCheckSetName = "Electrolytes" }).Entity;
+        db.SaveChanges();
+        var check = db.EditChecks.Add(new EditCheck { EditCheckSetId = set.Id, EditCheckName = "Natrium", EditCheckType = 1, EditCheckConfiguration = "<Required/>" }).Entity;
+        db.SaveChanges();
+        var checks = WebContext.New().Render<EditCheckComponent>();
+        WebContext.Row(checks, "Natrium").Click();
+        checks.Find("#Grid_edit").Click();
+        checks.FindAll(".sf-edit-field input")[0].Change("Kalium");
+        checks.Find(".sf-edit-save").Click();
+
+        Assert.Equal("Kalium", new CorneaBankDb1Context().EditChecks.Single(c => c.Id == check.Id).EditCheckName);
+    }
 }

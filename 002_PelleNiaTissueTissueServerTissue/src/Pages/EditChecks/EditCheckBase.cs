@@ -43,7 +43,7 @@ namespace PelleNia.Tissue.TissueServer.TissueWebApp.Pages.EditChecks
             try
             {
                 // Sets added beside this grid (EditCheckPage) are offered as soon as a row is edited.
-                if (args.RequestType is GridAction.Add or GridAction.BeginEdit) ReadAll();
+                if (args.RequestType is GridAction.Add or GridAction.BeginEdit) EditCheckSets = new EntityManagement<EditCheckSet>(HttpContextAccessor).RetrieveAll();
                 if (args.RequestType == GridAction.Save && args.Action == "Add") Management.Add(args.Data);
                 else if (args.RequestType == GridAction.Save) Management.Update(args.Data);
                 else if (args.RequestType == GridAction.Delete) Management.Delete(args.Data);
