@@ -2,6 +2,7 @@ using Bunit;
 using Microsoft.AspNetCore.Components;
 using Microsoft.EntityFrameworkCore;
 using PelleNia.Tissue.TissueServer.TissueServerClassLibrary.V2.Data.DataEntry;
+using PelleNia.Tissue.TissueServer.TissueServerDataAccess.AuditModels;
 using PelleNia.Tissue.TissueServer.TissueServerDataAccess.Models;
 using PelleNia.Tissue.TissueServer.TissueWebApp.Pages.SupplyManagement;
 
@@ -106,6 +107,18 @@ public class SupplyTests
 
         Assert.Contains(message, page.Markup);
         Assert.Equal(3, Available(lot.Id));
+    }
+
+    [Fact]
+    public void AuditEntryHasTheSupplyModuleAndItsDetailsOnce()
+    {
+        CompanyAndType("Audit GmbH", "Kanülen");
+        var page = WebContext.New().Render<SupplyBasedataComponent>();
+        WebContext.Row(page, "Audit GmbH").Click();
+
+        var entry = new CorneaDb01AuditContext().AuditLogs.Single(a => a.EventData.Contains("Audit GmbH"));
+        Assert.Single(entry.EventData.Split("Audit GmbH").Skip(1));
+        Assert.Equal(new CorneaBankDb1Context().ProgramModules.Single(m => m.ModuleName == "SuppliesManagement").Id, entry.ModuleId);
     }
 
     private static int Available(int lotId) => Supplies().RetrieveInventories().Single(i => i.Id == lotId).QuantityAvailable;

@@ -38,7 +38,7 @@ namespace PelleNia.Tissue.TissueServer.TissueServerDataAccess.DBConfiguration
             db.UserRoles.Add(admin);
             db.UserUserRoleAssignments.Add(new UserUserRoleAssignment { UserId = 2, UserRoleId = 1 });
 
-            foreach (var module in new[] { "LogIn", "Record", "MatchingManagement" })
+            foreach (var module in new[] { "LogIn", "Record", "MatchingManagement", "SuppliesManagement" })
                 db.ProgramModules.Add(new ProgramModule { ModuleName = module, IsActive = true });
             db.ProgramModules.Add(new ProgramModule { ModuleName = "Statistics", IsActive = true });
             foreach (var (id, name) in new[] { (1, "CSV"), (2, "Datenbank"), (3, "Bilder") })

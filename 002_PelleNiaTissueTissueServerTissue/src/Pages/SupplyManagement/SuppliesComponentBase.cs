@@ -84,7 +84,7 @@ namespace PelleNia.Tissue.TissueServer.TissueWebApp.Pages.SupplyManagement
         /// <summary>Writes the audit entry of that key; the details fill its message after the user.</summary>
         protected void Audit(string key, params string[] details)
         {
-            var ali = new AuditLogInformation { InformationDetails = details, InformationDetail = string.Join(", ", details), _logSourceName = "SuppliesManagement" };
+            var ali = new AuditLogInformation { InformationDetails = details, _logSourceName = "SuppliesManagement" };
             new CorneaDb01_AuditLogManagement(HttpContextAccessor).AddAuditLogEvent(3000 + Array.IndexOf(AuditKeys, key), LogEventSeverity.Information, key, ali, "", Guid.NewGuid());
         }
 
