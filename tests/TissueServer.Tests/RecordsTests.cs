@@ -12,7 +12,7 @@ namespace TissueServer.Tests;
 public class RecordsTests
 {
     /// <summary>A record type with list columns, two stored filters, a preview template and three records.</summary>
-    private static Guid SeedType()
+    internal static Guid SeedType()
     {
         using var db = new CorneaBankDb1Context();
         var guid = Guid.NewGuid();
@@ -129,6 +129,25 @@ public class RecordTypePageTests
         page.FindAll("tr.sf-row").First(r => r.TextContent.Contains("Neu")).Click();
         page.Find("#true_edit").Click();
         Assert.Contains("Name", page.Find(".sf-grid-dialog .sf-grid tr.sf-row").TextContent);
+    }
+
+    [Fact]
+    public void ATypeWithRecordsIsNotDeletedAndThePageGoesOn()
+    {
+        var type = RecordsTests.SeedType();
+        string name;
+        using (var db = new CorneaBankDb1Context())
+            name = db.RecordTypes.Single(t => t.RecordTypeGuid == type).RecordTypeShortName;
+        var page = WebContext.New().Render<RecordTypePage>();
+        WebContext.Row(page, name).Click();
+        page.Find("#true_delete").Click();
+        page.Find(".sf-grid-confirm button").Click();
+
+        Assert.Contains(name + " nicht gelöscht", page.Find(".sf-toast-content").TextContent);
+        using (var db = new CorneaBankDb1Context())
+            Assert.Contains(db.RecordTypes, t => t.RecordTypeGuid == type);
+        page.Find("#true_edit").Click();
+        Assert.Equal(name, page.FindAll(".sf-grid-dialog input")[0].GetAttribute("value"));
     }
 
     [Fact]

@@ -1,6 +1,7 @@
 using System.Xml;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Http;
+using Microsoft.EntityFrameworkCore;
 using Microsoft.Extensions.Localization;
 using PelleNia.Tissue.TissueServer.TissueServerClassLibrary.V2.Data.DataEntry;
 using PelleNia.Tissue.TissueServer.TissueServerDataAccess.Models;
@@ -86,7 +87,20 @@ namespace PelleNia.Tissue.TissueServer.TissueWebApp.Pages.RecordsManagement
             }
             else if (args.RequestType == GridAction.Delete)
             {
-                new RecordTypeManagement(HttpContextAccessor).Delete(args.Data);
+                try
+                {
+                    new RecordTypeManagement(HttpContextAccessor).Delete(args.Data);
+                }
+                catch (DbUpdateException)
+                {
+                    // Records, status values or form memberships still refer to the type: it stays.
+                    args.Cancel = true;
+                    ToastTitle = Localizer["RecordTypePageRecordType"];
+                    ToastContent = args.Data?.RecordTypeShortName + " nicht gelöscht: noch verwendet";
+                    ToastCssClass = "e-toast-danger";
+                    if (ToastObj != null)
+                        await ToastObj.ShowAsync(new ToastModel { Title = ToastTitle, Content = ToastContent, CssClass = ToastCssClass });
+                }
             }
             await Task.CompletedTask;
         }
