@@ -88,6 +88,19 @@ public class RecordsTests
     }
 
     [Fact]
+    public void AFilterOfOneTypeDoesNotNarrowAnotherTypesList()
+    {
+        var page = Open(SeedType());
+        page.WaitForAssertion(() => Assert.Equal(3, Rows(page).Length));
+        page.Find("input[aria-label='Filter Name']").Change("nn");
+        page.WaitForAssertion(() => Assert.Single(Rows(page)));
+
+        page.Services.GetRequiredService<NavigationManager>().NavigateTo("/records?id=" + SeedType());
+        page.WaitForAssertion(() => Assert.Equal(3, Rows(page).Length));
+        Assert.Equal("", page.Find("input[aria-label='Filter Name']").GetAttribute("value"));
+    }
+
+    [Fact]
     public void SingleClickShowsThePreviewFilledFromTheRecord()
     {
         var page = Open(SeedType());

@@ -184,6 +184,7 @@ namespace PelleNia.Tissue.TissueServer.TissueWebApp.Pages.RecordsManagement
             {
                 var filters = pendingFilters;
                 pendingFilters = null;
+                await sfgridRecords.ClearFilteringAsync();
                 foreach (var p in filters)
                     await sfgridRecords.FilterByColumnAsync(p.Field, p.Operator, p.Value);
             }
