@@ -101,6 +101,23 @@ public class RecordsTests
     }
 
     [Fact]
+    public void StoredFilterAndWidthAreSetAgainAfterARecordIsOpenedAndClosed()
+    {
+        var page = Open(SeedType());
+        page.WaitForAssertion(() => Assert.Equal(3, Rows(page).Length));
+        page.Find("input[aria-label='Filter Name']").Change("nn");
+        var name = page.FindAll("th.sf-header").First(h => h.TextContent.StartsWith("Name"));
+        name.QuerySelector(".sf-resize-handle")!.MouseDown(new Microsoft.AspNetCore.Components.Web.MouseEventArgs { ClientX = 100 });
+        page.Find(".sf-grid").MouseUp(new Microsoft.AspNetCore.Components.Web.MouseEventArgs { ClientX = 180 });
+
+        page.Find("tr.sf-row").DoubleClick();
+        page.WaitForElement("#CloseRecord").Click();
+        page.WaitForAssertion(() => Assert.Contains("Anna", Assert.Single(Rows(page))));
+        Assert.Equal("nn", page.Find("input[aria-label='Filter Name']").GetAttribute("value"));
+        Assert.Contains("width:230px", page.FindAll("th.sf-header").First(h => h.TextContent.StartsWith("Name")).GetAttribute("style"));
+    }
+
+    [Fact]
     public void SingleClickShowsThePreviewFilledFromTheRecord()
     {
         var page = Open(SeedType());

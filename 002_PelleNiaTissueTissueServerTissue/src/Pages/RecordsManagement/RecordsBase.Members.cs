@@ -192,7 +192,7 @@ namespace PelleNia.Tissue.TissueServer.TissueWebApp.Pages.RecordsManagement
 
         /// <summary>
         /// The stored filters of the record type; on first load the default one is chosen, and the
-        /// user's stored column filters are applied after the grid is rendered.
+        /// user's stored column filters and widths are set after the grid is rendered.
         /// </summary>
         protected void LoadRecordFilters(bool initial)
         {
@@ -204,9 +204,7 @@ namespace PelleNia.Tissue.TissueServer.TissueWebApp.Pages.RecordsManagement
                 selectedFilterName = selectedFilter?.RecordFilterDisplayName ?? "";
                 if (selectedFilter != null)
                     selectedRecordFilterValues = new List<RecordFilter> { selectedFilter };
-                pendingFilters = ReadFilters().SelectMany(p => p).ToList();
-                var profile = UserProfile();
-                pendingWidths = SyncHelper.loadSyncSettings(profile?.UserAccountId.ToString())?.FirstOrDefault(d => d.ContainsKey(settingModuleName))?[settingModuleName];
+                LoadStoredColumnSettings();
             }
             else if (selectedFilter != null)
             {
@@ -346,6 +344,16 @@ namespace PelleNia.Tissue.TissueServer.TissueWebApp.Pages.RecordsManagement
 
         private List<PredicateModel<object>> pendingFilters;
 
+        /// <summary>
+        /// The user's stored column filters and widths of this list, set on the grid (in place of
+        /// the filters it has) after it is rendered.
+        /// </summary>
+        private void LoadStoredColumnSettings()
+        {
+            pendingFilters = ReadFilters().SelectMany(p => p).ToList();
+            pendingWidths = SyncHelper.loadSyncSettings(UserProfile()?.UserAccountId.ToString())?.FirstOrDefault(d => d.ContainsKey(settingModuleName))?[settingModuleName];
+        }
+
         private Dictionary<string, string> pendingWidths;
 
         private List<List<PredicateModel<object>>> ReadFilters() =>
@@ -407,6 +415,7 @@ namespace PelleNia.Tissue.TissueServer.TissueWebApp.Pages.RecordsManagement
                     showPreviewPane = false;
                     pageStatus = 1;
                     SelectedRecordType = ListedRecordType();
+                    LoadStoredColumnSettings();
                     await LoadRecordList();
                     break;
                 case "AttachToNewRecord":
