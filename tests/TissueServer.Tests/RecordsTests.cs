@@ -12,7 +12,7 @@ namespace TissueServer.Tests;
 public class RecordsTests
 {
     /// <summary>A record type with list columns, two stored filters, a preview template and three records.</summary>
-    private static Guid SeedType()
+    internal static Guid SeedType()
     {
         using var db = new CorneaBankDb1Context();
         var guid = Guid.NewGuid();
@@ -88,6 +88,36 @@ public class RecordsTests
     }
 
     [Fact]
+    public void AFilterOfOneTypeDoesNotNarrowAnotherTypesList()
+    {
+        var page = Open(SeedType());
+        page.WaitForAssertion(() => Assert.Equal(3, Rows(page).Length));
+        page.Find("input[aria-label='Filter Name']").Change("nn");
+        page.WaitForAssertion(() => Assert.Single(Rows(page)));
+
+        page.Services.GetRequiredService<NavigationManager>().NavigateTo("/records?id=" + SeedType());
+        page.WaitForAssertion(() => Assert.Equal(3, Rows(page).Length));
+        Assert.Equal("", page.Find("input[aria-label='Filter Name']").GetAttribute("value"));
+    }
+
+    [Fact]
+    public void StoredFilterAndWidthAreSetAgainAfterARecordIsOpenedAndClosed()
+    {
+        var page = Open(SeedType());
+        page.WaitForAssertion(() => Assert.Equal(3, Rows(page).Length));
+        page.Find("input[aria-label='Filter Name']").Change("nn");
+        var name = page.FindAll("th.sf-header").First(h => h.TextContent.StartsWith("Name"));
+        name.QuerySelector(".sf-resize-handle")!.MouseDown(new Microsoft.AspNetCore.Components.Web.MouseEventArgs { ClientX = 100 });
+        page.Find(".sf-grid").MouseUp(new Microsoft.AspNetCore.Components.Web.MouseEventArgs { ClientX = 180 });
+
+        page.Find("tr.sf-row").DoubleClick();
+        page.WaitForElement("#CloseRecord").Click();
+        page.WaitForAssertion(() => Assert.Contains("Anna", Assert.Single(Rows(page))));
+        Assert.Equal("nn", page.Find("input[aria-label='Filter Name']").GetAttribute("value"));
+        Assert.Contains("width:230px", page.FindAll("th.sf-header").First(h => h.TextContent.StartsWith("Name")).GetAttribute("style"));
+    }
+
+    [Fact]
     public void SingleClickShowsThePreviewFilledFromTheRecord()
     {
         var page = Open(SeedType());
@@ -129,6 +159,25 @@ public class RecordTypePageTests
         page.FindAll("tr.sf-row").First(r => r.TextContent.Contains("Neu")).Click();
         page.Find("#true_edit").Click();
         Assert.Contains("Name", page.Find(".sf-grid-dialog .sf-grid tr.sf-row").TextContent);
+    }
+
+    [Fact]
+    public void ATypeWithRecordsIsNotDeletedAndThePageGoesOn()
+    {
+        var type = RecordsTests.SeedType();
+        string name;
+        using (var db = new CorneaBankDb1Context())
+            name = db.RecordTypes.Single(t => t.RecordTypeGuid == type).RecordTypeShortName;
+        var page = WebContext.New().Render<RecordTypePage>();
+        WebContext.Row(page, name).Click();
+        page.Find("#true_delete").Click();
+        page.Find(".sf-grid-confirm button").Click();
+
+        Assert.Contains(name + " nicht gelöscht", page.Find(".sf-toast-content").TextContent);
+        using (var db = new CorneaBankDb1Context())
+            Assert.Contains(db.RecordTypes, t => t.RecordTypeGuid == type);
+        page.Find("#true_edit").Click();
+        Assert.Equal(name, page.FindAll(".sf-grid-dialog input")[0].GetAttribute("value"));
     }
 
     [Fact]
