@@ -373,6 +373,7 @@ namespace Syncfusion.Blazor.Grids
             return string.Compare(a.ToString(), b.ToString(), StringComparison.CurrentCultureIgnoreCase);
         }
 
+        /// <summary>The column filters as predicates; null when no filter is left.</summary>
         private List<PredicateModel<object>> Predicates()
         {
             var list = new List<PredicateModel<object>>();
@@ -396,7 +397,7 @@ namespace Syncfusion.Blazor.Grids
                     });
                 }
             }
-            return list;
+            return list.Count == 0 ? null : list;
         }
 
         // ---- column resizing ----

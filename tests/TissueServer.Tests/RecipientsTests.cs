@@ -71,6 +71,21 @@ public class RecipientsTests
     }
 
     [Fact]
+    public void AFilterRemovedInTheGridIsNotRestoredOnTheNextVisit()
+    {
+        var (type, _) = Seed();
+        SetProfile(p => { p.FilterSettings = "[{\"RecordsEm\":[{\"Field\":\"RecordLabelText1\",\"Operator\":\"contains\",\"Value\":\"e\"}]}]"; p.SearchSettings = "[{\"RecordsEm\":{\"SearchText\":\"E\"}}]"; });
+        var page = Open("id=" + type);
+        page.WaitForAssertion(() => Assert.Equal(new[] { "Bert" }, Rows(page)), TimeSpan.FromSeconds(5));
+
+        page.Find("#sfgridRecords .sf-filter-input").Change("");
+        page.WaitForAssertion(() => Assert.Equal(3, Rows(page).Length));
+        page = Open("id=" + type);
+        page.WaitForAssertion(() => Assert.Equal(("E", 3), (page.Instance.RecordSearchTerm, Rows(page).Length)), TimeSpan.FromSeconds(5));
+        SetProfile(p => { p.FilterSettings = null; p.SearchSettings = null; });
+    }
+
+    [Fact]
     public void SurgeryIdNarrowsTheListToItsRecipientAndShowsThePreviews()
     {
         var (type, surgery) = Seed();
