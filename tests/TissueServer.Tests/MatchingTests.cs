@@ -70,7 +70,7 @@ public class MatchingTests
 
         var matching = MatchingOf(surgery);
         Assert.Equal((graft.RecordNumber, donor.RecordNumber, 5), (matching.TransplantatRecordId, matching.SpenderRecordId, matching.WaitingTimeDays));
-        Assert.Equal((2, 2), (Status(surgery), Status(graft)));
+        Assert.Equal((1, 1), (Status(surgery), Status(graft)));
         Assert.DoesNotContain(page.FindAll("tr.sf-row"), r => r.TextContent.Contains("-alloc"));
 
         page.FindAll("button.sf-tab-item")[1].Click();

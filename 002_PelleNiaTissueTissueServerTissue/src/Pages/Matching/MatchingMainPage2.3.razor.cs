@@ -1,6 +1,5 @@
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Web;
-using PelleNia.Tissue.TissueServer.TissueServerClassLibrary.Logic;
 using PelleNia.Tissue.TissueServer.TissueServerClassLibrary.V2.Data.DataEntry;
 using PelleNia.Tissue.TissueServer.TissueServerDataAccess.Models;
 using PelleNia.TissueServer.TissueServerAuditingClassLibrary.ExternalDb_Logging;
@@ -14,8 +13,7 @@ namespace PelleNia.Tissue.TissueServer.TissueWebApp.Pages.Matching
 
     /// <summary>
     /// Loading, selection, previews, allocation and its removal. An allocation is a Matching row of
-    /// a waiting surgery and a graft; it moves the status of both records one step on, and its
-    /// removal moves them back.
+    /// a waiting surgery and a graft.
     /// </summary>
     public partial class MathingMainPage2
     {
@@ -187,7 +185,7 @@ namespace PelleNia.Tissue.TissueServer.TissueWebApp.Pages.Matching
 
         /// <summary>
         /// Writes the Matching row of the selected surgery and graft, with the graft's donor and the
-        /// surgery's waiting time, moves both records' status on and reloads the lists.
+        /// surgery's waiting time, and reloads the lists.
         /// </summary>
         protected void doAllocationAction(MouseEventArgs args)
         {
@@ -203,17 +201,9 @@ namespace PelleNia.Tissue.TissueServer.TissueWebApp.Pages.Matching
                 ShortcutCreatedBy = umgmt.GetUserIdByHttpName(HttpContextAccessor.HttpContext?.User.Identity?.Name),
                 WaitingTimeDays = selectedWaitListRecord.WaitingTime
             });
-            MoveStatus(selectedWaitListRecord.OpRecordUniqueIdentifier, selectedWaitListRecord.OpRecordStatus, 1);
-            MoveStatus(selectedTransplant.RecordUniqueIdentifier, selectedTransplant.RecordStatus, 1);
             AllocLog(AllocAuditEvent.Alloc, "AllocAlloc", " OP " + selectedWaitListRecord.OpRecordLabel + " (" + dtSurgeryDate?.ToShortDateString() + "), Transplantat " + selectedTransplant.RecordLabel);
             allocationComplete = true;
             LoadLists();
-        }
-
-        private void MoveStatus(Guid? recordGuid, int? status, int step)
-        {
-            if (recordGuid != null && status != null)
-                rmgmt.CloseAndAdvancedMatching(recordGuid.Value, new RecordCloseAndAdvanceOptions { recordStatus = status.Value + step });
         }
 
         #endregion
@@ -286,14 +276,12 @@ namespace PelleNia.Tissue.TissueServer.TissueWebApp.Pages.Matching
             AllocLog(AllocAuditEvent.ZuweisungHHDefectAbbruch, "AllocZuweisungHHDefectAbbruch", "");
         }
 
-        /// <summary>Deletes the selected Matching row, moves both records' status back and reloads the lists.</summary>
+        /// <summary>Deletes the selected Matching row and reloads the lists.</summary>
         private void RemoveSelectedMatching(AllocAuditEvent eventId, string resource)
         {
             if (selectedMatching == null)
                 return;
             new EntityManagement<Matching>(HttpContextAccessor).Delete(new Matching { MatchingId = selectedMatching.MatchingId });
-            MoveStatus(selectedMatching.OpRecordUniqueIdentifier, selectedMatching.OpRecordStatus, -1);
-            MoveStatus(selectedMatching.TrRecordUniqueIdentifier, selectedMatching.TrRecordStatus, -1);
             AllocLog(eventId, resource, " OP " + selectedMatching.OpRecordLabel + ", Transplantat " + selectedMatching.TrRecordLabel);
             LoadLists();
         }

@@ -54,13 +54,6 @@ namespace PelleNia.Tissue.TissueServer.TissueServerClassLibrary.V2.Data.DataEntr
             return GetRecord(recordGuid);
         }
 
-        /// <summary>Sets the record's status for an allocation (RecordManagementRepository).</summary>
-        public Record CloseAndAdvancedMatching(Guid recordGuid, RecordCloseAndAdvanceOptions options)
-        {
-            Repository().CloseAndAdvancedMatching(recordGuid, options);
-            return GetRecord(recordGuid);
-        }
-
         private RecordManagementRepository Repository() => new RecordManagementRepository(new ContextFactory(), null);
 
         internal sealed class ContextFactory : IDbContextFactory<CorneaBankDb1Context>
