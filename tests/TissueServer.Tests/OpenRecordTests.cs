@@ -21,6 +21,8 @@ public class OpenRecordTests
         return form;
     }
 
+    private const string NrIsLabel = "<ColumnMapping><Column><Name>RecordLabel</Name><XPath>/doc/panels/Nr</XPath></Column></ColumnMapping>";
+
     /// <summary>
     /// A record type whose registration form (Nr, Age) names the record after Nr, with an optional
     /// form whose Value must lie in 0..10 (blocking) and whose Count must be filled (not blocking).
@@ -36,8 +38,7 @@ public class OpenRecordTests
         var optional = Form(db, "Befund", "Value", "Count");
         foreach (int typeId in new[] { type.RecordTypeId, 1, 4 })
         {
-            db.RecordFormMemberships.Add(new RecordFormMembership { RecordTypeId = typeId, FormTypeId = registration.FormTypeId, FormOrder = 1, FormMinOccurance = 1, FormMaxOccurance = 1, IsRecordRegistrationForm = true, MappingActiveForNewRecord = true,
-                DataExtraction = "<ColumnMapping><Column><Name>RecordLabel</Name><XPath>/doc/panels/Nr</XPath></Column></ColumnMapping>" });
+            db.RecordFormMemberships.Add(new RecordFormMembership { RecordTypeId = typeId, FormTypeId = registration.FormTypeId, FormOrder = 1, FormMinOccurance = 1, FormMaxOccurance = 1, IsRecordRegistrationForm = true, MappingActiveForNewRecord = true, DataExtraction = NrIsLabel });
             db.RecordFormMemberships.Add(new RecordFormMembership { RecordTypeId = typeId, FormTypeId = optional.FormTypeId, FormOrder = 2, FormMinOccurance = 0, FormMaxOccurance = -1 });
         }
         var set = db.EditCheckSets.Add(new EditCheckSet { EditCheckSetName = "Befund" }).Entity;
@@ -110,6 +111,31 @@ public class OpenRecordTests
         Assert.Contains("N-1", page.Find("h3").TextContent);
         page.Find("#CloseRecord").Click();
         page.WaitForAssertion(() => Assert.Contains(page.FindAll("tr.sf-row"), r => r.TextContent.Contains("N-1")));
+    }
+
+    [Fact]
+    public void NewRecordOfTheSecondVariantHasThatVariantAndItsForms()
+    {
+        Guid type = Guid.NewGuid();
+        var variants = new List<(RecordType type, FormType registration)>();
+        using (var db = new CorneaBankDb1Context())
+            foreach (var name in new[] { "Eigen", "Fremd" })
+            {
+                var variant = db.RecordTypes.Add(new RecordType { RecordTypeGuid = type, RecordTypeVariationGuid = Guid.NewGuid(), RecordTypeLongName = name, IsActive = true, IsCreatableByUser = true }).Entity;
+                var registration = Form(db, name, "Nr");
+                db.RecordFormMemberships.Add(new RecordFormMembership { RecordTypeId = variant.RecordTypeId, FormTypeId = registration.FormTypeId, FormOrder = 1, FormMinOccurance = 1, FormMaxOccurance = 1, IsRecordRegistrationForm = true, MappingActiveForNewRecord = true, DataExtraction = NrIsLabel });
+                db.SaveChanges();
+                variants.Add((variant, registration));
+            }
+        var page = Open(type);
+        page.Find("button:contains('Neue Akte')").Click();
+        page.Find($"button[role=menuitem][id='{variants[1].type.RecordTypeId}']").Click();
+        page.WaitForElement("#fc_Nr").Change("V-1");
+        page.Find("#SaveNewRecordForm").Click();
+
+        var record = Stored("V-1");
+        Assert.Equal(variants[1].type.RecordTypeId, record.RecordType);
+        Assert.All(Forms(record), f => Assert.Equal(variants[1].registration.FormTypeId, f.FormType));
     }
 
     [Fact]

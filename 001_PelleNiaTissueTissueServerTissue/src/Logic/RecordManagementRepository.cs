@@ -20,10 +20,10 @@ namespace PelleNia.Tissue.TissueServer.TissueServerClassLibrary.Logic
 
 
 
-        public Models.Record CreateNewRecord(Guid recordTypeGuid, string enrollmentFormData)
+        public Models.Record CreateNewRecord(Guid recordTypeGuid, string enrollmentFormData, int? recordTypeId = null)
         {
             // Throws when no record type has this GUID, because First is used.
-            var recordTypeConfig = _dbContext.RecordTypes.Where(rt => rt.RecordTypeGuid == recordTypeGuid).Include(i => i.RecordFormMemberships).First();
+            var recordTypeConfig = _dbContext.RecordTypes.Where(rt => rt.RecordTypeGuid == recordTypeGuid && (recordTypeId == null || rt.RecordTypeId == recordTypeId)).Include(i => i.RecordFormMemberships).First();
 
             var newRecord = new Models.Record
             {
@@ -92,10 +92,10 @@ namespace PelleNia.Tissue.TissueServer.TissueServerClassLibrary.Logic
         /// Variant for a record tied to another record; every membership active for new records
         /// gets a form, whatever its minimum occurrence.
         /// </summary>
-        public Models.Record CreateNewRecord(Guid recordTypeGuid, string enrollmentFormData, Guid associatedRecord)
+        public Models.Record CreateNewRecord(Guid recordTypeGuid, string enrollmentFormData, Guid associatedRecord, int? recordTypeId = null)
         {
 
-            var recordTypeConfig = _dbContext.RecordTypes.Where(rt => rt.RecordTypeGuid == recordTypeGuid).Include(i => i.RecordFormMemberships).First();
+            var recordTypeConfig = _dbContext.RecordTypes.Where(rt => rt.RecordTypeGuid == recordTypeGuid && (recordTypeId == null || rt.RecordTypeId == recordTypeId)).Include(i => i.RecordFormMemberships).First();
 
             var newRecord = new Models.Record
             {

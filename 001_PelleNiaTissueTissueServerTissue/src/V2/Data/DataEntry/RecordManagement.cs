@@ -42,8 +42,8 @@ namespace PelleNia.Tissue.TissueServer.TissueServerClassLibrary.V2.Data.DataEntr
         {
             var recordType = thisdbContext.RecordTypes.Where(rt => rt.RecordTypeVariationGuid == recordTypeVariationGuid).First();
             var repository = Repository();
-            var record = associatedRecord == null ? repository.CreateNewRecord(recordType.RecordTypeGuid, enrollmentJson)
-                : repository.CreateNewRecord(recordType.RecordTypeGuid, enrollmentJson, associatedRecord.Value);
+            var record = associatedRecord == null ? repository.CreateNewRecord(recordType.RecordTypeGuid, enrollmentJson, recordType.RecordTypeId)
+                : repository.CreateNewRecord(recordType.RecordTypeGuid, enrollmentJson, associatedRecord.Value, recordType.RecordTypeId);
             return GetRecord(record.RecordUniqueIdentifier);
         }
 
