@@ -216,6 +216,23 @@ public class OpenRecordTests
     }
 
     [Fact]
+    public void AdvancingGoesStraightOnWhenOnlyAnOlderFormVersionFailedACheck()
+    {
+        IRenderedComponent<RecordsPage> page;
+        var optional = SeedType().optional;
+        using (var db = new CorneaBankDb1Context())
+            page = NewRecord(db.RecordTypes.Find(1).RecordTypeGuid, "D-8");
+        AddOptionalForm(page, optional);
+        SaveOptionalForm(page, "5", "");
+        SaveOptionalForm(page, "5", "1");
+
+        page.Find("#AdvanceRecord").Click();
+
+        Assert.Empty(page.FindAll(".sf-dialog"));
+        Assert.Equal(3, Stored("D-8").RecordStatus);
+    }
+
+    [Fact]
     public void LockedFormOpensReadOnly()
     {
         var (type, optional) = SeedType();

@@ -56,7 +56,7 @@ namespace PelleNia.Tissue.TissueServer.TissueWebApp.Pages.RecordsManagement
 
         /// <summary>
         /// Advancing a record with failed blocking checks is refused; failed non-blocking checks
-        /// ask whether to go on ("Fortführen").
+        /// of the newest form versions ask whether to go on ("Fortführen").
         /// </summary>
         protected void AdvanceRecord()
         {
@@ -64,7 +64,7 @@ namespace PelleNia.Tissue.TissueServer.TissueWebApp.Pages.RecordsManagement
             BlockingErrorMessages = forms.SelectMany(f => FailedEditChecks(f.FormType, f.FormDataJson)).Where(e => e.Blocking).Select(e => e.Message).ToList();
             if (BlockingErrorMessages.Count > 0)
                 VisibilityBlockingErrorsMessage = true;
-            else if (SelectedRecordFormValidationSummary?.Any(s => s.FormFailedInputChecks > 0) == true)
+            else if (SelectedRecordFormValidationSummary?.Any(s => s.FormFailedInputChecks > 0 && forms.Any(f => f.FormVersionGuid == s.FormVersionGuid)) == true)
                 VisibilityRecordErrorsMessage = true;
             else
                 CloseAndAdvance();

@@ -286,8 +286,7 @@ namespace PelleNia.Tissue.TissueServer.TissueWebApp.Pages.RecordsManagement
                 OperationName = "Akte bearbeiten";
                 SelectedRecord = record;
 
-                var formManager = new FormsManagement(HttpContextAccessor);
-                AllFormsOfRecord = formManager.GetFormsForRecordByRecordGuid(SelectedRecord.RecordUniqueIdentifier, false).ToList();
+                ReloadForms();
                 // The new record is expected to come back with at least one form, and the first
                 // one is opened. First throws if the list is empty.
                 FormDatum fd = AllFormsOfRecord.First();
