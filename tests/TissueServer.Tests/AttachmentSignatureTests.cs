@@ -13,7 +13,7 @@ namespace TissueServer.Tests;
 [Collection("db")]
 public class AttachmentSignatureTests
 {
-    /// <summary>A record type whose registration form requires a "Befundbericht" upload and a "Freigabe" signature.</summary>
+    /// <summary>A record type whose registration form requires a "Befundbericht" upload and a "Freigabe" and a "Zweitprüfung" signature.</summary>
     private static readonly Lazy<Guid> Seeded = new(() =>
     {
         using var db = new CorneaBankDb1Context();
@@ -21,7 +21,7 @@ public class AttachmentSignatureTests
         var form = db.FormTypes.Add(new FormType { FormTypeId = Math.Max(200, db.FormTypes.Max(f => f.FormTypeId) + 1), FormTypeDisplayname = "Befund",
             FormTypeDescription = "<Form><Page><Panel><PanelId>P1</PanelId><Prompt><Id>Nr</Id><Type>number</Type></Prompt></Panel></Page>"
                 + "<UploadTypes><UploadType><ID>1</ID><Text>Befundbericht</Text></UploadType></UploadTypes>"
-                + "<SignatureReasons><SignatureReason><ID>1</ID><Text>Freigabe</Text></SignatureReason></SignatureReasons></Form>" }).Entity;
+                + "<SignatureReasons><SignatureReason><ID>1</ID><Text>Freigabe</Text></SignatureReason><SignatureReason><ID>2</ID><Text>Zweitprüfung</Text></SignatureReason></SignatureReasons></Form>" }).Entity;
         db.SaveChanges();
         db.RecordFormMemberships.Add(new RecordFormMembership { RecordTypeId = type.RecordTypeId, FormTypeId = form.FormTypeId, FormOrder = 1, FormMinOccurance = 1, FormMaxOccurance = 1, IsRecordRegistrationForm = true, MappingActiveForNewRecord = true,
             DataExtraction = "<ColumnMapping><Column><Name>RecordLabel</Name><XPath>/doc/panels/Nr</XPath></Column></ColumnMapping>" });
@@ -75,7 +75,18 @@ public class AttachmentSignatureTests
     }
 
     [Fact]
-    public void FormIsSignedOnlyWithTheSignersPasswordAndTheSignatureCanBeRevoked()
+    public void UploadWithoutATypeStoresNothing()
+    {
+        var (_, page) = NewRecord("A-2", "AttachToNewRecord");
+        page.FindComponent<InputFile>().UploadFiles(InputFileContent.CreateFromBinary(new byte[] { 1 }, "scan.pdf"));
+        page.Find("button:contains('Hochladen')").Click();
+
+        using var db = new CorneaBankDb1Context();
+        Assert.DoesNotContain(db.FormAttachments, a => a.FormInstanceGuid == Newest("A-2").FormInstanceGuid);
+    }
+
+    [Fact]
+    public void FormIsSignedOnlyWithTheSignersPasswordAndBothSignaturesAreListedAndRevoked()
     {
         using (var db = new CorneaBankDb1Context())
         {
@@ -85,11 +96,11 @@ public class AttachmentSignatureTests
         }
         var (_, page) = NewRecord("S-1", "SaveNewRecordForm");
         int version = Newest("S-1").Version;
-        void Sign(string password)
+        void Sign(string password, string reason = "0", string signer = "Dr. Muster")
         {
             page.Find("#SignForm").Click();
-            page.Find(".sf-dialog select").Change("0");
-            page.FindAll(".sf-dialog input")[0].Input("Dr. Muster");
+            page.Find(".sf-dialog select").Change(reason);
+            page.FindAll(".sf-dialog input")[0].Input(signer);
             page.FindAll(".sf-dialog input")[1].Input(password);
             page.Find("button:contains('SignatureSignButton')").Click();
         }
@@ -104,13 +115,17 @@ public class AttachmentSignatureTests
         using (var db = new CorneaBankDb1Context())
             Assert.Single(db.FormSignatures, s => s.FormVersionGuid == signed.FormVersionGuid && s.SignatureReason == "Freigabe" && s.SignerName == "Dr. Muster");
         Assert.Equal(3, signed.FormStatus);
-        Assert.Contains("Dr. Muster", page.Find(".signaturesPanel").TextContent);
+        Sign("Geheim12!", "1", "Dr. Zwei");
+        Assert.Matches("(?s)Freigabe.*Dr. Muster.*Zweitprüfung.*Dr. Zwei", page.Find(".signaturesPanel").TextContent);
 
         page.Find("button:contains('Signaturen entfernen')").Click();
         using (var db = new CorneaBankDb1Context())
-            Assert.True(db.FormSignatures.Single(s => s.FormVersionGuid == signed.FormVersionGuid).SignatureRevoked);
+        {
+            var versions = db.FormData.Where(f => f.FormInstanceGuid == signed.FormInstanceGuid).Select(f => f.FormVersionGuid).ToList();
+            Assert.Equal(new[] { true, true }, db.FormSignatures.Where(s => versions.Contains(s.FormVersionGuid)).Select(s => s.SignatureRevoked));
+        }
         Assert.Equal(1, Newest("S-1").FormStatus);
-        Assert.DoesNotContain("Dr. Muster", page.Find(".signaturesPanel").TextContent);
+        Assert.DoesNotContain("Dr.", page.Find(".signaturesPanel").TextContent);
     }
 
     [Fact]

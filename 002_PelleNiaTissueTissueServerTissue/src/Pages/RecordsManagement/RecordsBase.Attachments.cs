@@ -48,7 +48,7 @@ namespace PelleNia.Tissue.TissueServer.TissueWebApp.Pages.RecordsManagement
         protected async Task FileUploadUploadButtonClick(MouseEventArgs args)
         {
             VisibilityFileUpload = false;
-            if (chosenFile == null || SelectedForm == null)
+            if (chosenFile == null || SelectedForm == null || string.IsNullOrEmpty(ddlUploadTypes?.Value))
                 return;
             using var content = new MemoryStream();
             await chosenFile.OpenReadStream(chosenFile.Size).CopyToAsync(content);

@@ -236,7 +236,8 @@ namespace PelleNia.Tissue.TissueServer.TissueWebApp.Pages.RecordsManagement
 
         protected void LoadSignaturesForForm(FormDatum fd)
         {
-            signaturesInSelectedForm = new EntityManagement<FormSignature>(HttpContextAccessor).RetrieveAll().Where(s => s.FormVersionGuid == fd.FormVersionGuid).ToList();
+            var versions = new FormsManagement(HttpContextAccessor).GetForm(fd.FormInstanceGuid, true).Select(v => v.FormVersionGuid).ToList();
+            signaturesInSelectedForm = new EntityManagement<FormSignature>(HttpContextAccessor).RetrieveAll().Where(s => versions.Contains(s.FormVersionGuid) && !s.SignatureRevoked).ToList();
         }
 
         protected void LoadManualQueries()
