@@ -57,7 +57,9 @@ namespace PelleNia.Tissue.TissueServer.TissueServerDataAccess.DBConfiguration
                 db.FormTypes.Add(new FormType { FormTypeId = id, FormTypeDisplayname = name, FormTypeDescription = $"<Form><Page><Panel><PanelId> InterneKontaminationskontrolle</PanelId>{fields}</Panel></Page></Form>" });
                 db.RecordFormMemberships.Add(new RecordFormMembership { RecordTypeId = 2, FormTypeId = id, FormOrder = 10, FormMinOccurance = 0, FormMaxOccurance = -1, VisibleInStack = true });
             }
-            db.SettingsSystems.Add(new SettingsSystem { ConfigKey = "SECUniqueDonationNumberInternalStartingDigits", ConfigValue = "", ConfigType = "string" });
+            // siteName and sitesetting name the site (e.g. "HOM", "DUS"); empty means none.
+            foreach (var key in new[] { "SECUniqueDonationNumberInternalStartingDigits", "siteName", "sitesetting" })
+                db.SettingsSystems.Add(new SettingsSystem { ConfigKey = key, ConfigValue = "", ConfigType = "string" });
             db.SaveChanges();
         }
     }

@@ -141,6 +141,7 @@ namespace PelleNia.Tissue.TissueServer.TissueWebApp.Pages.RecordsManagement
             var customization = new Helper.CustomizationHelper();
             siteName = customization.GetStringSetting(nameof(siteName));
             sitesetting = customization.GetStringSetting(nameof(sitesetting));
+            isPdfMenuForDUS = sitesetting == "DUS";
             var recordTypeManagement = new RecordTypeManagement(HttpContextAccessor);
             AllRecordTypes = recordTypeManagement.RetrieveAll();
             SelectedRecordType = ListedRecordType();
