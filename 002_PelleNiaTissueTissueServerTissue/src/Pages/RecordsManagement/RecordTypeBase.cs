@@ -16,7 +16,7 @@ namespace PelleNia.Tissue.TissueServer.TissueWebApp.Pages.RecordsManagement
     /// Record types: the dialog edits short name, long name, active and (in the column editor) the
     /// list columns, saved as the &lt;CustomColumns&gt; XML the record list reads.
     /// </summary>
-    public class RecordTypeBase : ComponentBase
+    public class RecordTypeBase : ToastBase
     {
         [Inject]
         protected IHttpContextAccessor HttpContextAccessor { get; set; }
@@ -33,8 +33,6 @@ namespace PelleNia.Tissue.TissueServer.TissueWebApp.Pages.RecordsManagement
         protected bool isActive;
         protected CustomGridEditorComponent CustomGridEditorComponentRef;
         protected SfGrid<RecordType> RecordTypeGrid;
-        protected string ToastTitle, ToastContent, ToastCssClass;
-        protected SfToast ToastObj;
         protected string ErrResponseMessage;
 
         protected override void OnInitialized()
@@ -95,11 +93,7 @@ namespace PelleNia.Tissue.TissueServer.TissueWebApp.Pages.RecordsManagement
                 {
                     // Records, status values or form memberships still refer to the type: it stays.
                     args.Cancel = true;
-                    ToastTitle = Localizer["RecordTypePageRecordType"];
-                    ToastContent = args.Data?.RecordTypeShortName + " nicht gelöscht: noch verwendet";
-                    ToastCssClass = "e-toast-danger";
-                    if (ToastObj != null)
-                        await ToastObj.ShowAsync(new ToastModel { Title = ToastTitle, Content = ToastContent, CssClass = ToastCssClass });
+                    await ShowToast(Localizer["RecordTypePageRecordType"], args.Data?.RecordTypeShortName + " nicht gelöscht: noch verwendet", true);
                 }
             }
             await Task.CompletedTask;
@@ -110,11 +104,7 @@ namespace PelleNia.Tissue.TissueServer.TissueWebApp.Pages.RecordsManagement
             if (args.RequestType == GridAction.Save || args.RequestType == GridAction.Delete)
             {
                 RecordTypes = new RecordTypeManagement(HttpContextAccessor).RetrieveAll();
-                ToastTitle = Localizer["RecordTypePageRecordType"];
-                ToastContent = args.RequestType == GridAction.Save ? args.Data?.RecordTypeShortName : "";
-                ToastCssClass = "e-toast-success";
-                if (ToastObj != null)
-                    await ToastObj.ShowAsync(new ToastModel { Title = ToastTitle, Content = ToastContent, CssClass = ToastCssClass });
+                await ShowToast(Localizer["RecordTypePageRecordType"], args.RequestType == GridAction.Save ? args.Data?.RecordTypeShortName : "");
             }
         }
     }
