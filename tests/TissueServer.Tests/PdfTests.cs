@@ -58,7 +58,7 @@ public class PdfTests
 
         var text = Text(pdf);
         Assert.Contains("SP-4711", text);
-        Assert.Matches(@"Entnahmedatum/-uhrzeit: 05\.03\.2024\s+10:30", text);
+        Assert.Matches(@"Entnahmedatum/-uhrzeit:\s+05\.03\.2024\s+10:30", text);
         Assert.Contains("CMV-Serologie", text);
         Assert.Matches(@"X\s+postmortem", text);
         Assert.Matches(@"x\s+HIV-Ig/g24Ag-Suchtest", text);
