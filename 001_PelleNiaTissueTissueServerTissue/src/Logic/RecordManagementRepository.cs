@@ -305,8 +305,7 @@ namespace PelleNia.Tissue.TissueServer.TissueServerClassLibrary.Logic
             return record;
         }
         /// <summary>
-        /// Only the status is changed, and a failed save is swallowed, so the caller gets the
-        /// record with the new status either way.
+        /// Only the status is changed, and a failed save is passed on to the caller.
         /// </summary>
         public Models.Record CloseAndAdvancedMatching(Guid recordGuid, RecordCloseAndAdvanceOptions options)
         {
@@ -317,7 +316,7 @@ namespace PelleNia.Tissue.TissueServer.TissueServerClassLibrary.Logic
             {
                 _dbContext.SaveChanges();
             }
-            catch (Exception e) { }
+            catch (Exception) { throw; }
 
             return record;
         }
@@ -337,7 +336,7 @@ namespace PelleNia.Tissue.TissueServer.TissueServerClassLibrary.Logic
                 try
                 {
                     // Status is saved before the graft records exist, so a later failure, which
-                    // the catch swallows, leaves a closed donor with some or none of its grafts.
+                    // the catch passes on, leaves a closed donor with some or none of its grafts.
                     record.RecordStatus = options.recordStatus;
                     _dbContext.SaveChanges();
 
@@ -369,8 +368,8 @@ namespace PelleNia.Tissue.TissueServer.TissueServerClassLibrary.Logic
 
                     }
                 }
-                catch (Exception exp)
-                { }
+                catch (Exception)
+                { throw; }
             }
 
             return record;
