@@ -92,6 +92,7 @@ namespace PelleNia.Tissue.TissueServer.TissueServerClassLibrary.V2.Data.BaseClas
         protected void DbChangeTracker()
         {
             var changeTracker = thisdbContext.ChangeTracker;
+            this.changeTrackerLog = null;
 
             foreach (var e in thisdbContext.ChangeTracker.Entries().Where(e => e.State == EntityState.Modified || e.State == EntityState.Added || e.State == EntityState.Deleted).ToList())
             {
@@ -112,7 +113,7 @@ namespace PelleNia.Tissue.TissueServer.TissueServerClassLibrary.V2.Data.BaseClas
                     };
 
                     var json = JsonConvert.SerializeObject(expandoObject, jsonSerializerSettings);
-                    this.changeTrackerLog = json;
+                    this.changeTrackerLog = this.changeTrackerLog == null ? json : this.changeTrackerLog + Environment.NewLine + json;
 
                 }
                 catch (Exception ex)
