@@ -261,9 +261,9 @@ namespace PelleNia.Tissue.TissueServer.TissueServerClassLibrary.V2.Data.Logic
             var fslilist = new List<FormSelectionListItem>();
             var _selectionList = new FormSelectionList();
 
-            // Multiselection values are comma-separated numeric ids. Convert.ToInt32 throws on an
-            // empty or non-numeric part, so an empty selection string throws here.
-            var items = referencedFieldsValue.Split(",");
+            // Multiselection values are comma-separated numeric ids. Convert.ToInt32 throws on a
+            // non-numeric part. Empty parts are skipped, so an empty selection string matches nothing.
+            var items = referencedFieldsValue.Split(",", StringSplitOptions.RemoveEmptyEntries);
             CorneaBankDb1Context aCorneaBankDb1Context = new CorneaBankDb1Context();
             _selectionList = aCorneaBankDb1Context.FormSelectionLists.Where(x => x.FormSelectionListGuid.ToString().ToLower() == Guid.ToLower()).FirstOrDefault();
 
@@ -356,7 +356,7 @@ namespace PelleNia.Tissue.TissueServer.TissueServerClassLibrary.V2.Data.Logic
             if (fieldType.ToLower() == "selection" || fieldType.ToLower() == "selectyesno" || fieldType.ToLower() == "multiselection")
             {
                 var selectionListId = getSelectionListValueFromCurrentFormTypeDescriptionPromptElement("SelectionListId", referencedDataPointName);
-                FormSelectionListItem selItem = new FormSelectionListItem();
+                FormSelectionListItem selItem = null;
                 // For multiselection the item text is returned only if the configured text is
                 // among the selected items. Otherwise the raw comma-separated ids stay in place
                 // and will not equal the condition text.
