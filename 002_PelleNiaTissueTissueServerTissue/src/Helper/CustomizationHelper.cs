@@ -19,6 +19,7 @@ public class CustomizationHelper
   SettingsManagement setmgmt { get; set; }
   public CustomizationHelper()
   {
+    HttpContextAccessor ??= new Microsoft.AspNetCore.Http.HttpContextAccessor();
     setmgmt = new SettingsManagement(HttpContextAccessor);
     AllSettings = setmgmt.RetrieveAll();
   }
