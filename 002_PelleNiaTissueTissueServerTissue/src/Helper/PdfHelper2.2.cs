@@ -107,7 +107,10 @@ namespace PelleNia.Tissue.TissueServer.TissueWebApp.Helper
                     // For example, a first Medium 1 change on 01.03.2024 plus 28 days gives
                     // 29.03.2024.
                     DateTime fakeMW1StartDate = medienwechselFormsMW1_first.Value.AddDays(spanMW);
-                    UseByDate = fakeMW1StartDate.ToString("dd.MM.yyyy");
+                    if (isMW1SectionComplete)
+                    {
+                        UseByDate = fakeMW1StartDate.ToString("dd.MM.yyyy");
+                    }
 
                 }
             }
