@@ -56,9 +56,8 @@ namespace PelleNia.Tissue.TissueServer.TissueWebApp.Pages
             //When the date is cleared
             if (args.StartDate == null && args.EndDate == null)
             {
-                // Clearing both dates calls the base OnInitializedAsync, which does not reload
-                // entries, so the earlier filtered list stays until the next reload.
-                await OnInitializedAsync();
+                // Clearing both dates reloads the full list of entries.
+                LoadAuditLogs();
             }
             else
             {
