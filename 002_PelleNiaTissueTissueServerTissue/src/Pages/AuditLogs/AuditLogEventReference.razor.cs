@@ -39,9 +39,8 @@ namespace PelleNia.Tissue.TissueServer.TissueWebApp.Pages.AuditLogs
             // AuditLogs, and an unqualified name could resolve to the auditing library's model.
             builder.OpenComponent<SfGrid<TissueServerDataAccess.Models.AuditLogEventReference>>(11);
             builder.AddComponentParameter(12, "DataSource", AuditLogEventReferences);
-            // This is passed as the string "true" instead of a bool. It relies on the grid
-            // accepting or converting that value.
-            builder.AddComponentParameter(13, "EnableHeaderFocus", "true");
+            // This is passed as a bool, matching the grid's parameter type.
+            builder.AddComponentParameter(13, "EnableHeaderFocus", true);
             builder.AddComponentParameter(14, "AllowPaging", true);
             builder.AddComponentParameter(15, "AllowSelection", true);
             builder.AddComponentParameter(16, "AllowSorting", true);
