@@ -111,7 +111,7 @@ namespace PelleNia.Tissue.TissueServer.TissueWebApp.Pages.AuditLogs
             // per page, so a date range change must replace AuditLogs for the grid to show other
             // entries.
             builder.AddComponentParameter(12, "DataSource", AuditLogs);
-            builder.AddComponentParameter(13, "EnableHeaderFocus", "true");
+            builder.AddComponentParameter(13, "EnableHeaderFocus", true);
             builder.AddComponentParameter(14, "AllowPaging", true);
             builder.AddComponentParameter(15, "AllowSelection", true);
             builder.AddComponentParameter(16, "AllowSorting", true);
