@@ -38,7 +38,7 @@ public class Login : LoginBase
             card.AddContent(9, (string)StrRec["LoginPageWelcome"]);
             card.AddMarkupContent(10, " \r\n        ");
             card.OpenElement(11, "strong");
-            card.AddContent(12, HttpContextAccessor.HttpContext?.User.Identity.Name.Split('\\')[1]);
+            card.AddContent(12, HttpContextAccessor.HttpContext?.User?.Identity?.Name?.Split('\\')[^1]);
             card.CloseElement();
             card.AddMarkupContent(13, "\r\n        ");
             card.AddContent(14, (string)StrRec["LoginPagePleaselogIn"]);
