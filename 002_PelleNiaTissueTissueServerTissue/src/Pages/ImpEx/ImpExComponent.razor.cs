@@ -354,9 +354,9 @@ public class ImpExComponent : ImpExComponentBase
         dialog.AddComponentParameter(2, "IsModal", true);
         dialog.AddComponentParameter(3, "Visible", IsOpen);
         dialog.AddComponentParameter(4, "ShowCloseIcon", true);
-        // Visible and this binding both take IsOpen; closing through the close icon is not written
-        // back here, so IsOpen has to be reset elsewhere for the dialog to open again.
-        dialog.AddComponentParameter(5, "bind-Visibility", IsOpen);
+        // VisibleChanged writes the dialog's visibility back to IsOpen, so closing through the
+        // close icon resets it and the dialog can open again.
+        dialog.AddComponentParameter(5, "VisibleChanged", EventCallback.Factory.Create<bool>(this, (bool value) => { IsOpen = value; }));
         dialog.AddAttribute(6, "ChildContent", (RenderFragment)(content =>
         {
             content.OpenComponent<DialogTemplates>(0);
