@@ -168,7 +168,7 @@ namespace PelleNia.Tissue.TissueServer.TissueWebApp.Pages.Matching
                     preview.CloseElement();
                 });
                 // Warteliste
-                AddDashboardPanel(panels, 20, "dashboardMatchingRecipients", 4, 0, 3, 6, "Warteliste", BuildWaitlistGrid());
+                AddDashboardPanel(panels, 20, "dashboardMatchingRecipients", 3, 0, 3, 6, "Warteliste", BuildWaitlistGrid());
                 // Mittleres Panel
                 AddDashboardPanel(panels, 30, "dashboardMatchingLink", 6, 0, 1, 6, null, BuildAllocationControls());
                 // Transplantat
@@ -630,7 +630,7 @@ namespace PelleNia.Tissue.TissueServer.TissueWebApp.Pages.Matching
         }
 
         /// <summary>
-        /// Toggle selection: clicking a selected cell again deselects it, which raises the
+        /// Toggle selection: clicking a selected row again deselects it, which raises the
         /// RowDeselected handlers. The selection persists across pages through the primary-key
         /// column.
         /// </summary>
@@ -639,7 +639,7 @@ namespace PelleNia.Tissue.TissueServer.TissueWebApp.Pages.Matching
             grid.OpenComponent<GridSelectionSettings>(sequence);
             grid.AddComponentParameter(sequence + 1, "EnableToggle", true);
             grid.AddComponentParameter(sequence + 2, "PersistSelection", true);
-            grid.AddComponentParameter(sequence + 3, "Mode", Grids.SelectionMode.Cell);
+            grid.AddComponentParameter(sequence + 3, "Mode", Grids.SelectionMode.Row);
             grid.AddComponentParameter(sequence + 4, "CellSelectionMode", Grids.CellSelectionMode.Box);
             grid.CloseComponent();
         }
