@@ -283,7 +283,7 @@ namespace PelleNia.Tissue.TissueServer.TissueWebApp.Pages.Matching
                     if (type == PreviewRecordType.OPRecord)
                     {
                         AllFormsOfOPRecord = Records.AllReledevantFormsOfRecord;
-                        sStatusOP = GetFormStatusText(AllFormsOfOPRecord.Last().FormStatus);
+                        sStatusOP = AllFormsOfOPRecord.Count > 0 ? GetFormStatusText(AllFormsOfOPRecord.Last().FormStatus) : string.Empty;
                         sDateCreatedOP = newObject.SelectedRecord.DateCreated.ToString("dd.MM.yyyy HH:mm");
                         sWaitingDaysText = $"{Math.Round(newObject.SelectedRecord.WaitingTime.TotalDays)} Tage";
                         WaitingDaysColor = newObject.SelectedRecord.DateCreated.Ticks;
@@ -370,7 +370,7 @@ namespace PelleNia.Tissue.TissueServer.TissueWebApp.Pages.Matching
                     else
                     {
                         AllFormsOfTransplantatRecord = Records.AllReledevantFormsOfRecord;
-                        sStatusTransplantat = GetFormStatusText(AllFormsOfTransplantatRecord.Last().FormStatus);
+                        sStatusTransplantat = AllFormsOfTransplantatRecord.Count > 0 ? GetFormStatusText(AllFormsOfTransplantatRecord.Last().FormStatus) : string.Empty;
                         sDateCreatedTransplantat = newObject.SelectedRecord.DateCreated.ToString("dd.MM.yyyy HH:mm");
                         sUserNameTransplantat = GetUserNameForUserId(newObject.SelectedRecord.UserID);
                         if (AllFormsOfTransplantatRecord.Count == 0 || AllFormsOfTransplantatRecord.First().FormType != (int)FormModel.FormTypeEnum.Transplantprotocol_6_5_0)
@@ -446,7 +446,9 @@ namespace PelleNia.Tissue.TissueServer.TissueWebApp.Pages.Matching
                 }
                 catch (Exception e)
                 {
-
+                    UI_ErrorResponse = e.Message;
+                    StateHasChanged();
+                    return;
                 }
 
                 isSelected = true;
@@ -550,11 +552,11 @@ namespace PelleNia.Tissue.TissueServer.TissueWebApp.Pages.Matching
                         switch (selectedMatchingRecordTypes.FindIndex(idx => idx.Equals(SelectedMatchings[0].OPRecordType)))
                         {
                             case 0:
-                                sStatusRecipient = GetFormStatusText(AllFormsOfOPRecord.Last().FormStatus);
+                                sStatusRecipient = AllFormsOfOPRecord.Count > 0 ? GetFormStatusText(AllFormsOfOPRecord.Last().FormStatus) : string.Empty;
                                 sDateCreatedRecipient = SelectedMatchings[0].OPDateCreated.ToString("dd.MM.yyyy HH:mm");
                                 sUserNameRecipient = GetUserNameForUserId(SelectedMatchings[0].OPUserID);
 
-                                sStatusTransplantat = GetFormStatusText(AllFormsOfTransplantatRecord.Last().FormStatus);
+                                sStatusTransplantat = AllFormsOfTransplantatRecord.Count > 0 ? GetFormStatusText(AllFormsOfTransplantatRecord.Last().FormStatus) : string.Empty;
                                 sDateCreatedTransplantat = SelectedMatchings[0].TransplantatDateCreated.ToString("dd.MM.yyyy HH:mm");
                                 sUserNameTransplantat = GetUserNameForUserId(SelectedMatchings[0].TransplantatUserID);
 
@@ -712,7 +714,8 @@ namespace PelleNia.Tissue.TissueServer.TissueWebApp.Pages.Matching
                     }
                     catch (Exception e)
                     {
-
+                        UI_ErrorResponse = e.Message;
+                        StateHasChanged();
                     }
                 }
                 else
