@@ -113,6 +113,10 @@ namespace PelleNia.Tissue.TissueServer.TissueWebApp.Pages.RecordsManagement
         {
             signerName = sftbSignerName?.Value;
             signaturePassword = sftbSignaturePassword?.Value;
+            if (!selectedDate.HasValue)
+            {
+                return;
+            }
 
             var SignMngr = new SignatureManager(HttpContextAccessor);
 
