@@ -76,9 +76,16 @@ namespace PelleNia.Tissue.TissueServer.TissueWebApp.Pages.RecordsManagement
                 }
                 catch (Exception ex)
                 {
-                    // Any failure while linking the graft to its donor is swallowed here, so
-                    // opening the record and writing its audit entry still go ahead.
+                    // Any failure while linking the graft to its donor is caught here and the
+                    // graft-specific state is cleared, so opening the record and writing its
+                    // audit entry still go ahead.
                     string note = ex.Message;
+                    PrintLabelButtonVisible = false;
+                    matchingDataObject.FormDataOfTransplantat = default;
+                    matchingDataObject.FormDataOfSpender = default;
+                    selectedSpenderTransplantatCorrelation.TransplantatRecordUniqueIdendtifier = default;
+                    selectedSpenderTransplantatCorrelation.SpenderRecordUniqueIdendtifier = default;
+                    selectedSpenderTransplantatCorrelation.SpenderRecordId = default;
                 }
 
             }
