@@ -65,10 +65,13 @@ namespace PelleNia.Tissue.TissueServer.TissueWebApp.Pages.RecordsManagement
                 smgmt.isPageLoad = true;
                 await ExecuteSearch(false, true, RecordSearchTerm);
                 // Narrows the results to rows matching the selected record on all three fields;
-                // this dereferences SelectedRecord, so that path relies on it being set.
-                AllRecordsOfType = AllRecordsOfType.Where(o => o.RecordLabel == SelectedRecord.RecordLabel
-                    && o.RecordLabelText5 == SelectedRecord.RecordLabelText5
-                    && o.RecordLabelDate1 == SelectedRecord.RecordLabelDate1).ToList();
+                // this dereferences SelectedRecord, so it runs only when SelectedRecord is set.
+                if (SelectedRecord != null)
+                {
+                    AllRecordsOfType = AllRecordsOfType.Where(o => o.RecordLabel == SelectedRecord.RecordLabel
+                        && o.RecordLabelText5 == SelectedRecord.RecordLabelText5
+                        && o.RecordLabelDate1 == SelectedRecord.RecordLabelDate1).ToList();
+                }
                 // The term is cleared after filtering so the search box starts empty.
                 RecordSearchTerm = "";
             }
