@@ -314,7 +314,7 @@ namespace PelleNia.Tissue.TissueServer.TissueWebApp.Pages.RecordsManagement
         [JSInvokable]
         public async Task includeCommentEditorKeyInputObserver(KeyboardEventArgs kea)
         {
-            var pt = EditorRef?.Value.ToString();
+            var pt = EditorRef?.Value?.ToString();
             StateHasChanged();
             isManualSave = false;
             observeKeyboardInput(kea);
