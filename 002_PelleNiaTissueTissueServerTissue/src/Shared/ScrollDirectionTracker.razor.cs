@@ -47,7 +47,7 @@ namespace PelleNia.Tissue.TissueServer.TissueWebApp.Shared
                 {
                     dotNetRef = DotNetObjectReference.Create(this);
 
-                    var debug = ChildContent.ToString();
+                    var debug = ChildContent?.ToString();
 
                     await JS!.InvokeVoidAsync("scrollTracker.init",
                         ElementId,
