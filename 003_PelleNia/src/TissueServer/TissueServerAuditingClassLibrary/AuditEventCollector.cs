@@ -64,13 +64,13 @@ namespace PelleNia.TissueServer.TissueServerAuditingClassLibrary
 
         private static Int32 GetLoggedInUserId()
         {
-            // Replaces the thread principal with the process's Windows identity, so the user
-            // recorded is whoever runs the process.
-            Thread.CurrentPrincipal = new WindowsPrincipal(WindowsIdentity.GetCurrent());
-            if (Thread.CurrentPrincipal != null)
+            // Reads the caller's thread principal without changing it, so the user recorded is
+            // whoever the calling thread runs as.
+            IPrincipal principal = Thread.CurrentPrincipal;
+            if (principal != null && principal.Identity != null && principal.Identity.Name != null)
             {
-                String LogonName = Thread.CurrentPrincipal.Identity.Name.ToString();
-                List<UserAccount> LUserAccounts = new CorneaBankDb1Context().UserAccounts.Where(x => x.LogonName == Thread.CurrentPrincipal.Identity.Name.ToString()).ToList();
+                String LogonName = principal.Identity.Name;
+                List<UserAccount> LUserAccounts = new CorneaBankDb1Context().UserAccounts.Where(x => x.LogonName == LogonName).ToList();
                 // Anything other than exactly one matching account, none or duplicates, falls back
                 // to user Id 1.
                 if (LUserAccounts.Count == 1)
