@@ -266,22 +266,32 @@ namespace PelleNia.TissueServer.TissueServerAuditingClassLibrary.ExternalDb_Logg
         }
 
         /// <summary>
-        /// This is async void with no awaits, so the work runs synchronously. Here EventText, not
-        /// EventResourceIdentifier, is what gets looked up in the message resources.
+        /// This is async void with no awaits, so the work runs synchronously.
         /// </summary>
         public async void LogEvent(int EventId, LogEventSeverity Severity, string EventResourceIdentifier, string EventText, string Ip, string Username)
         {
-            LogEventInternal(EventId, Severity, EventText, "", Ip, Username);
+            try
+            {
+                LogEventInternal(EventId, Severity, EventResourceIdentifier, "", Ip, Username);
+            }
+            catch (Exception)
+            {
+            }
 
         }
 
         /// <summary>
-        /// EventData is passed as the data change record. As in the overload above, EventText is
-        /// the resource key.
+        /// EventData is passed as the data change record.
         /// </summary>
         public async void LogEvent(int EventId, LogEventSeverity Severity, string EventResourceIdentifier, string EventText, string EventData, string Ip, string Username)
         {
-            LogEventInternal(EventId, Severity, EventText, EventData, Ip, Username);
+            try
+            {
+                LogEventInternal(EventId, Severity, EventResourceIdentifier, EventData, Ip, Username);
+            }
+            catch (Exception)
+            {
+            }
 
         }
 
