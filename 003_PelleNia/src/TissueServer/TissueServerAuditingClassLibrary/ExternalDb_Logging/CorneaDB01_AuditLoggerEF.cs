@@ -194,12 +194,12 @@ namespace PelleNia.TissueServer.TissueServerAuditingClassLibrary.ExternalDb_Logg
 
         public void LogEvent(int EventId, LogEventSeverity Severity, string EventResourceIdentifier, string EventText, string Ip, string Username)
         {
-            LogEventInternal(EventId, Severity, EventText, "", Ip, Username);
+            LogEventInternal(EventId, Severity, EventResourceIdentifier, "", Ip, Username);
         }
 
         public void LogEvent(int EventId, LogEventSeverity Severity, string EventResourceIdentifier, string EventText, string EventData, string Ip, string Username)
         {
-            LogEventInternal(EventId, Severity, EventText, EventData, Ip, Username);
+            LogEventInternal(EventId, Severity, EventResourceIdentifier, EventData, Ip, Username);
         }
 
         /// <summary>
