@@ -67,7 +67,7 @@ public class LoginBase : ComponentBase
             var user = this.HttpContextAccessor?.HttpContext?.User;
             if (user?.Identity?.IsAuthenticated ?? false)
             {
-                nameOutput = user.Identity.Name.Split('\\')[1];
+                nameOutput = user.Identity.Name.Split('\\')[^1];
 
                 var appUser = await LoginManagement.GetAppUserAsync(user.Identity.Name);
                 // Both a null result and an Id of zero or below count as an unknown user and go to
