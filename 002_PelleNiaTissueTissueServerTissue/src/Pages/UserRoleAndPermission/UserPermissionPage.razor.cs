@@ -87,10 +87,9 @@ using Syncfusion.Blazor.Grids;
 #line hidden
 #nullable disable
             ));
-            // This value goes through as the string "true", not a bool, unlike the flags below.
             __builder.AddComponentParameter(13, "EnableHeaderFocus", (object)(
 #nullable restore
-                                                   "true"
+                                                   true
 
 #line default
 #line hidden
