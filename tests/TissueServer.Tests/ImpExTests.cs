@@ -64,4 +64,19 @@ public class ImpExTests
         Assert.Contains(page.FindAll("tr.sf-row"), r => r.TextContent.Contains("Virologie neu"));
         Assert.True(new CorneaBankDb1Context().FormTypes.Any(f => f.FormTypeDisplayname == "Virologie neu"));
     }
+
+    [Fact]
+    public void ImportDialogClosedByItsCloseIconStaysClosedAndOpensAgain()
+    {
+        var page = WebContext.New().Render<ImpExComponent>();
+        page.FindAll(".sf-detail-toggle button")[0].Click();
+        page.FindAll("button").Where(b => b.TextContent == "Import").ElementAt(0).Click();
+        page.Find(".sf-dialog-close").Click();
+        // Folding the table away and out again renders the dialog anew; it stays closed.
+        page.FindAll(".sf-detail-toggle button")[0].Click();
+        page.FindAll(".sf-detail-toggle button")[0].Click();
+        Assert.Empty(page.FindAll("[role=dialog]"));
+        page.FindAll("button").Where(b => b.TextContent == "Import").ElementAt(0).Click();
+        Assert.Single(page.FindAll("[role=dialog]"));
+    }
 }
