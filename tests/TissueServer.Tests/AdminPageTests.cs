@@ -74,7 +74,7 @@ public class AdminPageTests
     }
 
     [Fact]
-    public void AuditLogListsNewestFirstNarrowsToARangeAndShowsTheClickedEntry()
+    public void AuditLogListsNewestFirstNarrowsToARangeShowsTheClickedEntryAndListsAllWhenCleared()
     {
         using (var db = new CorneaBankDb1Context())
         {
@@ -95,6 +95,12 @@ public class AdminPageTests
 
         page.FindAll("tr.sf-row").First(r => r.TextContent.Contains("early entry")).Click();
         Assert.Contains("{\"early\":1}", page.Find("pre").TextContent);
+
+        // Clearing the end, then the start date lists all entries again.
+        page.Find(".sf-range-end").Change("");
+        page.Find(".sf-range-start").Change("");
+        Assert.Contains("late entry", page.Markup);
+        Assert.Contains("early entry", page.Markup);
     }
 
     [Fact]
