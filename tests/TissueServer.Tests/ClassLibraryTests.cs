@@ -114,10 +114,13 @@ public class ClassLibraryTests
     [InlineData(5, "<LessThan><MaxValue>5</MaxValue><useLimit>true</useLimit></LessThan>", "6", "5")]
     [InlineData(7, "<Compare><CompareToField>Other</CompareToField><CompareToValue>3</CompareToValue></Compare>", "3", "4")]
     [InlineData(8, "<NoFutureDate><useTodaysDate>true</useTodaysDate><ReferenceValue>2000-01-01</ReferenceValue></NoFutureDate>", "2999-01-01", "2000-01-01")]
-    public void EditCheckRejectsBadValueAndAcceptsGoodOne(int checkType, string config, string bad, string good)
+    [InlineData(2, "<RequiredIf><CompareToField>Other</CompareToField><Operator>=</Operator><ConditionValue>Yes</ConditionValue><isExclusive>false</isExclusive></RequiredIf>", "", "5", "selectyesno", "1")]
+    [InlineData(2, "<RequiredIf><CompareToField>Other</CompareToField><Operator>=</Operator><ConditionValue></ConditionValue><isExclusive>false</isExclusive></RequiredIf>", "", "5", "multiselection", "")]
+    public void EditCheckRejectsBadValueAndAcceptsGoodOne(int checkType, string config, string bad, string good, string otherType = "number", string otherValue = null)
     {
         using var db = new CorneaBankDb1Context();
-        var form = db.FormTypes.Add(new FormType { FormTypeId = NewFormTypeId(db), FormTypeDisplayname = "Checks", FormTypeDescription = "<Form><Page><Panel><Prompt><Id>Field</Id><Type>number</Type></Prompt><Prompt><Id>Other</Id><Type>number</Type></Prompt></Panel></Page></Form>" }).Entity;
+        var list = db.FormSelectionLists.Add(new FormSelectionList { FormSelectionListGuid = Guid.NewGuid(), FormSelectionListName = "Choice" }).Entity;
+        var form = db.FormTypes.Add(new FormType { FormTypeId = NewFormTypeId(db), FormTypeDisplayname = "Checks", FormTypeDescription = $"<Form><Page><Panel><Prompt><Id>Field</Id><Type>number</Type></Prompt><Prompt><Id>Other</Id><Type>{otherType}</Type><SelectionListId>{list.FormSelectionListGuid}</SelectionListId></Prompt></Panel></Page></Form>" }).Entity;
         var set = db.EditCheckSets.Add(new EditCheckSet { EditCheckSetName = "Set" }).Entity;
         db.SaveChanges();
         var assignment = db.EditCheckAssignments.Add(new EditCheckAssignment { FormTypeId = form.FormTypeId, FieldName = "Field", EditCheckAssignementType = 3, EditCheckSetId = set.Id }).Entity;
@@ -125,8 +128,8 @@ public class ClassLibraryTests
         db.EditChecks.Add(new EditCheck { EditCheckSetId = set.Id, EditCheckName = "Field", EditCheckType = checkType, EditCheckConfiguration = config, EditCheckErrorMessage = "wrong", EditCheckAssignmentId = assignment.EditCheckAssignmentId });
         db.SaveChanges();
 
-        // The page's other field "Other" carries the same value, for the checks that compare with it.
-        var check = (string value) => new DataInputValidation().ValidateDataPoint(form.FormTypeId, "Field", value, new[] { "x|Other|" + value });
+        // The page's other field "Other" carries otherValue, else the same value, for the checks that compare with it.
+        var check = (string value) => new DataInputValidation().ValidateDataPoint(form.FormTypeId, "Field", value, new[] { "x|Other|" + (otherValue ?? value) });
         Assert.Equal(new[] { "wrong" }, check(bad).ErrorMessages);
         var passed = check(good);
         Assert.True(passed.Result);
