@@ -60,6 +60,10 @@ public class RoleTests
         Box(page, "Comments", "View").Change(true);
         page.Find("#save").Click();
         Assert.Equal(new[] { "Comments:Permissions.Comments.View" }, StoredClaims("Pruefer"));
+        // The log entry of the save holds both changes, the role and its claim.
+        var logged = new CorneaBankDb1Context().LogEvents.Single(e => e.Message == "Role Pruefer saved").Properties;
+        Assert.Contains("\"Pruefer\"", logged);
+        Assert.Contains("Permissions.Comments.View", logged);
 
         Choose(page, "Pruefer");
         Click(page, "RolePageEdit");
