@@ -21,8 +21,8 @@ namespace PelleNia.Tissue.TissueServer.TissueWebApp.Pages.Matching
         private static readonly Guid TransplantatRecordTypeGuid = new Guid("3671B3AE-46F7-49E8-80F1-48ECB2FBBBD8");
 
         /// <summary>
-        /// Audit event numbers of the page. The first commit gives 1008, 1009 and 1021; the others
-        /// sit beside them.
+        /// Audit event numbers of the page. They sit beside the page's hard-coded 1008, 1009 and
+        /// 1021.
         /// </summary>
         private enum AllocAuditEvent
         {

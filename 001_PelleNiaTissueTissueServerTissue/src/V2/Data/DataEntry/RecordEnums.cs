@@ -23,8 +23,8 @@ namespace PelleNia.Tissue.TissueServer.TissueServerClassLibrary.V2.Data.DataEntr
     }
 
     /// <summary>
-    /// Audit event numbers of the record page. The first commit does not give them; they sit
-    /// beside its hard-coded 980/981 (own types) and 20032/20033 (foreign and LU types).
+    /// Audit event numbers of the record page. They sit beside the page's hard-coded 980/981 (own
+    /// types) and 20032/20033 (foreign and LU types).
     /// </summary>
     public enum ServerOrchestrationMessageType
     {
