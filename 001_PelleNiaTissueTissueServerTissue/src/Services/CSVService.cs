@@ -29,7 +29,6 @@ namespace PelleNia.Tissue.TissueServer.TissueServerClassLibrary.Services
         }
         private string getCSVExportFolder()
         {
-            string exportfolder = System.IO.Path.Combine(Directory.GetCurrentDirectory(), "wwwroot") + "\\exports\\csv\\";
             string exportfolder2 = @"C:\Setup\HHBExport\";
             // A folder given to the constructor is used instead of the fixed one.
             return _csvFolderLocation != string.Empty ? _csvFolderLocation : exportfolder2;
@@ -44,9 +43,8 @@ namespace PelleNia.Tissue.TissueServer.TissueServerClassLibrary.Services
 
                 }
             }
-            catch (Exception ec)
+            catch (Exception)
             {
-                var message = ec.Message;
             }
         }
         private string getFolderName()
@@ -87,9 +85,8 @@ namespace PelleNia.Tissue.TissueServer.TissueServerClassLibrary.Services
                     streamWriter.Flush();
                 }
             }
-            catch (Exception ex)
+            catch (Exception)
             {
-                var exmessage = ex.Message;
             }
 
         }
@@ -126,9 +123,8 @@ namespace PelleNia.Tissue.TissueServer.TissueServerClassLibrary.Services
                     streamWriter.Flush();
                 }
             }
-            catch (Exception ex)
+            catch (Exception)
             {
-                var exmessage = ex.Message;
             }
 
         }
@@ -171,7 +167,7 @@ namespace PelleNia.Tissue.TissueServer.TissueServerClassLibrary.Services
         public ExportDownload exportDataToCSV(List<List<KeyValuePair<string, KeyValuePair<string, string>>>> lkvpPanelDataGrouped,int requestinguserId)
         {
             ExportDownload result = new ExportDownload();
-            string dateStr = getFolderName(); string headerFieldName = string.Empty;
+            string dateStr = getFolderName();
             string csvfilename = getZipFileName();
             // The per-run folder sits under the export root, and the zip is written to the root.
             // The zip therefore never ends up inside the folder being zipped.
@@ -233,8 +229,6 @@ namespace PelleNia.Tissue.TissueServer.TissueServerClassLibrary.Services
 
         private string loadFileToDB(string filename)
         {
-            string result = string.Empty;
-            FormattableString query = $"Insert into ExportDownloads (DateCreated,ExportData,CreatedBy, ExportTitle) Values(@DateCreated,@ExportData,@CreatedBy, @ExportTitle)";
             using (FileStream file = new FileStream(filename, FileMode.Open, System.IO.FileAccess.Read))
             {
                 using (BinaryReader reader = new BinaryReader(file))

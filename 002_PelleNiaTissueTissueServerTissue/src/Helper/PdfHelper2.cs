@@ -84,10 +84,8 @@ namespace PelleNia.Tissue.TissueServer.TissueWebApp.Helper
             // Also reused as the TryParse output further down, so after the sample sections it no
             // longer holds the print time.
             DateTime testdatetime = DateTime.Now;
-            var filename = (testdatetime.ToString() + "_" + record.RecordLabel + "_Virologie.pdf");
             string addressee = "";
             graphics.DrawString("Ausgedruckt unterliegt das Dokument nicht dem Änderungsdienst", font, PdfBrushes.Red, new Syncfusion.Drawing.PointF(100, 7));
-            FileStream imageStreamSource = null;
             //Load the header image
             MemoryStream mem = new MemoryStream();
             MemoryStream memSeparator = new MemoryStream();

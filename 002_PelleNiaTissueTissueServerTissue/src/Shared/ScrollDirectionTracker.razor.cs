@@ -47,15 +47,12 @@ namespace PelleNia.Tissue.TissueServer.TissueWebApp.Shared
                 {
                     dotNetRef = DotNetObjectReference.Create(this);
 
-                    var debug = ChildContent?.ToString();
-
                     await JS!.InvokeVoidAsync("scrollTracker.init",
                         ElementId,
                         dotNetRef);
                 }
-                catch (Exception ex)
+                catch (Exception)
                 {
-                    var err = ex.Message;
                 }
             }
         }
@@ -101,9 +98,8 @@ namespace PelleNia.Tissue.TissueServer.TissueWebApp.Shared
                     // reference is freed. If cleanup throws, the reference is not disposed.
                     dotNetRef.Dispose();
                 }
-                catch (Exception ex)
+                catch (Exception)
                 {
-                    var err = "Sth went wrong: " + ex.Message;
                 }
             }
         }

@@ -87,7 +87,7 @@ public partial class AdminCenter : ComponentBase
                 {
                     rp.ProcessSavedForm(form);
                 }
-                catch (Exception ex)
+                catch (Exception)
                 {
 
                 }

@@ -274,8 +274,6 @@ namespace PelleNia.Tissue.TissueServer.TissueWebApp.Pages.Matching
 
                     ApiResult Result = await RestTissueDBAPI.ApiRecordDetailsGetAsync(newObject.SelectedRecord.RecordUniqueIdentifier, ReledevantTypes);
 
-                    var SimpleRes = Result;
-
                     string sJson = Result.JsonResult;
                     JsonConverter[] Converters = { new SingleOrArrayConverter<FormBase>() };
                     TissueApiDto Records = JsonConvert.DeserializeObject<TissueApiDto>(sJson, new SingleOrArrayConverter<FormBase>());

@@ -160,7 +160,7 @@ namespace PelleNia.Tissue.TissueServer.TissueWebApp.Pages.RecordsManagement
                     //Speicherung des erfolgreichen Datensatzes
                     IkkRecordsArraySuccess = IkkRecordsArraySuccess.Append(currentIkkRecord).ToArray();
                 }
-                catch (Exception ex)
+                catch (Exception)
                 {
                     //Speicherung des fehlerhaften Datensatzes
                     IkkRecordsArrayFailure = IkkRecordsArrayFailure.Append(currentIkkRecord).ToArray();

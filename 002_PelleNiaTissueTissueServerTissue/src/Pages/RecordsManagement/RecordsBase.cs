@@ -77,8 +77,6 @@ namespace PelleNia.Tissue.TissueServer.TissueWebApp.Pages.RecordsManagement
             TissueServerClassLibrary.V2.Data.DataEntry.FormsManagement formsManagement = new TissueServerClassLibrary.V2.Data.DataEntry.FormsManagement(this.HttpContextAccessor);
 
 
-            string uniqueName = "";
-
             DateTime dateTime;
 
             switch (fieldname)

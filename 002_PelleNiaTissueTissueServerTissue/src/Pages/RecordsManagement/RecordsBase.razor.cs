@@ -74,12 +74,11 @@ namespace PelleNia.Tissue.TissueServer.TissueWebApp.Pages.RecordsManagement
                     selectedSpenderTransplantatCorrelation.SpenderRecordId = SelectedTransplantatSpenderRelationRecord.RecordNumber;
                     PrintLabelButtonVisible = true;
                 }
-                catch (Exception ex)
+                catch (Exception)
                 {
                     // Any failure while linking the graft to its donor is caught here and the
                     // graft-specific state is cleared, so opening the record and writing its
                     // audit entry still go ahead.
-                    string note = ex.Message;
                     PrintLabelButtonVisible = false;
                     matchingDataObject.FormDataOfTransplantat = default;
                     matchingDataObject.FormDataOfSpender = default;
@@ -120,7 +119,6 @@ namespace PelleNia.Tissue.TissueServer.TissueWebApp.Pages.RecordsManagement
             RecordIndexed? tempIndexed = recordsForTurnPageIndexed.Where(o => o.IndexForPaging == args.RowIndex)?.FirstOrDefault();
             if (tempIndexed != null)
             {
-                string tempLabel = tempIndexed.RecordLabel;
                 currentRecordIndex = recordsForTurnPageIndexed.IndexOf(tempIndexed);
             }
 

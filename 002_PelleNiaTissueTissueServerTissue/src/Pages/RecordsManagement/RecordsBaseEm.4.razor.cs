@@ -120,7 +120,6 @@ namespace PelleNia.Tissue.TissueServer.TissueWebApp.Pages.RecordsManagement
             }
             if (!string.IsNullOrWhiteSpace(comparisonString))
             {
-                long recordNumberBackup = SelectedRecord.RecordNumber;
                 WarteListeKomplett warteListeComplete = new WarteListeKomplett();
                 warteListeComplete.EmpfRecordNumber = SelectedRecord.RecordNumber;
                 warteListeComplete.EmpfRecordUniqueIdentifier = SelectedRecord.RecordUniqueIdentifier;

@@ -314,7 +314,6 @@ namespace PelleNia.Tissue.TissueServer.TissueWebApp.Pages.RecordsManagement
         [JSInvokable]
         public async Task includeCommentEditorKeyInputObserver(KeyboardEventArgs kea)
         {
-            var pt = EditorRef?.Value?.ToString();
             StateHasChanged();
             isManualSave = false;
             observeKeyboardInput(kea);

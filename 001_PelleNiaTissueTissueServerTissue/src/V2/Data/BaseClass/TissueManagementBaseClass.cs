@@ -91,12 +91,10 @@ namespace PelleNia.Tissue.TissueServer.TissueServerClassLibrary.V2.Data.BaseClas
 
         protected void DbChangeTracker()
         {
-            var changeTracker = thisdbContext.ChangeTracker;
             this.changeTrackerLog = null;
 
             foreach (var e in thisdbContext.ChangeTracker.Entries().Where(e => e.State == EntityState.Modified || e.State == EntityState.Added || e.State == EntityState.Deleted).ToList())
             {
-                var entitystate = e.State;
                 try
                 {
                     var currentAuditValues = e.CurrentValues.ToObject();
@@ -116,9 +114,8 @@ namespace PelleNia.Tissue.TissueServer.TissueServerClassLibrary.V2.Data.BaseClas
                     this.changeTrackerLog = this.changeTrackerLog == null ? json : this.changeTrackerLog + Environment.NewLine + json;
 
                 }
-                catch (Exception ex)
+                catch (Exception)
                 {
-                    var emsg = ex.Message;
                 }
 
             }

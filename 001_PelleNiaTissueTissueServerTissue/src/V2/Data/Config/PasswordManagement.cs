@@ -31,9 +31,8 @@ namespace PelleNia.Tissue.TissueServer.TissueServerClassLibrary.V2.Data.Config
             {
                 result = regex.IsMatch(password);
             }
-            catch (Exception ex)
+            catch (Exception)
             {
-                var emsg = ex.Message;
             }
 
             return result;

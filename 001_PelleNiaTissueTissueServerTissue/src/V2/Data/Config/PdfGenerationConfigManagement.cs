@@ -32,7 +32,7 @@ namespace PelleNia.Tissue.TissueServer.TissueServerClassLibrary.V2.Data.Config
             {
                 return thisdbContext.PdfGenerations.Where(p => p.RecordType == recordType && p.ToolbarItem == true).ToList();
             }
-            catch (Exception ex)
+            catch (Exception)
             {
                 return null;
             }

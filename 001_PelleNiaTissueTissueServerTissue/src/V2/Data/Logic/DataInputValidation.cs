@@ -234,7 +234,6 @@ namespace PelleNia.Tissue.TissueServer.TissueServerClassLibrary.V2.Data.Logic
         }
         private FormSelectionListItem getSingleselectionValue(string Guid, string selectedItemId)
         {
-            var fslilist = new List<FormSelectionListItem>();
             var _selectionList = new FormSelectionList();
             CorneaBankDb1Context aCorneaBankDb1Context = new CorneaBankDb1Context();
             // The list is matched by its GUID as lower-case text. A new context is opened per call
@@ -301,7 +300,6 @@ namespace PelleNia.Tissue.TissueServer.TissueServerClassLibrary.V2.Data.Logic
 
             string returnvalue = string.Empty;
             dynamic DataPoint = null;
-            dynamic ConditionValue = null;
             bool _tryParceDataPoint = false;
             bool _tryParceConditionValue = false;
             int parceDataPointValue = -1;
@@ -318,7 +316,6 @@ namespace PelleNia.Tissue.TissueServer.TissueServerClassLibrary.V2.Data.Logic
 
                 _tryParceDataPoint = double.TryParse(referencedDataPointValue, out parceDoubleDataPoint);
                 _tryParceConditionValue = double.TryParse(ConfigConditionValue, out parceDoubleConditionValue);
-                dynamic val1 = Convert.ToDouble(parceDoubleDataPoint);
                 DataPoint = Convert.ToDouble(parceDoubleConditionValue);
             }
 
@@ -326,7 +323,6 @@ namespace PelleNia.Tissue.TissueServer.TissueServerClassLibrary.V2.Data.Logic
             {
                 _tryParceDataPoint = Int32.TryParse(referencedDataPointValue, System.Globalization.NumberStyles.Number, null, out parceDataPointValue);
                 _tryParceConditionValue = Int32.TryParse(ConfigConditionValue, System.Globalization.NumberStyles.Number, null, out parceConditionValue);
-                dynamic val1 = Convert.ToInt32(parceDataPointValue);
                 DataPoint = Convert.ToInt32(parceConditionValue);
             }
 
@@ -334,7 +330,6 @@ namespace PelleNia.Tissue.TissueServer.TissueServerClassLibrary.V2.Data.Logic
             {
                 _tryParceDataPoint = DateTime.TryParse(referencedDataPointValue, out timeOnlyDataPoint);
                 _tryParceConditionValue = DateTime.TryParse(ConfigConditionValue, out timeOnlyConditionValue); ;
-                dynamic val1 = Convert.ToDateTime(timeOnlyDataPoint);
                 ConfigConditionValue = Convert.ToDateTime(timeOnlyConditionValue).ToString("dd.MM.yyyy");
                 referencedDataPointValue = Convert.ToDateTime(timeOnlyDataPoint).ToString("dd.MM.yyyy");
                 // An unparsable or missing referenced date formats as "01.01.0001" and is blanked
@@ -885,7 +880,6 @@ namespace PelleNia.Tissue.TissueServer.TissueServerClassLibrary.V2.Data.Logic
                 _tryParceMinConditionValue = Int32.TryParse(MinConditionValue, System.Globalization.NumberStyles.Number, null, out parceMinConditionValue);
                 _tryParceMaxConditionValue = Int32.TryParse(MaxConditionValue, System.Globalization.NumberStyles.Number, null, out parceMaxConditionValue);
 
-                dynamic val1 = Convert.ToInt32(parceDataPointValue);
                 DataPoint = Convert.ToInt32(parceMinConditionValue);
                 ConditionValue = Convert.ToInt32(parceMaxConditionValue);
 
@@ -894,7 +888,6 @@ namespace PelleNia.Tissue.TissueServer.TissueServerClassLibrary.V2.Data.Logic
             {
                 _tryParceDataPoint = double.TryParse(triggeringFieldDataPointValue, out parceDoubleDataPointValue);
                 _tryParceMinConditionValue = double.TryParse(MinConditionValue, out parceDoubleMinConditionValue);
-                dynamic val1 = Convert.ToDouble(parceDoubleDataPointValue);
                 DataPoint = Convert.ToDouble(parceDoubleMinConditionValue);
                 _tryParceMaxConditionValue = double.TryParse(MaxConditionValue, out parceDoubleMaxConditionValue);
                 ConditionValue = Convert.ToDouble(parceDoubleMaxConditionValue);
@@ -903,7 +896,6 @@ namespace PelleNia.Tissue.TissueServer.TissueServerClassLibrary.V2.Data.Logic
             {
                 _tryParceDataPoint = DateTime.TryParse(triggeringFieldDataPointValue, out timeOnlyDataPoint);
                 _tryParceMinConditionValue = DateTime.TryParse(MinConditionValue, out timeOnlyminConditionValue);
-                dynamic val1 = Convert.ToDateTime(timeOnlyDataPoint).ToString("dd.MM.yyyy");
                 MinConditionValue = Convert.ToDateTime(timeOnlyminConditionValue).ToString("dd.MM.yyyy");
                 DataPoint = Convert.ToDateTime(MinConditionValue);
                 // The MinValue of a missing or unparsable limit formats as "01.01.0001" and is
@@ -1154,7 +1146,6 @@ namespace PelleNia.Tissue.TissueServer.TissueServerClassLibrary.V2.Data.Logic
                             _tryParceMinConditionValue = Int32.TryParse(MinConditionValue, System.Globalization.NumberStyles.Number, null, out parceMinConditionValue);
                             _tryParceMaxConditionValue = Int32.TryParse(MaxConditionValue, System.Globalization.NumberStyles.Number, null, out parceMaxConditionValue);
 
-                            dynamic val1 = Convert.ToInt32(parceDataPointValue);
                             DataPoint = Convert.ToInt32(parceMinConditionValue);
                             ConditionValue = Convert.ToInt32(parceMaxConditionValue);
 
@@ -1164,7 +1155,6 @@ namespace PelleNia.Tissue.TissueServer.TissueServerClassLibrary.V2.Data.Logic
                             _tryParceDataPoint = double.TryParse(triggeringFieldDataPointValue, out parceDoubleDataPointValue);
                             _tryParceMinConditionValue = double.TryParse(MinConditionValue, out parceDoubleMinConditionValue);
                             _tryParceMaxConditionValue = double.TryParse(MaxConditionValue, out parceDoubleMaxConditionValue);
-                            dynamic val1 = Convert.ToDouble(parceDoubleDataPointValue);
                             DataPoint = Convert.ToDouble(parceDoubleMinConditionValue);
                             ConditionValue = Convert.ToDouble(parceDoubleMaxConditionValue);
                         }
@@ -1173,7 +1163,6 @@ namespace PelleNia.Tissue.TissueServer.TissueServerClassLibrary.V2.Data.Logic
                             _tryParceDataPoint = DateTime.TryParse(triggeringFieldDataPointValue, out timeOnlyDataPoint);
                             _tryParceMinConditionValue = DateTime.TryParse(MinConditionValue, out timeOnlyminConditionValue);
                             _tryParceMaxConditionValue = DateTime.TryParse(MaxConditionValue, out timeOnlymaxConditionValue);
-                            dynamic val1 = Convert.ToDateTime(timeOnlyDataPoint).ToString("dd.MM.yyyy");
                             MinConditionValue = Convert.ToDateTime(timeOnlyminConditionValue).ToString("dd.MM.yyyy");
                             DataPoint = Convert.ToDateTime(MinConditionValue);
                             MaxConditionValue = Convert.ToDateTime(timeOnlymaxConditionValue).ToString("dd.MM.yyyy");
@@ -1253,21 +1242,18 @@ namespace PelleNia.Tissue.TissueServer.TissueServerClassLibrary.V2.Data.Logic
                         {
                             _tryParceDataPoint = Int32.TryParse(triggeringFieldDataPointValue, System.Globalization.NumberStyles.Number, null, out parceDataPointValue);
                             _tryParceMinConditionValue = Int32.TryParse(MinConditionValue, System.Globalization.NumberStyles.Number, null, out parceMinConditionValue);
-                            dynamic val1 = Convert.ToDouble(parceDoubleDataPointValue);
                             DataPoint = Convert.ToDouble(parceDoubleMinConditionValue);
                         }
                         if (fieldType == "decimal")
                         {
                             _tryParceDataPoint = double.TryParse(triggeringFieldDataPointValue, out parceDoubleDataPointValue);
                             _tryParceMinConditionValue = double.TryParse(MinConditionValue, out parceDoubleMinConditionValue);
-                            dynamic val1 = Convert.ToDouble(parceDoubleDataPointValue);
                             DataPoint = Convert.ToDouble(parceDoubleMinConditionValue);
                         }
                         if (fieldType == "date")
                         {
                             _tryParceDataPoint = DateTime.TryParse(triggeringFieldDataPointValue, out timeOnlyDataPoint);
                             _tryParceMinConditionValue = DateTime.TryParse(MinConditionValue, out timeOnlyminConditionValue);
-                            dynamic val1 = Convert.ToDateTime(timeOnlyDataPoint).ToString("dd.MM.yyyy");
                             MinConditionValue = Convert.ToDateTime(timeOnlyminConditionValue).ToString("dd.MM.yyyy");
                             DataPoint = Convert.ToDateTime(MinConditionValue);
                             if (MinConditionValue == "01.01.0001")

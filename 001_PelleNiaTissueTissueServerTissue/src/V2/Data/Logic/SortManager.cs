@@ -126,7 +126,7 @@ namespace PelleNia.Tissue.TissueServer.TissueServerClassLibrary.V2.Data.Logic
                     sortIsStoredToDB = true;
                 }
             }
-            catch (Exception ex)
+            catch (Exception)
             {
                 //exception thrown only when user profile settings can't be updated
             }
@@ -167,7 +167,7 @@ namespace PelleNia.Tissue.TissueServer.TissueServerClassLibrary.V2.Data.Logic
                 }
 
             }
-            catch (Exception ex)
+            catch (Exception)
             {
                 //no exception is actually needed to be caught, as this is a normal scenario..
             }

@@ -36,10 +36,9 @@ namespace PelleNia.Tissue.TissueServer.TissueServerAuditingClassLibrary
                     list.Add((ExpandoObject)exps!);
                 }
             }
-            catch (Exception ex)
+            catch (Exception)
             {
                 // Any failure is swallowed, so callers get the rows read so far, or an empty list.
-                var m = ex.Message;
             }
             return list;
         }

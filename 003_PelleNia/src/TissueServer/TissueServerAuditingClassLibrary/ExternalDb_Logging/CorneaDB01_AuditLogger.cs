@@ -211,7 +211,6 @@ namespace PelleNia.TissueServer.TissueServerAuditingClassLibrary.ExternalDb_Logg
                                 IConfigurationSection sectionAuditLogging = configuration.GetSection("AuditLogging");
                                 if (sectionAuditLogging != null)
                                 {
-                                    IConfigurationSection section = sectionAuditLogging.GetSection("useAuditLog");
                                     var useAuditLogString = sectionAuditLogging.GetSection("useAuditLog").Value;
                                     if (useAuditLogString != null)
                                     {
