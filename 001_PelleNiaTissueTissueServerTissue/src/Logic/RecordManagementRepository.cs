@@ -80,7 +80,7 @@ namespace PelleNia.Tissue.TissueServer.TissueServerClassLibrary.Logic
             _dbContext.SaveChanges();
             // Throws a null reference if no qualifying membership is flagged as the registration
             // form.
-            UpdateForm((Guid)forRegistration.FormInstanceGuid, 1, enrollmentFormData);
+            UpdateForm(forRegistration.FormInstanceGuid, 1, enrollmentFormData);
             // determine recordLabel from Form Record
             UpdateRecordLabel(membershipForRegistration.DataExtraction, enrollmentFormData, newRecord.RecordNumber, forRegistration.FormType);
 
@@ -160,7 +160,7 @@ namespace PelleNia.Tissue.TissueServer.TissueServerClassLibrary.Logic
             }
 
             _dbContext.SaveChanges();
-            this.currentExtractionDataForm = UpdateForm((Guid)forRegistration.FormInstanceGuid, 1, enrollmentFormData);
+            this.currentExtractionDataForm = UpdateForm(forRegistration.FormInstanceGuid, 1, enrollmentFormData);
             // determine recordLabel from Form Record
             UpdateRecordLabel(membershipForRegistration.DataExtraction, enrollmentFormData, newRecord.RecordNumber, forRegistration.FormType);
 
@@ -360,11 +360,11 @@ namespace PelleNia.Tissue.TissueServer.TissueServerClassLibrary.Logic
                         FormDatum desGraftData = _dbContext.FormData.Where(r => r.Record == desGraft.RecordNumber && r.FormType == 22).First();
 
                         // Status 2 is given to the copied form, unlike status 1 for registration.
-                        UpdateForm((Guid)desGraftData.FormInstanceGuid, 2, data);
+                        UpdateForm(desGraftData.FormInstanceGuid, 2, data);
 
                         FormDatum desGraftLeftData = _dbContext.FormData.Where(r => r.Record == desGraftLeft.RecordNumber && r.FormType == 22).First();
 
-                        UpdateForm((Guid)desGraftLeftData.FormInstanceGuid, 2, data);
+                        UpdateForm(desGraftLeftData.FormInstanceGuid, 2, data);
 
                     }
                 }

@@ -123,24 +123,24 @@ namespace PelleNia.Tissue.TissueServer.TissueWebApp.Pages.RecordsManagement
 
             // Each record type logs under its own event number and event name. A record type not
             // listed here adds the form without writing an audit event.
-            if (SelectedRecord.RecordType == (int)TissueServerDataAccess.Models.RecordType.SpenderType)
+            if (SelectedRecord.RecordType == TissueServerDataAccess.Models.RecordType.SpenderType)
             {
 
                 cdbalmgmt.AddAuditLogEvent(980, LogEventSeverity.Information, "SpenderAddOptForm", ali, "", Guid.NewGuid(), null);
             }
 
 
-            if (SelectedRecord.RecordType == (int)TissueServerDataAccess.Models.RecordType.BrutschrankType)
+            if (SelectedRecord.RecordType == TissueServerDataAccess.Models.RecordType.BrutschrankType)
             {
                 cdbalmgmt.AddAuditLogEvent(981, LogEventSeverity.Information, "BrutschrankAddOptForm", ali, "", Guid.NewGuid(), null);
             }
 
-            if (SelectedRecord.RecordType == (int)TissueServerDataAccess.Models.RecordType.BrutschrankForeignType)
+            if (SelectedRecord.RecordType == TissueServerDataAccess.Models.RecordType.BrutschrankForeignType)
             {
                 cdbalmgmt.AddAuditLogEvent(20032, LogEventSeverity.Information, "BrutschrankAddOptFormFremd", ali, "", Guid.NewGuid(), null);
             }
 
-            if (SelectedRecord.RecordType == (int)TissueServerDataAccess.Models.RecordType.LocationBasedNoContact)
+            if (SelectedRecord.RecordType == TissueServerDataAccess.Models.RecordType.LocationBasedNoContact)
             {
                 cdbalmgmt.AddAuditLogEvent(20033, LogEventSeverity.Information, "BrutschrankAddOptFormLU", ali, "", Guid.NewGuid(), null);
             }
@@ -175,14 +175,14 @@ namespace PelleNia.Tissue.TissueServer.TissueWebApp.Pages.RecordsManagement
                 // and location-based).
                 if (SelectedRecordType.RecordTypeGuid.ToString() == "66c55000-9879-471b-84a6-87baeb386f76")
                 {
-                    recordTypes = new[] { (int)RecordType.SpenderType };
+                    recordTypes = new[] { RecordType.SpenderType };
                     recfilterIDtmp = SelectedRecordType.RecordTypeId;
 
                 }
 
                 if (SelectedRecordType.RecordTypeGuid.ToString() == "3671b3ae-46f7-49e8-80f1-48ecb2fbbbd8")
                 {
-                    recordTypes = new[] { (int)RecordType.BrutschrankType, (int)RecordType.BrutschrankForeignType, (int)RecordType.LocationBasedNoContact };
+                    recordTypes = new[] { RecordType.BrutschrankType, RecordType.BrutschrankForeignType, RecordType.LocationBasedNoContact };
 
                     recfilterIDtmp = SelectedRecordType.RecordTypeId;
                 }
@@ -217,13 +217,13 @@ namespace PelleNia.Tissue.TissueServer.TissueWebApp.Pages.RecordsManagement
                     // Select Displaytext and set Dropdown Menu
                     if (recordTypes.Contains(SelectedRecordType.RecordTypeId))
                     {
-                        if (SelectedRecordType.RecordTypeId == (int)RecordType.SpenderType)
+                        if (SelectedRecordType.RecordTypeId == RecordType.SpenderType)
                         {
-                            selectedAppliedFilter = RecordFilters.Where(rf => rf.RecordFilterId == 4 && rf.RecordType == (int)RecordType.SpenderType).FirstOrDefault();
+                            selectedAppliedFilter = RecordFilters.Where(rf => rf.RecordFilterId == 4 && rf.RecordType == RecordType.SpenderType).FirstOrDefault();
                         }
-                        if (SelectedRecordType.RecordTypeId == (int)RecordType.BrutschrankType)
+                        if (SelectedRecordType.RecordTypeId == RecordType.BrutschrankType)
                         {
-                            selectedAppliedFilter = RecordFilters.Where(rf => rf.RecordFilterId == 4 && rf.RecordType == (int)RecordType.BrutschrankType).FirstOrDefault();
+                            selectedAppliedFilter = RecordFilters.Where(rf => rf.RecordFilterId == 4 && rf.RecordType == RecordType.BrutschrankType).FirstOrDefault();
                         }
 
 
