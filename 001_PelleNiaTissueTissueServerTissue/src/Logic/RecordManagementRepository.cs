@@ -328,7 +328,7 @@ namespace PelleNia.Tissue.TissueServer.TissueServerClassLibrary.Logic
         {
             var record = _dbContext.Records.Where(r => r.RecordUniqueIdentifier == recordGuid).First();
 
-            if (record.RecordType == 1)
+            if (record.RecordType == RecordType.SpenderType)
             {
                 // Donor ID is the configured prefix plus the record number padded to four digits,
                 // for example prefix "12" and record 7 give "120007".

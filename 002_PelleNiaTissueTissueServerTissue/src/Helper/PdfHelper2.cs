@@ -29,7 +29,7 @@ namespace PelleNia.Tissue.TissueServer.TissueWebApp.Helper
             Record record;
             // Only RecordType 1 is used directly. Any other type falls back to its associated
             // record, and without an AssociatedRecordGuid there is nothing to print.
-            if(dataRecord.RecordType == 1)
+            if(dataRecord.RecordType == RecordType.SpenderType)
             {
                 record = dataRecord;
             }

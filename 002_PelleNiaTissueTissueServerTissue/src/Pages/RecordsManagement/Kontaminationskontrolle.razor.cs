@@ -93,7 +93,7 @@ namespace PelleNia.Tissue.TissueServer.TissueWebApp.Pages.RecordsManagement
         private async Task LoadIkkRecords()
         {
             RecordManagement rm = new RecordManagement(HttpContextAccessor);
-            var results = rm.GetAllRecordsByType(2).Where(r => r.RecordStatus == 12); // 02 = KKW
+            var results = rm.GetAllRecordsByType(RecordType.BrutschrankType).Where(r => r.RecordStatus == 12); // 02 = KKW
 
             foreach (var record in results)
             {

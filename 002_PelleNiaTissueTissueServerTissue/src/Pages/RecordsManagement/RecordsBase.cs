@@ -194,7 +194,7 @@ namespace PelleNia.Tissue.TissueServer.TissueWebApp.Pages.RecordsManagement
         {
             // Only records of type 2 whose eighth label text is exactly "Medium 2" are
             // highlighted; the comparison is case-sensitive.
-            if (args.Data.RecordType == 2 && args.Data.RecordLabelText8 == "Medium 2")
+            if (args.Data.RecordType == RecordType.BrutschrankType && args.Data.RecordLabelText8 == "Medium 2")
             {
                 args.Row.AddClass(new string[] { "Medium2RowClass" });
             }

@@ -47,7 +47,7 @@ namespace PelleNia.Tissue.TissueServer.TissueWebApp.Pages.RecordsManagement
             LoadRecordData();
             currentRecordIndex = 0;
 
-            if (SelectedRecord.RecordType == 2)//Brutschrank-Akte
+            if (SelectedRecord.RecordType == RecordType.BrutschrankType)//Brutschrank-Akte
             {
                 try
                 {
@@ -88,13 +88,13 @@ namespace PelleNia.Tissue.TissueServer.TissueWebApp.Pages.RecordsManagement
                 }
 
             }
-            else if (SelectedRecord.RecordType == 5)//Brutschrank-Akte Fremd
+            else if (SelectedRecord.RecordType == RecordType.BrutschrankForeignType)//Brutschrank-Akte Fremd
             {
                 printViroloyVisible = false;
                 printReleasedisabled = await pdfDisabled();
                 printReleaseVisible = false;
             }
-            else if (SelectedRecord.RecordType == 6)//Brutschrank-Akte LU
+            else if (SelectedRecord.RecordType == RecordType.LocationBasedNoContact)//Brutschrank-Akte LU
             {
                 printViroloyVisible = false;
                 printReleasedisabled = await pdfDisabled();
@@ -134,16 +134,16 @@ namespace PelleNia.Tissue.TissueServer.TissueWebApp.Pages.RecordsManagement
             // without an audit entry.
             switch (SelectedRecord.RecordType)
             {
-                case 1://Spender
+                case RecordType.SpenderType://Spender
                     cdbalmgmt.AddAuditLogEvent((int)ServerOrchestrationMessageType.SpenderRecordOpen, LogEventSeverity.Information, "SpenderRecordOpen", ali, "", Guid.NewGuid());
                     break;
-                case 2://Brutschrank - Eigen
+                case RecordType.BrutschrankType://Brutschrank - Eigen
                     cdbalmgmt.AddAuditLogEvent((int)ServerOrchestrationMessageType.BrutschrankRecordOpen, LogEventSeverity.Information, "BrutschrankRecordOpen", ali, "", Guid.NewGuid());
                     break;
-                case 5://Brutschrank - Fremd
+                case RecordType.BrutschrankForeignType://Brutschrank - Fremd
                     cdbalmgmt.AddAuditLogEvent((int)ServerOrchestrationMessageType.BrutschrankRecordOpenFremd, LogEventSeverity.Information, "BrutschrankRecordOpenFremd", ali, "", Guid.NewGuid());
                     break;
-                case 6://Brutschrank - LU
+                case RecordType.LocationBasedNoContact://Brutschrank - LU
                     cdbalmgmt.AddAuditLogEvent((int)ServerOrchestrationMessageType.BrutschrankRecordOpenLU, LogEventSeverity.Information, "BrutschrankRecordOpenLU", ali, "", Guid.NewGuid());
                     break;
                 default:
@@ -188,16 +188,16 @@ namespace PelleNia.Tissue.TissueServer.TissueWebApp.Pages.RecordsManagement
                 // the "Selected" events in place of the "Open" ones.
                 switch (SelectedRecord.RecordType)
                 {
-                    case 1://Spender
+                    case RecordType.SpenderType://Spender
                         cdbalmgmt.AddAuditLogEvent((int)ServerOrchestrationMessageType.SpenderRecordSelected, LogEventSeverity.Information, "SpenderRecordSelected", ali, "", Guid.NewGuid());
                         break;
-                    case 2://Brutschrank - Eigen
+                    case RecordType.BrutschrankType://Brutschrank - Eigen
                         cdbalmgmt.AddAuditLogEvent((int)ServerOrchestrationMessageType.BrutschrankRecordSelected, LogEventSeverity.Information, "BrutschrankRecordSelected", ali, "", Guid.NewGuid());
                         break;
-                    case 5://Brutschrank - Fremd
+                    case RecordType.BrutschrankForeignType://Brutschrank - Fremd
                         cdbalmgmt.AddAuditLogEvent((int)ServerOrchestrationMessageType.BrutschrankRecordSelectedFremd, LogEventSeverity.Information, "BrutschrankRecordSelectedFremd", ali, "", Guid.NewGuid());
                         break;
-                    case 6://Brutschrank - LU
+                    case RecordType.LocationBasedNoContact://Brutschrank - LU
                         cdbalmgmt.AddAuditLogEvent((int)ServerOrchestrationMessageType.BrutschrankRecordSelectedLU, LogEventSeverity.Information, "BrutschrankRecordSelectedLU", ali, "", Guid.NewGuid());
                         break;
                     default:
@@ -325,16 +325,16 @@ namespace PelleNia.Tissue.TissueServer.TissueWebApp.Pages.RecordsManagement
 
                 switch (SelectedRecord.RecordType)
                 {
-                    case 1://Spender
+                    case RecordType.SpenderType://Spender
                         cdbalmgmt.AddAuditLogEvent((int)ServerOrchestrationMessageType.SpeichernNeuSpenderAkte, LogEventSeverity.Information, "SpeichernNeuSpenderAkte", ali, "", Guid.NewGuid());
                         break;
-                    case 2://Brutschrank - Eigen
+                    case RecordType.BrutschrankType://Brutschrank - Eigen
                         cdbalmgmt.AddAuditLogEvent((int)ServerOrchestrationMessageType.SpeichernNeueBrutschrankAkte, LogEventSeverity.Information, "SpeichernNeueBrutschrankAkte", ali, "", Guid.NewGuid());
                         break;
-                    case 5://Brutschrank - Fremd
+                    case RecordType.BrutschrankForeignType://Brutschrank - Fremd
                         cdbalmgmt.AddAuditLogEvent((int)ServerOrchestrationMessageType.SpeichernNeueBrutschrankAkteFremd, LogEventSeverity.Information, "SpeichernNeueBrutschrankAkteFremd", ali, "", Guid.NewGuid());
                         break;
-                    case 6://Brutschrank - LU
+                    case RecordType.LocationBasedNoContact://Brutschrank - LU
                         cdbalmgmt.AddAuditLogEvent((int)ServerOrchestrationMessageType.SpeichernNeueBrutschrankAkteLU, LogEventSeverity.Information, "SpeichernNeueBrutschrankAkteLU", ali, "", Guid.NewGuid());
                         break;
                     default:
@@ -463,7 +463,7 @@ namespace PelleNia.Tissue.TissueServer.TissueWebApp.Pages.RecordsManagement
 
             if (SelectedRecord == null)
                 enable = false;
-            else if (SelectedRecord.RecordType == 1 && SelectedRecord.RecordStatus >= 3)
+            else if (SelectedRecord.RecordType == RecordType.SpenderType && SelectedRecord.RecordStatus >= 3)
                 enable = true;
 
             return enable;

@@ -167,7 +167,7 @@ namespace PelleNia.Tissue.TissueServer.TissueWebApp.Pages.RecordsManagement
                                 // RecordLabel. Both use the direction held in SoertDirection. Only
                                 // one sort column is emitted, so the early return keeps the second
                                 // one out.
-                                if (SelectedRecordType.RecordTypeId == 1)
+                                if (SelectedRecordType.RecordTypeId == RecordType.SpenderType)
                                 {
                                     sortColumns.OpenComponent<GridSortColumn>(72);
                                     sortColumns.AddComponentParameter(73, "Field", "TypeRecordId");
