@@ -38,7 +38,7 @@ namespace PelleNia.Tissue.TissueServer.TissueWebApp.Pages.RecordsManagement
         public Guid? RecordTypeId { get; set; }
 
         // ---- page state ----
-        protected int pageStatus = 1;
+        protected int pageStatus = (int)PageStatusEnum.list;
         protected string OperationName;
         protected string activeFormName;
         protected bool isSideNavMenuClicked;
@@ -160,7 +160,7 @@ namespace PelleNia.Tissue.TissueServer.TissueWebApp.Pages.RecordsManagement
             if (!string.IsNullOrWhiteSpace(SelectedRecordType.CustomGridLayout))
                 GridCustomColumns.LoadXml(SelectedRecordType.CustomGridLayout);
             foundCols = null;
-            pageStatus = 1;
+            pageStatus = (int)PageStatusEnum.list;
             SelectedRecord = null;
             showPreviewPane = false;
             RecordSearchTerm = null;

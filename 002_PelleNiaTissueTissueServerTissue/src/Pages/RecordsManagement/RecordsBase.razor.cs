@@ -35,7 +35,7 @@ namespace PelleNia.Tissue.TissueServer.TissueWebApp.Pages.RecordsManagement
         {
             isSideNavMenuClicked = false;
             OperationName = "Akte bearbeiten";
-            pageStatus = 3;
+            pageStatus = (int)PageStatusEnum.initial;
             ClearForm();
 
             SelectedRecord = args.RowData;
@@ -287,7 +287,7 @@ namespace PelleNia.Tissue.TissueServer.TissueWebApp.Pages.RecordsManagement
             var record = recordManager.CreateNewRecord(SelectedRecordType.RecordTypeVariationGuid, data, null, 1);
             if (record != null)
             {
-                pageStatus = 3;
+                pageStatus = (int)PageStatusEnum.initial;
                 OperationName = "Akte bearbeiten";
                 SelectedRecord = record;
 
@@ -481,7 +481,7 @@ namespace PelleNia.Tissue.TissueServer.TissueWebApp.Pages.RecordsManagement
 
             // pageStatus 2 is the new-record view, and 3 is the opened-record view set by
             // OpenRecord and SaveNewRecordForm.
-            pageStatus = 2;
+            pageStatus = (int)PageStatusEnum.newRecord;
             PrepareNewRecordForm();
 
             StateHasChanged();

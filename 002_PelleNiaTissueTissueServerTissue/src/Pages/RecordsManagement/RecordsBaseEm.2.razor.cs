@@ -26,7 +26,7 @@ namespace PelleNia.Tissue.TissueServer.TissueWebApp.Pages.RecordsManagement
     {
         #region user settings grid
 
-        protected int pageStatus = 1;
+        protected int pageStatus = (int)PageStatusEnum.list;
         protected string OperationName = "";
 
         protected string activeFormName = "";

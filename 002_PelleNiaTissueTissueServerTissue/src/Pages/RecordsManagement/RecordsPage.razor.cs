@@ -67,7 +67,7 @@ namespace PelleNia.Tissue.TissueServer.TissueWebApp.Pages.RecordsManagement
             builder.OpenElement(9, "td");
             builder.AddAttribute(10, "class", "PageHeaderTableRight");
             // The previous/next record buttons exist only while a record is open.
-            if (pageStatus == 3)
+            if (pageStatus == (int)PageStatusEnum.initial)
             {
                 builder.OpenComponent<SfButton>(11);
                 builder.AddComponentParameter(12, "id", "prevRecord");
@@ -87,7 +87,7 @@ namespace PelleNia.Tissue.TissueServer.TissueWebApp.Pages.RecordsManagement
             builder.CloseElement();
             builder.CloseElement();
 
-            if (pageStatus == 1)
+            if (pageStatus == (int)PageStatusEnum.list)
             {
                 if (AllRecordsOfType == null)
                 {
@@ -647,7 +647,7 @@ namespace PelleNia.Tissue.TissueServer.TissueWebApp.Pages.RecordsManagement
 
             // New-record mode. Only the form editor and its save, cancel and attach toolbar are
             // shown. The FormsControl here has no SelectedForm, unlike the editor in mode 3.
-            if (pageStatus == 2)
+            if (pageStatus == (int)PageStatusEnum.newRecord)
             {
                 builder.OpenComponent<SfToolbar>(275);
                 builder.AddAttribute(276, "ChildContent", (RenderFragment)(toolbar =>
@@ -701,7 +701,7 @@ namespace PelleNia.Tissue.TissueServer.TissueWebApp.Pages.RecordsManagement
             // no resizing, dragging or floating. The header row spans all 10 columns. Row 1 is
             // split into 3 columns for forms, 5 for the editor and 2 for attachments and
             // signatures, totalling 10.
-            if (pageStatus == 3)
+            if (pageStatus == (int)PageStatusEnum.initial)
             {
                 builder.OpenComponent<SfDashboardLayout>(310);
                 builder.AddComponentParameter(311, "Columns", 10);
