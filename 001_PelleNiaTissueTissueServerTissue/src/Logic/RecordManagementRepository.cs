@@ -1,4 +1,5 @@
 using PelleNia.Tissue.TissueServer.TissueServerClassLibrary.Logic;
+using PelleNia.Tissue.TissueServer.TissueServerClassLibrary.V2.Data.DataEntry;
 using PelleNia.Tissue.TissueServer.TissueServerDataAccess.Logic;
 using PelleNia.Tissue.TissueServer.TissueServerDataAccess.Models;
 using Microsoft.EntityFrameworkCore;
@@ -59,7 +60,7 @@ namespace PelleNia.Tissue.TissueServer.TissueServerClassLibrary.Logic
                     fd.FormInstanceGuid = Guid.NewGuid();
                     fd.FormVersionGuid = Guid.NewGuid();
                     fd.Version = 0;
-                    fd.FormStatus = 0;
+                    fd.FormStatus = (int)EnrollmentStatus.New;
                     fd.ModifiedBy = 1;
                     fd.FormOrder = PF.FormOrder;
                     fd.DateLastModified = DateTime.Now;
@@ -80,7 +81,7 @@ namespace PelleNia.Tissue.TissueServer.TissueServerClassLibrary.Logic
             _dbContext.SaveChanges();
             // Throws a null reference if no qualifying membership is flagged as the registration
             // form.
-            UpdateForm(forRegistration.FormInstanceGuid, 1, enrollmentFormData);
+            UpdateForm(forRegistration.FormInstanceGuid, (int)EnrollmentStatus.Saved, enrollmentFormData);
             // determine recordLabel from Form Record
             UpdateRecordLabel(membershipForRegistration.DataExtraction, enrollmentFormData, newRecord.RecordNumber, forRegistration.FormType);
 
@@ -143,7 +144,7 @@ namespace PelleNia.Tissue.TissueServer.TissueServerClassLibrary.Logic
                     fd.FormInstanceGuid = Guid.NewGuid();
                     fd.FormVersionGuid = Guid.NewGuid();
                     fd.Version = 0;
-                    fd.FormStatus = 0;
+                    fd.FormStatus = (int)EnrollmentStatus.New;
                     fd.ModifiedBy = 1;
                     fd.DateLastModified = DateTime.Now;
                     fd.CreatedBy = 1;
@@ -160,7 +161,7 @@ namespace PelleNia.Tissue.TissueServer.TissueServerClassLibrary.Logic
             }
 
             _dbContext.SaveChanges();
-            this.currentExtractionDataForm = UpdateForm(forRegistration.FormInstanceGuid, 1, enrollmentFormData);
+            this.currentExtractionDataForm = UpdateForm(forRegistration.FormInstanceGuid, (int)EnrollmentStatus.Saved, enrollmentFormData);
             // determine recordLabel from Form Record
             UpdateRecordLabel(membershipForRegistration.DataExtraction, enrollmentFormData, newRecord.RecordNumber, forRegistration.FormType);
 
@@ -276,7 +277,7 @@ namespace PelleNia.Tissue.TissueServer.TissueServerClassLibrary.Logic
             fd.FormInstanceGuid = Guid.NewGuid();
             fd.FormVersionGuid = Guid.NewGuid();
             fd.Version = 1;
-            fd.FormStatus = 0;
+            fd.FormStatus = (int)EnrollmentStatus.New;
             fd.ModifiedBy = 1;
             fd.DateLastModified = DateTime.Now;
             fd.CreatedBy = 1;

@@ -239,7 +239,7 @@ namespace PelleNia.Tissue.TissueServer.TissueWebApp.Helper
             // A form with status 0 is treated as having no entered data. Only a red notice is
             // printed, and the sample and test sections are skipped, though the footer and
             // signature are still drawn.
-            if (formVirology.FormStatus == 0)
+            if (formVirology.FormStatus == (int)EnrollmentStatus.New)
             {
                 graphics.DrawString("Es konnten keine Daten für das Virologieformular gefunden werden.", fonts, PdfBrushes.Red, new Syncfusion.Drawing.PointF(10, 400));
             }

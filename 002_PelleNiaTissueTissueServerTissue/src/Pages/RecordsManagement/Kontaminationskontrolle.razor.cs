@@ -153,7 +153,7 @@ namespace PelleNia.Tissue.TissueServer.TissueWebApp.Pages.RecordsManagement
                     }
                     contentString = contentString + "}]}";
 
-                    FormDatum formDatum = form.UpdateForm(newFormUid, 1, contentString, false);
+                    FormDatum formDatum = form.UpdateForm(newFormUid, (int)EnrollmentStatus.Saved, contentString, false);
                     //Signierung des Formulars 
                     SignMngr.SignForm(newFormUid, "Kontaminationskontrolle automatisch signiert bei Batch-Eingabe", signerName);
 

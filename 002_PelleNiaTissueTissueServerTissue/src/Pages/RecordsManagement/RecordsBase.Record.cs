@@ -157,7 +157,7 @@ namespace PelleNia.Tissue.TissueServer.TissueWebApp.Pages.RecordsManagement
                 VisibilityBlockingErrorsMessage = true;
                 return;
             }
-            var saved = new FormsManagement(HttpContextAccessor).UpdateForm(SelectedForm.FormInstanceGuid, 1, json, true);
+            var saved = new FormsManagement(HttpContextAccessor).UpdateForm(SelectedForm.FormInstanceGuid, (int)EnrollmentStatus.Saved, json, true);
             new EntityManagement<FormInputCheckResultsSummary>(HttpContextAccessor).Add(new FormInputCheckResultsSummary
             {
                 FormVersionId = saved.FormVersionId, FormVersionGuid = saved.FormVersionGuid, DataPointInputEditChecks = failed.Count, FormFailedInputChecks = failed.Count

@@ -164,11 +164,11 @@ namespace PelleNia.Tissue.TissueServer.TissueServerClassLibrary.V2.Data.DataEntr
             var fmgmt = new FormsManagement(accessor);
             if (form != null)
             {
-                fmgmt.UpdateForm(form.FormInstanceGuid, 1, json, newVersion);
+                fmgmt.UpdateForm(form.FormInstanceGuid, (int)EnrollmentStatus.Saved, json, newVersion);
                 return;
             }
             int userId = GetCurrentUser();
-            thisdbContext.FormData.Add(new FormDatum { FormType = CommentFormType, FormInstanceGuid = Guid.NewGuid(), FormVersionGuid = Guid.NewGuid(), Version = 1, FormStatus = 1,
+            thisdbContext.FormData.Add(new FormDatum { FormType = CommentFormType, FormInstanceGuid = Guid.NewGuid(), FormVersionGuid = Guid.NewGuid(), Version = 1, FormStatus = (int)EnrollmentStatus.Saved,
                 Record = recordNumber, FormData = "", FormLabel = "", FormDataJson = json, CreatedBy = userId, DateCreated = DateTime.Now, ModifiedBy = userId, DateLastModified = DateTime.Now });
             SaveDbChanges("Comments form added to record " + recordNumber, 0);
         }

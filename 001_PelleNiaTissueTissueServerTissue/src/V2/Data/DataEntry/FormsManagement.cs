@@ -62,7 +62,7 @@ namespace PelleNia.Tissue.TissueServer.TissueServerClassLibrary.V2.Data.DataEntr
             fd.FormInstanceGuid = Guid.NewGuid();
             fd.FormVersionGuid = Guid.NewGuid();
             fd.Version = 1;
-            fd.FormStatus = 0;
+            fd.FormStatus = (int)EnrollmentStatus.New;
             fd.FormOrder = rfm.FormOrder;
             fd.SignaturesRequired = formType.SignaturesRequired;
             fd.CreatedBy = userId;
