@@ -110,7 +110,7 @@ public partial class AdminCenter : ComponentBase
 
         foreach (var record in records)
         {
-            var commentsfrom = formsManagement.GetFormsPerType(record.RecordNumber, 34).FirstOrDefault();
+            var commentsfrom = formsManagement.GetFormsPerType(record.RecordNumber, CommentManagement.CommentFormType).FirstOrDefault();
             if (commentsfrom != null)
             {
                 if (commentsfrom.FormDataJson != null)
