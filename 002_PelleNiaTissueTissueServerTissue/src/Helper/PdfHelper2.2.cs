@@ -22,8 +22,8 @@ namespace PelleNia.Tissue.TissueServer.TissueWebApp.Helper
             // then run on that value rather than failing.
             KeyValuePair<string, DateTime> medienwechselFormsMW1_first = new KeyValuePair<string, DateTime>();
             KeyValuePair<string, DateTime> medienwechselFormsMW2_first = new KeyValuePair<string, DateTime>();
-            string strMW1 = "";
-            string strMW2 = "";
+            string strMWDate = "";
+            string strMedium = "";
             string UseByDate = "";
             List<DateTime> MW1DateList = new List<DateTime>();
             List<DateTime> MW2DateList = new List<DateTime>();
@@ -42,12 +42,12 @@ namespace PelleNia.Tissue.TissueServer.TissueWebApp.Helper
 
             foreach (FormDatum fd in forms)
             {
-                strMW1 = GetDataPointData(fd, "doc/panels/DatumDesMedienwechsels");
-                strMW2 = GetDataPointData(fd, "doc/panels/Medium");
-                isTryParse = DateTime.TryParse(strMW1, out rslt);
+                strMWDate = GetDataPointData(fd, "doc/panels/DatumDesMedienwechsels");
+                strMedium = GetDataPointData(fd, "doc/panels/Medium");
+                isTryParse = DateTime.TryParse(strMWDate, out rslt);
                 if (isTryParse)
                 {
-                    medienwechselFormsAll.Add(new KeyValuePair<string, DateTime>(strMW2, rslt));
+                    medienwechselFormsAll.Add(new KeyValuePair<string, DateTime>(strMedium, rslt));
                 }
             }
             // The ordinal key sort puts "Medium 1" before "Medium 2". The real date order is set
@@ -92,13 +92,13 @@ namespace PelleNia.Tissue.TissueServer.TissueWebApp.Helper
                     if (SpanInDaysMW2 > MW2Cardinal)
                     {
                         // For example, a first Medium 2 change on 01.03.2024 gives 07.03.2024.
-                        DateTime fakeMW1StartDate = medienwechselFormsMW2_first.Value.AddDays(MW2Cardinal);
-                        return fakeMW1StartDate.ToString("dd.MM.yyyy");
+                        DateTime fakeMW2StartDate = medienwechselFormsMW2_first.Value.AddDays(MW2Cardinal);
+                        return fakeMW2StartDate.ToString("dd.MM.yyyy");
                     }
                     else
                     {
-                        DateTime fakeMW1StartDate = medienwechselFormsMW2_first.Value.AddDays(MW2Cardinal);
-                        return fakeMW1StartDate.ToString("dd.MM.yyyy");
+                        DateTime fakeMW2StartDate = medienwechselFormsMW2_first.Value.AddDays(MW2Cardinal);
+                        return fakeMW2StartDate.ToString("dd.MM.yyyy");
                     }
                 }
                 else
@@ -188,11 +188,11 @@ namespace PelleNia.Tissue.TissueServer.TissueWebApp.Helper
                     // The list is sorted descending, so the last index holds the earliest Medium 2
                     // date. For example, changes on 05.03 and 12.03 with an operation on 20.03
                     // give 15.
-                    int packagesCountMax = MW2DateList.Count - 1;
+                    int earliestMW2Index = MW2DateList.Count - 1;
 
                     if (MW1DateList.Count != 0 && MW2DateList.Count != 0)
                     {
-                        TimeSpan lastTimeSpanGap = OpTerminTPProtocol - MW2DateList[packagesCountMax];
+                        TimeSpan lastTimeSpanGap = OpTerminTPProtocol - MW2DateList[earliestMW2Index];
                         spanInDays = lastTimeSpanGap.Days;
                     }
                     else if (MW2DateList.Count == 0)
@@ -360,13 +360,13 @@ namespace PelleNia.Tissue.TissueServer.TissueWebApp.Helper
             // is anything other than "Medium 1" or "Medium 2" are ignored.
             foreach (var fd in medienwechselForms)
             {
-                var strMW2Data = GetDataPointData(fd, "doc/panels/Medium");
-                if (strMW2Data=="Medium 1")
+                var strMedium = GetDataPointData(fd, "doc/panels/Medium");
+                if (strMedium=="Medium 1")
                 {
                     strMW1 = GetDataPointData(fd, "doc/panels/DatumDesMedienwechsels");
                     fillMW1Dates(strMW1);
                 }
-                if (strMW2Data == "Medium 2")
+                if (strMedium == "Medium 2")
                 {
                     strMW2 = GetDataPointData(fd, "doc/panels/DatumDesMedienwechsels");
                     fillMW2Dates(strMW2);

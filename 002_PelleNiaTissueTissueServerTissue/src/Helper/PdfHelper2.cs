@@ -79,7 +79,7 @@ namespace PelleNia.Tissue.TissueServer.TissueWebApp.Helper
             //Set the wwwRootFolderPath  
             var wwwRootFolderPath = Path.Combine(Directory.GetCurrentDirectory(), "wwwroot");
             //To add image logo  
-            var googleLogoPath = Path.Combine(wwwRootFolderPath, "images") + Path.DirectorySeparatorChar;   //the last separator is a must
+            var imagesFolderPath = Path.Combine(wwwRootFolderPath, "images") + Path.DirectorySeparatorChar;   //the last separator is a must
 
             // Also reused as the TryParse output further down, so after the sample sections it no
             // longer holds the print time.
@@ -91,7 +91,7 @@ namespace PelleNia.Tissue.TissueServer.TissueWebApp.Helper
             MemoryStream memSeparator = new MemoryStream();
             // The image files are resolved under wwwroot/images relative to the process working
             // directory. A missing file throws FileNotFoundException and aborts the whole PDF.
-            using (FileStream fs = new FileStream(googleLogoPath + "ALVOLIX_aeskulap_Virology.png", FileMode.Open, FileAccess.Read))
+            using (FileStream fs = new FileStream(imagesFolderPath + "ALVOLIX_aeskulap_Virology.png", FileMode.Open, FileAccess.Read))
             {
                 fs.CopyTo(mem);
                 fs.Close();
@@ -99,7 +99,7 @@ namespace PelleNia.Tissue.TissueServer.TissueWebApp.Helper
                 // this the stream is at its end.
                 mem.Seek(0, SeekOrigin.Begin);
             }
-            using (FileStream fs = new FileStream(googleLogoPath + "separator_Virology_Header.png", FileMode.Open, FileAccess.Read))
+            using (FileStream fs = new FileStream(imagesFolderPath + "separator_Virology_Header.png", FileMode.Open, FileAccess.Read))
             {
                 fs.CopyTo(memSeparator);
                 fs.Close();
@@ -218,7 +218,7 @@ namespace PelleNia.Tissue.TissueServer.TissueWebApp.Helper
             graphics.DrawString("Untersuchungsmaterial", font, PdfBrushes.Black, new Syncfusion.Drawing.PointF(10, 350));
 
             MemoryStream memBG = new MemoryStream();
-            using (FileStream fs = new FileStream(googleLogoPath + "checkboxBG.png", FileMode.Open, FileAccess.Read))
+            using (FileStream fs = new FileStream(imagesFolderPath + "checkboxBG.png", FileMode.Open, FileAccess.Read))
             {
                 fs.CopyTo(memBG);
                 fs.Close();
@@ -388,7 +388,7 @@ namespace PelleNia.Tissue.TissueServer.TissueWebApp.Helper
 
                 //Load background image of the serum header cell
                 MemoryStream mem1 = new MemoryStream();
-                using (FileStream fs = new FileStream(googleLogoPath + "Serum_BG2.png", FileMode.Open, FileAccess.Read))
+                using (FileStream fs = new FileStream(imagesFolderPath + "Serum_BG2.png", FileMode.Open, FileAccess.Read))
                 {
                     fs.CopyTo(mem1);
                     fs.Close();
@@ -398,7 +398,7 @@ namespace PelleNia.Tissue.TissueServer.TissueWebApp.Helper
 
                 //Load background image of the edta-blut header cell
                 MemoryStream memEdta = new MemoryStream();
-                using (FileStream fs = new FileStream(googleLogoPath + "EDTA-Blut_BG2.png", FileMode.Open, FileAccess.Read))
+                using (FileStream fs = new FileStream(imagesFolderPath + "EDTA-Blut_BG2.png", FileMode.Open, FileAccess.Read))
                 {
                     fs.CopyTo(memEdta);
                     fs.Close();

@@ -1288,25 +1288,25 @@ namespace PelleNia.Tissue.TissueServer.TissueServerClassLibrary.V2.Data.Logic
             var CorneaBankDb3Context = new CorneaBankDb1Context();
             // Only assignments of type 3 for this form type and field are evaluated.
             int assigType = 3; // 3 = Valiadateion Edit check, 1 = Error/Fatal check
-            foreach (var email in CorneaBankDb1Context.EditCheckAssignments.Where(e => e.FormTypeId == FormTypeId && e.EditCheckAssignementType == assigType && e.FieldName == DataPoint).Include(e => e.EditCheckSet))
+            foreach (var assignment in CorneaBankDb1Context.EditCheckAssignments.Where(e => e.FormTypeId == FormTypeId && e.EditCheckAssignementType == assigType && e.FieldName == DataPoint).Include(e => e.EditCheckSet))
             {
                 {
                     // currentFormType is reloaded for every assignment because the helper methods
                     // read the form description from it rather than taking it as a parameter.
-                    int ftId = email.FormTypeId; ;
+                    int ftId = assignment.FormTypeId; ;
                     currentFormType = new FormType();
                     currentFormType = CorneaBankDb3Context.FormTypes.Where(o => o.FormTypeId == ftId).FirstOrDefault();
                 }
                 // Checks run in ascending Id order, so their messages appear in that order.
                 // Separate contexts are used because the outer query is still being enumerated.
-                var editChecks = CorneaBankDb2Context.EditChecks.Where(e => e.EditCheckSetId == email.EditCheckSetId).OrderBy(u => u.Id);
+                var editChecks = CorneaBankDb2Context.EditChecks.Where(e => e.EditCheckSetId == assignment.EditCheckSetId).OrderBy(u => u.Id);
                 foreach (var iCheck in editChecks)
                 {
                     // A check applies only if it is named after this field and belongs to the
                     // assignment currently being processed.
                     if (iCheck.EditCheckName == DataPoint)
                     {
-                        if (iCheck.EditCheckAssignmentId == email.EditCheckAssignmentId)
+                        if (iCheck.EditCheckAssignmentId == assignment.EditCheckAssignmentId)
                         {
                             switch (iCheck.EditCheckType)
                             {
