@@ -25,8 +25,6 @@ namespace PelleNia.Tissue.TissueServer.TissueWebApp.Helper
             string strMWDate = "";
             string strMedium = "";
             string UseByDate = "";
-            List<DateTime> MW1DateList = new List<DateTime>();
-            List<DateTime> MW2DateList = new List<DateTime>();
             // Only forms of the requested type are read. Forms whose change date does not parse
             // under the current culture are dropped silently.
             List<FormDatum> forms = fdFormsTrans.Where(o => o.FormType == formtype).ToList();
@@ -58,13 +56,11 @@ namespace PelleNia.Tissue.TissueServer.TissueWebApp.Helper
             {
                 if (res.Key == "Medium 1")
                 {
-                    MW1DateList.Add(res.Value);
                     medienwechselFormsMW1.Add(new KeyValuePair<string, DateTime>(res.Key, res.Value));
 
                 }
                 if (res.Key == "Medium 2")
                 {
-                    MW2DateList.Add(res.Value);
                     medienwechselFormsMW2.Add(new KeyValuePair<string, DateTime>(res.Key, res.Value));
                 }
             }
