@@ -1,5 +1,6 @@
 using System.Security.Claims;
 using System.Linq.Expressions;
+using PelleNia.Tissue.TissueServer.TissueServerClassLibrary.Logic;
 using PelleNia.Tissue.TissueServer.TissueServerDataAccess.Models;
 using PelleNia.Tissue.TissueServer.TissueWebApp.Pages;
 
@@ -74,40 +75,40 @@ namespace PelleNia.Tissue.TissueServer.TissueWebApp.Pages.EditChecks
 
             // The conditions are independent ifs on distinct ids, so at most one section renders.
             // An id without a branch shows only the type drop-down.
-            if (ValidatorId == 1)
+            if (ValidatorId == (int)DataInputValidators.Required)
             {
                 BuildRequiredSection(builder);
             }
-            if (ValidatorId == 2)
+            if (ValidatorId == (int)DataInputValidators.RequiredIf)
             {
                 BuildRequiredIfSection(builder);
             }
-            if (ValidatorId == 3)
+            if (ValidatorId == (int)DataInputValidators.Range)
             {
                 BuildRangeSection(builder);
             }
-            if (ValidatorId == 4)
+            if (ValidatorId == (int)DataInputValidators.GreaterThan)
             {
                 BuildGreaterThanSection(builder);
             }
-            if (ValidatorId == 5)
+            if (ValidatorId == (int)DataInputValidators.LessThan)
             {
                 BuildLessThanSection(builder);
             }
-            if (ValidatorId == 6)
+            if (ValidatorId == (int)DataInputValidators.Between)
             {
                 BuildValuePairSection(builder);
             }
-            if (ValidatorId == 7)
+            if (ValidatorId == (int)DataInputValidators.Compare)
             {
                 BuildCompareSection(builder);
             }
-            if (ValidatorId == 8)
+            if (ValidatorId == (int)DataInputValidators.NoFutureDate)
             {
                 BuildDateOffsetSection(builder);
             }
             // 1000 selects the custom-class section, which shows assembly and class name inputs.
-            if (ValidatorId == 1000)
+            if (ValidatorId == (int)DataInputValidators.Custom)
             {
                 BuildCustomSection(builder);
             }

@@ -2,6 +2,7 @@ using System.Globalization;
 using System.Xml.Linq;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Http;
+using PelleNia.Tissue.TissueServer.TissueServerClassLibrary.Logic;
 using PelleNia.Tissue.TissueServer.TissueServerClassLibrary.V2.Data.DataEntry;
 using PelleNia.Tissue.TissueServer.TissueServerDataAccess.Models;
 using Syncfusion.Blazor.DropDowns;
@@ -178,24 +179,24 @@ namespace PelleNia.Tissue.TissueServer.TissueWebApp.Pages.EditChecks
             var a = Annotation;
             object[] values = ValidatorId switch
             {
-                1 => new object[] { new XElement("RequiredValue", a.RequiredValue) },
-                2 => new object[] { new XElement("CompareToField", a.CompareToField),
+                (int)DataInputValidators.Required => new object[] { new XElement("RequiredValue", a.RequiredValue) },
+                (int)DataInputValidators.RequiredIf => new object[] { new XElement("CompareToField", a.CompareToField),
                     new XElement("Operator", OperatorTypeListForDropDown.FirstOrDefault(o => o.ValueEscaped == a.Operator.ValueEscaped)?.Value ?? ""),
                     new XElement("ConditionValue", ReferencedValue(a.ConditionValueDate, a.ConditionValueInt, a.ConditionValuedecimal, a.ConditionValueSelectionString, a.ConditionValue)),
                     new XElement("isExclusive", isRequiredIfExclusive) },
-                3 or 6 => new object[] { new XElement("MinValue", OwnValue(a.MinValueDate, a.MinValueint, a.MinValuedecimal)),
+                (int)DataInputValidators.Range or (int)DataInputValidators.Between => new object[] { new XElement("MinValue", OwnValue(a.MinValueDate, a.MinValueint, a.MinValuedecimal)),
                     new XElement("MaxValue", OwnValue(a.MaxValueDate, a.MaxValueint, a.MaxValuedecimal)), new XElement("useLimit", a.useRangeGreaterOrLessGrenzwerte) },
-                4 => new object[] { new XElement("MinValue", a.useTodaysDateGreaterThan ? Date(DateTime.Today) : OwnValue(a.MinValueDate, a.MinValueint, a.MinValuedecimal)),
+                (int)DataInputValidators.GreaterThan => new object[] { new XElement("MinValue", a.useTodaysDateGreaterThan ? Date(DateTime.Today) : OwnValue(a.MinValueDate, a.MinValueint, a.MinValuedecimal)),
                     new XElement("useLimit", a.useRangeGreaterOrLessGrenzwerte), new XElement("useTodaysDate", a.useTodaysDateGreaterThan) },
-                5 => new object[] { new XElement("MaxValue", a.useTodaysDateLessThan ? Date(DateTime.Today) : OwnValue(a.MaxValueDate, a.MaxValueint, a.MaxValuedecimal)),
+                (int)DataInputValidators.LessThan => new object[] { new XElement("MaxValue", a.useTodaysDateLessThan ? Date(DateTime.Today) : OwnValue(a.MaxValueDate, a.MaxValueint, a.MaxValuedecimal)),
                     new XElement("useLimit", a.useRangeGreaterOrLessGrenzwerte), new XElement("useTodaysDate", a.useTodaysDateLessThan) },
-                7 => new object[] { new XElement("CompareToField", a.CompareToField),
+                (int)DataInputValidators.Compare => new object[] { new XElement("CompareToField", a.CompareToField),
                     new XElement("CompareToValue", selectedValidatorFieldTypeForReferencedField == "date" && a.useTodaysDate ? Date(DateTime.Today)
                         : ReferencedValue(a.CompareToValueDate, a.CompareToValueInt, a.CompareToValuedecimal, a.CompareToValueSelectionString, a.CompareToValue)),
                     new XElement("useTodaysDate", a.useTodaysDate) },
-                8 => new object[] { new XElement("useTodaysDate", a.useTodaysDate), new XElement("ReferenceValue", Date(a.ReferenceValue ?? DateTime.Today)),
+                (int)DataInputValidators.NoFutureDate => new object[] { new XElement("useTodaysDate", a.useTodaysDate), new XElement("ReferenceValue", Date(a.ReferenceValue ?? DateTime.Today)),
                     new XElement("OffsetDays", a.OffsetDays), new XElement("OffsetMonths", a.OffsetMonths), new XElement("OffsetYears", a.OffsetYears) },
-                1000 => new object[] { new XElement("AssemblyName", a.AssemblyName), new XElement("ClassName", a.ClassName) },
+                (int)DataInputValidators.Custom => new object[] { new XElement("AssemblyName", a.AssemblyName), new XElement("ClassName", a.ClassName) },
                 _ => Array.Empty<object>(),
             };
             return new XElement(RootNames.GetValueOrDefault(ValidatorId, "EditCheck"), values).ToString(SaveOptions.DisableFormatting);
@@ -224,7 +225,7 @@ namespace PelleNia.Tissue.TissueServer.TissueWebApp.Pages.EditChecks
             a.OffsetDays = int.TryParse(Text("OffsetDays"), out var d) ? d : 0;
             a.OffsetMonths = int.TryParse(Text("OffsetMonths"), out var m) ? m : 0;
             a.OffsetYears = int.TryParse(Text("OffsetYears"), out var y) ? y : 0;
-            if (ValidatorId == 8) CalculateOffsetDate();
+            if (ValidatorId == (int)DataInputValidators.NoFutureDate) CalculateOffsetDate();
             (a.MinValueDate, a.MinValueint, a.MinValuedecimal, a.MinValue) = Parse(Text("MinValue"));
             (a.MaxValueDate, a.MaxValueint, a.MaxValuedecimal, a.MaxValue) = Parse(Text("MaxValue"));
             (a.ConditionValueDate, a.ConditionValueInt, a.ConditionValuedecimal, a.ConditionValue) = Parse(Text("ConditionValue"));
