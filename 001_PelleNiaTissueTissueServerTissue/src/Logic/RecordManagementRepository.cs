@@ -1,4 +1,5 @@
 using PelleNia.Tissue.TissueServer.TissueServerClassLibrary.Logic;
+using PelleNia.Tissue.TissueServer.TissueServerClassLibrary.V2.Data.DataEntry;
 using PelleNia.Tissue.TissueServer.TissueServerDataAccess.Logic;
 using PelleNia.Tissue.TissueServer.TissueServerDataAccess.Models;
 using Microsoft.EntityFrameworkCore;
@@ -59,7 +60,7 @@ namespace PelleNia.Tissue.TissueServer.TissueServerClassLibrary.Logic
                     fd.FormInstanceGuid = Guid.NewGuid();
                     fd.FormVersionGuid = Guid.NewGuid();
                     fd.Version = 0;
-                    fd.FormStatus = 0;
+                    fd.FormStatus = (int)EnrollmentStatus.New;
                     fd.ModifiedBy = 1;
                     fd.FormOrder = PF.FormOrder;
                     fd.DateLastModified = DateTime.Now;
@@ -80,7 +81,7 @@ namespace PelleNia.Tissue.TissueServer.TissueServerClassLibrary.Logic
             _dbContext.SaveChanges();
             // Throws a null reference if no qualifying membership is flagged as the registration
             // form.
-            UpdateForm((Guid)forRegistration.FormInstanceGuid, 1, enrollmentFormData);
+            UpdateForm(forRegistration.FormInstanceGuid, (int)EnrollmentStatus.Saved, enrollmentFormData);
             // determine recordLabel from Form Record
             UpdateRecordLabel(membershipForRegistration.DataExtraction, enrollmentFormData, newRecord.RecordNumber, forRegistration.FormType);
 
@@ -143,7 +144,7 @@ namespace PelleNia.Tissue.TissueServer.TissueServerClassLibrary.Logic
                     fd.FormInstanceGuid = Guid.NewGuid();
                     fd.FormVersionGuid = Guid.NewGuid();
                     fd.Version = 0;
-                    fd.FormStatus = 0;
+                    fd.FormStatus = (int)EnrollmentStatus.New;
                     fd.ModifiedBy = 1;
                     fd.DateLastModified = DateTime.Now;
                     fd.CreatedBy = 1;
@@ -160,7 +161,7 @@ namespace PelleNia.Tissue.TissueServer.TissueServerClassLibrary.Logic
             }
 
             _dbContext.SaveChanges();
-            this.currentExtractionDataForm = UpdateForm((Guid)forRegistration.FormInstanceGuid, 1, enrollmentFormData);
+            this.currentExtractionDataForm = UpdateForm(forRegistration.FormInstanceGuid, (int)EnrollmentStatus.Saved, enrollmentFormData);
             // determine recordLabel from Form Record
             UpdateRecordLabel(membershipForRegistration.DataExtraction, enrollmentFormData, newRecord.RecordNumber, forRegistration.FormType);
 
@@ -276,7 +277,7 @@ namespace PelleNia.Tissue.TissueServer.TissueServerClassLibrary.Logic
             fd.FormInstanceGuid = Guid.NewGuid();
             fd.FormVersionGuid = Guid.NewGuid();
             fd.Version = 1;
-            fd.FormStatus = 0;
+            fd.FormStatus = (int)EnrollmentStatus.New;
             fd.ModifiedBy = 1;
             fd.DateLastModified = DateTime.Now;
             fd.CreatedBy = 1;
@@ -328,7 +329,7 @@ namespace PelleNia.Tissue.TissueServer.TissueServerClassLibrary.Logic
         {
             var record = _dbContext.Records.Where(r => r.RecordUniqueIdentifier == recordGuid).First();
 
-            if (record.RecordType == 1)
+            if (record.RecordType == RecordType.SpenderType)
             {
                 // Donor ID is the configured prefix plus the record number padded to four digits,
                 // for example prefix "12" and record 7 give "120007".
@@ -360,11 +361,11 @@ namespace PelleNia.Tissue.TissueServer.TissueServerClassLibrary.Logic
                         FormDatum desGraftData = _dbContext.FormData.Where(r => r.Record == desGraft.RecordNumber && r.FormType == 22).First();
 
                         // Status 2 is given to the copied form, unlike status 1 for registration.
-                        UpdateForm((Guid)desGraftData.FormInstanceGuid, 2, data);
+                        UpdateForm(desGraftData.FormInstanceGuid, 2, data);
 
                         FormDatum desGraftLeftData = _dbContext.FormData.Where(r => r.Record == desGraftLeft.RecordNumber && r.FormType == 22).First();
 
-                        UpdateForm((Guid)desGraftLeftData.FormInstanceGuid, 2, data);
+                        UpdateForm(desGraftLeftData.FormInstanceGuid, 2, data);
 
                     }
                 }

@@ -93,7 +93,7 @@ namespace PelleNia.Tissue.TissueServer.TissueWebApp.Pages.RecordsManagement
         private async Task LoadIkkRecords()
         {
             RecordManagement rm = new RecordManagement(HttpContextAccessor);
-            var results = rm.GetAllRecordsByType(2).Where(r => r.RecordStatus == 12); // 02 = KKW
+            var results = rm.GetAllRecordsByType(RecordType.BrutschrankType).Where(r => r.RecordStatus == 12); // 02 = KKW
 
             foreach (var record in results)
             {
@@ -153,14 +153,14 @@ namespace PelleNia.Tissue.TissueServer.TissueWebApp.Pages.RecordsManagement
                     }
                     contentString = contentString + "}]}";
 
-                    FormDatum formDatum = form.UpdateForm(newFormUid, 1, contentString, false);
+                    FormDatum formDatum = form.UpdateForm(newFormUid, (int)EnrollmentStatus.Saved, contentString, false);
                     //Signierung des Formulars 
                     SignMngr.SignForm(newFormUid, "Kontaminationskontrolle automatisch signiert bei Batch-Eingabe", signerName);
 
                     //Speicherung des erfolgreichen Datensatzes
                     IkkRecordsArraySuccess = IkkRecordsArraySuccess.Append(currentIkkRecord).ToArray();
                 }
-                catch (Exception ex)
+                catch (Exception)
                 {
                     //Speicherung des fehlerhaften Datensatzes
                     IkkRecordsArrayFailure = IkkRecordsArrayFailure.Append(currentIkkRecord).ToArray();
