@@ -313,11 +313,7 @@ namespace PelleNia.Tissue.TissueServer.TissueServerClassLibrary.Logic
             var record = _dbContext.Records.Where(r => r.RecordUniqueIdentifier == recordGuid).First();
 
             record.RecordStatus = options.recordStatus;
-            try
-            {
-                _dbContext.SaveChanges();
-            }
-            catch (Exception) { throw; }
+            _dbContext.SaveChanges();
 
             return record;
         }
@@ -334,43 +330,38 @@ namespace PelleNia.Tissue.TissueServer.TissueServerClassLibrary.Logic
                 // Donor ID is the configured prefix plus the record number padded to four digits,
                 // for example prefix "12" and record 7 give "120007".
                 string donorIdentifier = _dbContext.SettingsSystems.Where(s => s.ConfigKey == "SECUniqueDonationNumberInternalStartingDigits").First().ConfigValue + record.RecordNumber.ToString("D4");
-                try
+                // Status is saved before the graft records exist, so a later failure, which
+                // is passed on, leaves a closed donor with some or none of its grafts.
+                record.RecordStatus = options.recordStatus;
+                _dbContext.SaveChanges();
+
+                // des graft record anlegen
+                Models.Record desGraft = CreateNewRecord(new Guid("3671B3AE-46F7-49E8-80F1-48ECB2FBBBD8"), "{\"panels\":[{\"PanelName\":\"TransplantatInfo\",\"Eye\":\"1\",\"ID\":\"" + donorIdentifier + "R\"}]}", recordGuid);
+
+                // Second graft for eye 2, with the ID ending in "L"; the first uses eye 1 and
+                // "R".
+                Models.Record desGraftLeft = CreateNewRecord(new Guid("3671B3AE-46F7-49E8-80F1-48ECB2FBBBD8"), "{\"panels\":[{\"PanelName\":\"TransplantatInfo\",\"Eye\":\"2\",\"ID\":\"" + donorIdentifier + "L\"}]}", recordGuid);
+
+                // Form type 22 is taken at its latest version, so the grafts get the most
+                // recent donor data.
+                FormDatum? donationAndExtractionRegistrationForm = _dbContext.FormData.Where(f => f.Record == record.RecordNumber && f.FormType == 22).OrderByDescending(f => f.Version).FirstOrDefault();
+
+                if (donationAndExtractionRegistrationForm != null)
                 {
-                    // Status is saved before the graft records exist, so a later failure, which
-                    // the catch passes on, leaves a closed donor with some or none of its grafts.
-                    record.RecordStatus = options.recordStatus;
-                    _dbContext.SaveChanges();
+                    var data = donationAndExtractionRegistrationForm.FormDataJson;
 
-                    // des graft record anlegen
-                    Models.Record desGraft = CreateNewRecord(new Guid("3671B3AE-46F7-49E8-80F1-48ECB2FBBBD8"), "{\"panels\":[{\"PanelName\":\"TransplantatInfo\",\"Eye\":\"1\",\"ID\":\"" + donorIdentifier + "R\"}]}", recordGuid);
+                    // First takes any version row of the graft's type 22 form; all versions
+                    // share the instance GUID, so UpdateForm still appends after the highest.
+                    FormDatum desGraftData = _dbContext.FormData.Where(r => r.Record == desGraft.RecordNumber && r.FormType == 22).First();
 
-                    // Second graft for eye 2, with the ID ending in "L"; the first uses eye 1 and
-                    // "R".
-                    Models.Record desGraftLeft = CreateNewRecord(new Guid("3671B3AE-46F7-49E8-80F1-48ECB2FBBBD8"), "{\"panels\":[{\"PanelName\":\"TransplantatInfo\",\"Eye\":\"2\",\"ID\":\"" + donorIdentifier + "L\"}]}", recordGuid);
+                    // Status 2 is given to the copied form, unlike status 1 for registration.
+                    UpdateForm(desGraftData.FormInstanceGuid, 2, data);
 
-                    // Form type 22 is taken at its latest version, so the grafts get the most
-                    // recent donor data.
-                    FormDatum? donationAndExtractionRegistrationForm = _dbContext.FormData.Where(f => f.Record == record.RecordNumber && f.FormType == 22).OrderByDescending(f => f.Version).FirstOrDefault();
+                    FormDatum desGraftLeftData = _dbContext.FormData.Where(r => r.Record == desGraftLeft.RecordNumber && r.FormType == 22).First();
 
-                    if (donationAndExtractionRegistrationForm != null)
-                    {
-                        var data = donationAndExtractionRegistrationForm.FormDataJson;
+                    UpdateForm(desGraftLeftData.FormInstanceGuid, 2, data);
 
-                        // First takes any version row of the graft's type 22 form; all versions
-                        // share the instance GUID, so UpdateForm still appends after the highest.
-                        FormDatum desGraftData = _dbContext.FormData.Where(r => r.Record == desGraft.RecordNumber && r.FormType == 22).First();
-
-                        // Status 2 is given to the copied form, unlike status 1 for registration.
-                        UpdateForm(desGraftData.FormInstanceGuid, 2, data);
-
-                        FormDatum desGraftLeftData = _dbContext.FormData.Where(r => r.Record == desGraftLeft.RecordNumber && r.FormType == 22).First();
-
-                        UpdateForm(desGraftLeftData.FormInstanceGuid, 2, data);
-
-                    }
                 }
-                catch (Exception)
-                { throw; }
             }
 
             return record;
