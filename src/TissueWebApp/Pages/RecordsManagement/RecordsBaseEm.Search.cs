@@ -20,7 +20,7 @@ namespace PelleNia.Tissue.TissueServer.TissueWebApp.Pages.RecordsManagement
             // Cleared on every render, including later ones, before the first-render guard
             // returns.
             RecFilterForSearchOverWrite = null;
-            // The grid layout and the stored column settings come first (merged from part 2).
+            // The grid layout and the stored column settings come first (RecordsBaseEm.GridLayout.cs).
             await LoadGridLayoutAfterRender(firstRender);
             // The setup below runs once per component instance: hasRenderd is set only after the
             // initial search, so later renders skip it.
