@@ -135,6 +135,8 @@ public class AttachmentSignatureTests
         using (var db = new CorneaBankDb1Context())
         {
             records = new[] { "K-1", "K-2", "K-3" }.Select(l => db.Records.Add(new Record { RecordUniqueIdentifier = Guid.NewGuid(), RecordType = 2, RecordStatus = 12, RecordLabel = l, CreatedBy = 2, LastModifiedBy = 2, DateLastModified = DateTime.Now }).Entity).ToArray();
+            db.UserSettings.RemoveRange(db.UserSettings.Where(s => s.UserId == 2));
+            db.UserSettings.Add(new UserSetting { UserId = 2, SignaturePw = new PasswordManagement(DatabaseFixture.Accessor()).ComputeSha512Hash("Geheim12!") });
             db.SaveChanges();
         }
         var page = WebContext.New().Render<Kontaminationskontrolle>();
@@ -144,6 +146,13 @@ public class AttachmentSignatureTests
         row("K-2").QuerySelector(".ikkSelf").Change("0");
         row("K-2").QuerySelector(".ikkRsm").Change("3");
         page.Find("#IkkSignerName").Input("Dr. Muster");
+        page.Find("#IkkSignaturePassword").Input("falsch");
+        page.Find("#IkkSign").Click();
+        Assert.Empty(page.FindAll(".sf-dialog"));
+        using (var db = new CorneaBankDb1Context())
+            Assert.DoesNotContain(db.FormData, f => f.Record == records[0].RecordNumber);
+
+        page.Find("#IkkSignaturePassword").Input("Geheim12!");
         page.Find("#IkkSign").Click();
 
         Assert.Matches(@"Signiert: (K-1, K-2|K-2, K-1)\s+Fehlgeschlagen:\s+OK", page.Find(".sf-dialog").TextContent);

@@ -12,6 +12,7 @@ using Syncfusion.Blazor.Notifications;
 using PelleNia.Tissue.TissueServer.TissueServerDataAccess.Models;
 using PelleNia.Tissue.TissueServer.TissueServerClassLibrary.V2.Data.DataEntry;
 using PelleNia.Tissue.TissueServer.TissueServerClassLibrary.V2.Data.Logic;
+using PelleNia.Tissue.TissueServer.TissueServerClassLibrary.V2.Data.Config;
 using Syncfusion.Blazor.Charts.Chart.Internal;
 using Syncfusion.Blazor.Charts;
 
@@ -114,6 +115,13 @@ namespace PelleNia.Tissue.TissueServer.TissueWebApp.Pages.RecordsManagement
             signerName = sftbSignerName?.Value;
             signaturePassword = sftbSignaturePassword?.Value;
             if (!selectedDate.HasValue)
+            {
+                return;
+            }
+            // The password must be the signed-in user's signature password (UserSettings.SignaturePW).
+            int userId = new UserManagement(HttpContextAccessor).GetUserIdByHttpName(HttpContextAccessor.HttpContext?.User.Identity?.Name);
+            byte[] storedPassword = new EntityManagement<UserSetting>(HttpContextAccessor).RetrieveAll().FirstOrDefault(s => s.UserId == userId)?.SignaturePw;
+            if (storedPassword == null || !new PasswordManagement(HttpContextAccessor).VerifyPassword(signaturePassword ?? "", storedPassword))
             {
                 return;
             }
