@@ -101,6 +101,7 @@ public class AttachmentSignatureTests
             page.Find("#SignForm").Click();
             page.Find(".sf-dialog select").Change(reason);
             page.FindAll(".sf-dialog input")[0].Input(signer);
+            Assert.Equal("password", page.FindAll(".sf-dialog input")[1].GetAttribute("type"));
             page.FindAll(".sf-dialog input")[1].Input(password);
             page.Find("button:contains('SignatureSignButton')").Click();
         }

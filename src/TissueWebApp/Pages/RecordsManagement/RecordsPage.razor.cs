@@ -1481,6 +1481,7 @@ namespace PelleNia.Tissue.TissueServer.TissueWebApp.Pages.RecordsManagement
                         content.OpenComponent<SfTextBox>(776);
                         content.AddComponentParameter(777, "Placeholder", StrRec["SignaturePassword"].Value);
                         content.AddComponentParameter(778, "FloatLabelType", FloatLabelType.Auto);
+                        content.AddComponentParameter(1713, "Type", InputType.Password);
                         content.AddComponentReferenceCapture(779, value => sftbSignaturePassword = (SfTextBox)value);
                         content.CloseComponent();
                         content.CloseElement();
