@@ -4,6 +4,7 @@ using Microsoft.Extensions.DependencyInjection;
 using Microsoft.EntityFrameworkCore;
 using PelleNia.Tissue.TissueServer.TissueServerDataAccess.Models;
 using PelleNia.Tissue.TissueServer.TissueWebApp.Pages.RecordsManagement;
+using Syncfusion.Blazor.Grids;
 using Record = PelleNia.Tissue.TissueServer.TissueServerDataAccess.Models.Record;
 
 namespace TissueServer.Tests;
@@ -48,6 +49,7 @@ public class RecordsTests
         page.WaitForAssertion(() => Assert.Equal(3, Rows(page).Length));
         Assert.Contains(Rows(page), r => r.Contains("Bert") && r.Contains("Zu"));
         Assert.Contains(">Name<", page.Markup);
+        Assert.NotEqual(ColumnType.Date, page.FindComponents<GridColumn>().Single(c => c.Instance.Field == "RecordLabelText1").Instance.Type);
     }
 
     [Fact]

@@ -371,7 +371,7 @@ namespace PelleNia.Tissue.TissueServer.TissueWebApp.Pages.RecordsManagement
                                         // differ in the Format/Type settings and in the last flag
                                         // passed to GeValueColumn. Both render the value through a
                                         // tooltip span.
-                                        if (!xnColumn.SelectSingleNode("ValueColumn").InnerText.ToLower().Contains("date"))
+                                        if (xnColumn.SelectSingleNode("ValueColumn").InnerText.ToLower().Contains("date"))
                                         {
                                             columns.OpenComponent<GridColumn>(127);
                                             columns.AddComponentParameter(128, "HeaderText", headerText);
