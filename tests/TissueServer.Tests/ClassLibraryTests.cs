@@ -207,6 +207,9 @@ public class ClassLibraryTests
             Assert.Equal(2, files.Count);
             Assert.Equal("Name;Alter\r\n\"Muster\";42\r\n\"Beispiel\";7\r\n", files["Spender"]);
             Assert.Equal("Wert\r\n1,5\r\n", files["Labor"]);
+            // A second export of the same minute gets a zip of its own, holding only its rows.
+            using var second = new ZipArchive(new MemoryStream(new CSVService().exportDataToCSV(rows.Skip(2).ToList(), 2).ExportData));
+            Assert.Equal("Wert\r\n1,5\r\n", new StreamReader(second.Entries.Single().Open()).ReadToEnd());
         }
         finally
         {

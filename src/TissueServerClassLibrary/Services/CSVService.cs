@@ -52,8 +52,9 @@ namespace PelleNia.Tissue.TissueServer.TissueServerClassLibrary.Services
             var dateStr = string.Empty;
             var dateTime = DateTime.Now.ToString();
             // The folder name comes from the culture-dependent DateTime.ToString(). Slashes become
-            // underscores and colons are dropped so the result is usable as a directory name.
-            dateStr = $"{(dateTime + "_HHB-Export").Replace("/", "_").Replace(":", "")}";
+            // underscores and colons are dropped so the result is usable as a directory name; the
+            // Guid keeps two exports of the same second apart.
+            dateStr = $"{(dateTime + "_" + Guid.NewGuid().ToString("N") + "_HHB-Export").Replace("/", "_").Replace(":", "")}";
 
             return dateStr;
         }
@@ -187,8 +188,8 @@ namespace PelleNia.Tissue.TissueServer.TissueServerClassLibrary.Services
                 writeFieldValues(completePath,item);
             }
             
-            // ZipFile.CreateFromDirectory throws if the zip path already exists. The name has
-            // minute resolution, so two exports in the same minute collide.
+            // ZipFile.CreateFromDirectory throws if the zip path already exists, so the zip takes
+            // the name of its run's folder before the minute-resolution name.
             zipFiles(csvfilename, completeFolder);
             byte[] bytes;
             using (FileStream file = new FileStream(exportZIPfilename, FileMode.Open, System.IO.FileAccess.Read))
@@ -223,7 +224,7 @@ namespace PelleNia.Tissue.TissueServer.TissueServerClassLibrary.Services
         /// </summary>
         private void zipFiles(string zipfilename, string zipPath)
         {
-            exportZIPfilename = getCSVExportFolder() + zipfilename;
+            exportZIPfilename = getCSVExportFolder() + Path.GetFileName(Path.TrimEndingDirectorySeparator(zipPath)) + "_" + zipfilename;
             ZipFile.CreateFromDirectory(zipPath, exportZIPfilename);
         }
 
