@@ -57,7 +57,7 @@ public class FormConfigurationTests
         page.Find("button.add-panel").Click();
         page.Find("button.add-prompt").Click();
         page.Find(".prompt-id input").Input("Age");
-        page.Find("select.prompt-type").Change(FormtypeDataSource.availablePromptTypes.FindIndex(t => t.Type == "number").ToString());
+        page.Find("select.prompt-type").Change(page.FindAll("select.prompt-type option").First(o => o.TextContent == "number").GetAttribute("value"));
         page.Find(".sf-edit-save").Click();
 
         Assert.True(AgeThreeIsRejected("Editor form"));

@@ -36,45 +36,44 @@ namespace PelleNia.Tissue.TissueServer.TissueWebApp.Pages.FormsManagement
         public List<PanelElement> PanelElements { get; set; }
     }
     /// <summary>
-    /// Static members hold one copy per process, so every caller reads and writes the same values;
-    /// nothing here separates one editor session from another.
+    /// Each editor holds an instance of its own, so one session's values never reach another's.
     /// </summary>
-    public static class FormtypeDataSource
+    public class FormtypeDataSource
     {
         /// <summary>
         /// The three lists start empty rather than null, but their setters allow replacement,
         /// including with null.
         /// </summary>
-        public static List<PromptType> availablePromptTypes { get; set; } = new List<PromptType>();
-        public static List<FormtypeDescriptionPageSet> FormtypeQuestionnaire { get; set; } = new List<FormtypeDescriptionPageSet>();
-        public static List<PanelElement> panelElements { get; set; } = new List<PanelElement>();
-        public static string MainFormTitle { get; set; }
-        public static string FormTitle { get; set; }
-        public static string PanelId { get; set; }
+        public List<PromptType> availablePromptTypes { get; set; } = new List<PromptType>();
+        public List<FormtypeDescriptionPageSet> FormtypeQuestionnaire { get; set; } = new List<FormtypeDescriptionPageSet>();
+        public List<PanelElement> panelElements { get; set; } = new List<PanelElement>();
+        public string MainFormTitle { get; set; }
+        public string FormTitle { get; set; }
+        public string PanelId { get; set; }
         /// <summary>
         /// Reads as 0 until assigned; the string members read as null until assigned.
         /// </summary>
-        public static int FormtypeId { get; set; }
-        public static string? FormtypeDescription { get; set; }
-        public static XmlDocument? xFormtypeDescriptionFromDB { get; set; }
+        public int FormtypeId { get; set; }
+        public string? FormtypeDescription { get; set; }
+        public XmlDocument? xFormtypeDescriptionFromDB { get; set; }
     }
 
     /// <summary>
     /// All flags start false, and nothing here keeps the add and edit flags of one level from both
     /// being true.
     /// </summary>
-    public static class EditorParams
+    public class EditorParams
     {
-        public static bool isEditModePrompt { get; set; }
-        public static bool isAddModePrompt { get; set; }
+        public bool isEditModePrompt { get; set; }
+        public bool isAddModePrompt { get; set; }
 
-        public static bool isEditModePanel { get; set; }
-        public static bool isAddModePanel { get; set; }
+        public bool isEditModePanel { get; set; }
+        public bool isAddModePanel { get; set; }
 
-        public static bool isEditModePage { get; set; }
-        public static bool isAddModePage { get; set; }
+        public bool isEditModePage { get; set; }
+        public bool isAddModePage { get; set; }
 
-        public static bool isEditorCancelled { get; set; }
+        public bool isEditorCancelled { get; set; }
 
     }
 }
