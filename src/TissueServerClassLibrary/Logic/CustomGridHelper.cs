@@ -5,6 +5,8 @@ namespace PelleNia.Tissue.TissueServer.TissueServerDataAccess.Logic
 {
     public static class CustomGridHelper
     {
+        /// <summary>Set by the caller on its own thread just before the calls that read it.</summary>
+        [ThreadStatic]
         public static CorneaBankDb1Context _dbContext;
 
         /// <summary>

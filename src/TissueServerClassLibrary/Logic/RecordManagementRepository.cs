@@ -220,7 +220,7 @@ namespace PelleNia.Tissue.TissueServer.TissueServerClassLibrary.Logic
             XmlDocument form_model_data = JsonConvert.DeserializeXmlNode("{\"doc\":" + formDataJson + "}");
             XmlDocument configDD = new XmlDocument();
             configDD.LoadXml(config);
-            // The helper reads this static context, so it must be set before the loop.
+            // The helper reads this context, static per thread, so it must be set before the loop.
             CustomGridHelper._dbContext = _dbContext;
             foreach (XmlNode cMapping in configDD.SelectNodes("ColumnMapping/Column"))
             {
