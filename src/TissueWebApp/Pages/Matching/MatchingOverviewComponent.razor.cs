@@ -989,9 +989,6 @@ namespace PelleNia.Tissue.TissueServer.TissueWebApp.Pages.Matching
                         MatchingButtonDisabled = false;
                         ButtonText = StrRec["MatchingPage9"];
                         showMatchingPreview = true;
-
-                        await AllocSelectedRecord(SelectedMatchings[0]);
-
                     }
                     else
                     {
