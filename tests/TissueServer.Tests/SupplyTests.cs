@@ -26,6 +26,8 @@ public class SupplyTests
 
         var company = Supplies().RetrieveCompanies().Single(c => c.SuppliesCompanyName == "Test Pharma");
         Assert.Equal(1, company.SuppliesCompanyType);
+        page.Find("input.sf-grid-search").Change("Test Pharma");
+        Assert.Contains("Test Pharma", Assert.Single(page.FindAll("tr.sf-row")).TextContent);
         var type = new SuppliesType { SuppliesTypeDisplayName = "Medium" };
         Supplies().Add(type);
         Supplies().Add(new SuppliesCatalog { Manufacturer = company.SuppliesCompanyId, ProductType = type.SuppliesTypeId, ProductName = "Optisol" });
