@@ -111,12 +111,12 @@ public class RecipientsTests
 
         var id = Guid.Parse(page.Find(".comment-delete").GetAttribute("data-id"));
         await page.InvokeAsync(() => page.Instance.triggerCommentDeletion(id));
-        page.FindAll(".sf-dialog button").First(b => b.TextContent == "OK").Click();
+        await page.InvokeAsync(() => page.FindAll(".sf-dialog button").First(b => b.TextContent == "OK").Click());
         page.WaitForAssertion(() => Assert.Empty(page.FindAll(".comment-entry")));
 
         page.Find("#CommentsIncludeDeleted").Click();
         await page.InvokeAsync(() => page.Instance.triggerCommentRestore(id));
-        page.FindAll(".sf-dialog button").First(b => b.TextContent == "OK").Click();
+        await page.InvokeAsync(() => page.FindAll(".sf-dialog button").First(b => b.TextContent == "OK").Click());
         page.WaitForAssertion(() => Assert.Single(page.FindAll(".comment-entry .comment-delete")));
 
         using var audit = new CorneaDb01AuditContext();
