@@ -119,8 +119,7 @@ namespace PelleNia.Tissue.TissueServer.TissueWebApp.Pages.RecordsManagement
                 return;
             }
             // The password must be the signed-in user's signature password (UserSettings.SignaturePW).
-            int userId = new UserManagement(HttpContextAccessor).GetUserIdByHttpName(HttpContextAccessor.HttpContext?.User.Identity?.Name);
-            byte[] storedPassword = new EntityManagement<UserSetting>(HttpContextAccessor).RetrieveAll().FirstOrDefault(s => s.UserId == userId)?.SignaturePw;
+            byte[] storedPassword = new UserSettingsManagement(HttpContextAccessor).GetCurrentUserSetting().SignaturePw;
             if (storedPassword == null || !new PasswordManagement(HttpContextAccessor).VerifyPassword(signaturePassword ?? "", storedPassword))
             {
                 return;
