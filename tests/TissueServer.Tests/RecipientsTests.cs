@@ -54,7 +54,7 @@ public class RecipientsTests
     }
 
     [Fact]
-    public void StoredFilterAndSearchAreRestoredAndNewOnesStored()
+    public async Task StoredFilterAndSearchAreRestoredAndNewOnesStored()
     {
         var (type, _) = Seed();
         SetProfile(p => { p.FilterSettings = "[{\"RecordsEm\":[{\"Field\":\"RecordLabelText1\",\"Operator\":\"contains\",\"Value\":\"r\"}]}]"; p.SearchSettings = "[{\"RecordsEm\":{\"SearchText\":\"E2\"}}]"; });
@@ -62,8 +62,8 @@ public class RecipientsTests
         page.WaitForAssertion(() => Assert.Equal(new[] { "Bert" }, Rows(page)), TimeSpan.FromSeconds(5));
         Assert.Equal("E2", page.Instance.RecordSearchTerm);
 
-        page.Find("#RecordsEmSearchBox").Input("E3");
-        page.Find("#RecordsEmSearchBox").Change("E3");
+        await page.InvokeAsync(() => page.Find("#RecordsEmSearchBox").Input("E3"));
+        await page.InvokeAsync(() => page.Find("#RecordsEmSearchBox").Change("E3"));
         page.WaitForAssertion(() => Assert.Equal(new[] { "Carl" }, Rows(page)));
         using var db = new CorneaBankDb1Context();
         Assert.Contains("E3", db.UserProfiles.Single(p => p.UserAccount.LogonName == DatabaseFixture.LogonName).SearchSettings);
@@ -71,14 +71,14 @@ public class RecipientsTests
     }
 
     [Fact]
-    public void AFilterRemovedInTheGridIsNotRestoredOnTheNextVisit()
+    public async Task AFilterRemovedInTheGridIsNotRestoredOnTheNextVisit()
     {
         var (type, _) = Seed();
         SetProfile(p => { p.FilterSettings = "[{\"RecordsEm\":[{\"Field\":\"RecordLabelText1\",\"Operator\":\"contains\",\"Value\":\"e\"}]}]"; p.SearchSettings = "[{\"RecordsEm\":{\"SearchText\":\"E\"}}]"; });
         var page = Open("id=" + type);
         page.WaitForAssertion(() => Assert.Equal(new[] { "Bert" }, Rows(page)), TimeSpan.FromSeconds(5));
 
-        page.Find("#sfgridRecords .sf-filter-input").Change("");
+        await page.InvokeAsync(() => page.Find("#sfgridRecords .sf-filter-input").Change(""));
         page.WaitForAssertion(() => Assert.Equal(3, Rows(page).Length));
         page = Open("id=" + type);
         page.WaitForAssertion(() => Assert.Equal(("E", 3), (page.Instance.RecordSearchTerm, Rows(page).Length)), TimeSpan.FromSeconds(5));
